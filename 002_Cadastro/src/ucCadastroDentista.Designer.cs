@@ -874,7 +874,7 @@ namespace Cadastro
                 if ((dvDados.Count > 0))
                 {
                     dvDados.Sort = "id_dentista";
-                    if ((this.BindingContext[dvDados].Position = dvDados.Find(value)) > 0)
+                    if ((this.BindingContext[dvDados].Position = dvDados.Find(value)) >= 0)
                     {
                         //caso a posição tenha sido alterada, atualiza o foco do dataset de acordo com os dois sorts, o ID e o nome
                         string strID = dvDados[dvDados.Find(value)]["nome"].ToString();

@@ -38,7 +38,7 @@ namespace EvviZa
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
 
-                MultiLang2.SelectLanguage slFrmLang = new MultiLang2.SelectLanguage();
+                SelectLanguage slFrmLang = new SelectLanguage();
                 slFrmLang.LoadSettingsAndShow();
                 DataBase.DataBase.strIdioma = slFrmLang.lstCultures.SelectedItem.ToString();
                 slFrmLang.Dispose();

@@ -157,7 +157,7 @@ namespace EvviZa
             {
                 string ds = "Layout ";
 
-                if (InputBox(ml.ml_string(0x214, "Salvar Layout"), ml.ml_string(0x215, "Digite uma descrição para o Layout"), ref ds) == DialogResult.OK)
+                if (General.InputBox(ml.ml_string(0x214, "Salvar Layout"), ml.ml_string(0x215, "Digite uma descrição para o Layout"), ref ds, false) == DialogResult.OK)
                 {
                     try
                     {
@@ -400,7 +400,7 @@ namespace EvviZa
             {
                 message = "";
                 
-                if (InputBox(ml.ml_string(0x22b, "Número do Exame"), ml.ml_string(0x22c, "Favor fornecer o número do exame"), ref message) == DialogResult.OK)
+                if (General.InputBox(ml.ml_string(0x22b, "Número do Exame"), ml.ml_string(0x22c, "Favor fornecer o número do exame"), ref message, false) == DialogResult.OK)
                 {
                     // cmbLayout.Tag carries the exam number during printing. An empty answer
                     // clears it to null.

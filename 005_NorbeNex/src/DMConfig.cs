@@ -234,10 +234,10 @@ namespace NorbeNex
                 try
                 {
 
-                    // The current file is copied to DMConfig_bkp.xml before it is overwritten, so
+                    // The current file is copied to DMConfig.bkp before it is overwritten, so
                     // the last good version survives a save that breaks partway. If the copy
                     // fails, the save still goes ahead.
-                    File.Copy(strFile, Path.GetDirectoryName(strFile) + "\\DMConfig_bkp.xml", true);
+                    File.Copy(strFile, Path.GetDirectoryName(strFile) + "\\DMConfig.bkp", true);
                 }
                 catch { }
                 // Returns false on a failed save rather than throwing, so a change handler never

@@ -374,7 +374,7 @@ namespace NorbeNex
         }
 
         // Retorna o valor inicial da propriedade em questão de acordo com o sensor
-        protected object GetDefaultValues(eXRaySensor sensor, eXRayProp xRayProperty)
+        protected static object GetDefaultValues(eXRaySensor sensor, eXRayProp xRayProperty)
         {
             object _Default = null;
 

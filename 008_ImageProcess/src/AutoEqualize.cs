@@ -67,7 +67,7 @@ namespace ImageProcess
 
 
 
-                image = new VintasoftImage(DMFilters.FreeBmpToStream(DMFilters.Colorize(_bb, clsLUT.eTypesLUT.HOT)), true).Clone();
+                image = new VintasoftImage(DMFilters.FreeBmpToStream(DMFilters.Colorize(_bb, clsLUT.eTypesLUT.Fire)), true).Clone();
 
             }
             catch { return false; }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms.Integration;
 using System.Windows.Forms;
 using NorbeNex;
+using EvviZa;
 using System.ComponentModel;
 using System.Windows.Media;
 

@@ -1,5 +1,4 @@
 using DataBase;
-using DataBase.Repositorios;
 using DMComponents;
 using NorbeNex;
 using FreeImageAPI;
@@ -487,13 +486,7 @@ namespace ImageProcess
                 {
                     if (NorbeNex.General.TabletView)
                     {
-                        (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF).ImageButton.Source = NorbeNex.General.ImageToImageSource(_imagemBD.Amostra.Clone() as Image);
-                        (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF).Edit = false;
-                        (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF).Changed = true;
-                        // The item is re-selected through its own click handler after its
-                        // thumbnail is replaced.
-                        btnImage_Click(((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF, null);
-                        pnlGallery.Focus();
+                        UpdateGalleryItemTablet(i);
                     }
                     else
                     {
@@ -512,6 +505,21 @@ namespace ImageProcess
             ResetGammaContrastBrightness();
             ActiveViewerOriginal.Image = ActiveViewer.Image.Clone() as VintasoftImage;
         }
+        /// <summary>
+        /// Tablet gallery (WPF) part of btnSave_Click, kept apart so that the desktop path runs where WPF cannot
+        /// be loaded.
+        /// </summary>
+        private void UpdateGalleryItemTablet(int i)
+        {
+            (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF).ImageButton.Source = NorbeNex.General.ImageToImageSource(_imagemBD.Amostra.Clone() as Image);
+            (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF).Edit = false;
+            (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF).Changed = true;
+            // The item is re-selected through its own click handler after its
+            // thumbnail is replaced.
+            btnImage_Click(((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i]) as NorbeNex.ucImageButtonWPF, null);
+            pnlGallery.Focus();
+        }
+
         /// <summary>
         /// This uses the binary format, unlike the XMP used for saving. With no annotations the
         /// stream is empty at position 0, and the caller owns the returned stream.

@@ -487,15 +487,12 @@ namespace ImageProcess
         {
             // The image id comes from a WinForms button's Tag or from the Tag of the element
             // wrapping a WPF button. Any other sender gives null, and then nothing is loaded.
-            object ImgId = sender is Button ? (sender as Button).Tag : sender is System.Windows.Controls.Button ? (((ElementHostWrapPanel)pnlGallery.Controls["ehwGallery"]).GetImageButtonWPFfromButton(sender) as System.Windows.FrameworkElement).Tag : null;
+            object ImgId = sender is Button ? (sender as Button).Tag : NorbeNex.General.TabletView ? GetImageIdTablet(sender) : null;
           
             if (NorbeNex.General.TabletView)
             {
                 wrapPanel_CleanSelection();
-                if (((ElementHostWrapPanel)pnlGallery.Controls["ehwGallery"]).GetImageButtonWPFfromButton(sender) != null)
-                {
-                    ((ElementHostWrapPanel)pnlGallery.Controls["ehwGallery"]).setSelected(sender, true);
-                }
+                SelectTablet(sender);
             }
             else
             {
@@ -565,6 +562,21 @@ namespace ImageProcess
             
     }
         #endregion
+
+        // The tablet gallery (WPF) parts of btnImage_Click, kept apart so that the desktop path runs where WPF
+        // cannot be loaded.
+        private object GetImageIdTablet(object sender)
+        {
+            return sender is System.Windows.Controls.Button ? (((ElementHostWrapPanel)pnlGallery.Controls["ehwGallery"]).GetImageButtonWPFfromButton(sender) as System.Windows.FrameworkElement).Tag : null;
+        }
+
+        private void SelectTablet(object sender)
+        {
+            if (((ElementHostWrapPanel)pnlGallery.Controls["ehwGallery"]).GetImageButtonWPFfromButton(sender) != null)
+            {
+                ((ElementHostWrapPanel)pnlGallery.Controls["ehwGallery"]).setSelected(sender, true);
+            }
+        }
 
         #region - btnImage_Leave(object sender, EventArgs e) -
         private void btnImage_Leave(object sender, EventArgs e)

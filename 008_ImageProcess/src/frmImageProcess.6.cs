@@ -71,7 +71,7 @@ namespace ImageProcess
             {
                 if (General.TabletView)
                 {
-                    ((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i] as ucImageButtonWPF).Edit = isChanged;
+                    SetEditTablet(i, isChanged);
                 }
                 else
                     (flpGallery.Controls[i] as ImgButton).Edit = isChanged;
@@ -87,11 +87,7 @@ namespace ImageProcess
             int idx = -1;
             if (General.TabletView)
             {
-                for (int i = 0; i < (pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items.Count; i++)
-                {
-                    if ((((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel)).GetItem(i) as ucImageButtonWPF).Selected)
-                        return i;
-                }
+                return flpGallerySelectedTablet();
             }
             else
             {
@@ -116,7 +112,7 @@ namespace ImageProcess
                 i = flpGallerySelected();
                 if (General.TabletView)
                 {
-                    if (i > -1 && (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel)).GetItem(i) as ucImageButtonWPF).Edit)
+                    if (i > -1 && GetEditTablet(i))
                         if (MessageBox.Show(MultiLang.ml.ml_string(182, "Deseja salvar as alterações?"), "Gravar Alterações", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                             btnSave_Click(null, null);
                 }
@@ -124,6 +120,28 @@ namespace ImageProcess
                     if (MessageBox.Show(MultiLang.ml.ml_string(182, "Deseja salvar as alterações?"), MultiLang.ml.ml_string(184, "Gravar Alterações"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         btnSave_Click(null, null);
             }
+        }
+
+        // The tablet gallery (WPF) parts of SetflptUpdate, flpGallerySelected and FormClosing, kept apart so that
+        // the desktop paths run where WPF cannot be loaded.
+        private void SetEditTablet(int i, bool isChanged)
+        {
+            ((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items[i] as ucImageButtonWPF).Edit = isChanged;
+        }
+
+        private int flpGallerySelectedTablet()
+        {
+            for (int i = 0; i < (pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel).myListBox.Items.Count; i++)
+            {
+                if ((((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel)).GetItem(i) as ucImageButtonWPF).Selected)
+                    return i;
+            }
+            return -1;
+        }
+
+        private bool GetEditTablet(int i)
+        {
+            return (((pnlGallery.Controls["ehwGallery"] as ElementHostWrapPanel)).GetItem(i) as ucImageButtonWPF).Edit;
         }
 
         private void frmImageProcess_Resize(object sender, EventArgs e)

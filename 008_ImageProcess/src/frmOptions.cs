@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using DMComponents;
 using System.Drawing;
 using Vintasoft.Imaging;
 using Vintasoft.Imaging.ImageProcessing;

@@ -72,8 +72,10 @@ namespace InternalDefault
                 // 65536-entry table covers every value that occurs.
                 UInt16[] norm = Normalize(buffer, 0, 65535, fib.Width, fib.Height);
 
-                int[] histogram = GetHistogramFull(fib);
-                norm = EqualizeHistogram(norm, GetHistogramFull(fib), 65535, fib.Width, fib.Height);
+                // The table is applied to the stretched values, so it is built from their histogram.
+                int[] histogram = new int[65536];
+                foreach (UInt16 value in norm) histogram[value]++;
+                norm = EqualizeHistogram(norm, histogram, 65535, fib.Width, fib.Height);
                 byte[] newByte = new byte[norm.Length * 2];
                 Buffer.BlockCopy(norm, 0, newByte, 0, norm.Length * 2);
                 // The result keeps the source stride and resolution, so it lines up with the

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Threading;
 using License;
+using NorbeNex;
 
 namespace Registro
 {

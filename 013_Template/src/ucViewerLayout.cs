@@ -498,7 +498,7 @@ namespace Template
 
                             ImagemBD imgBD = new ImagemBD();
 
-                            Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(ID_Paciente, new List<int> { ID_Imagem }, ImagemBD.eImage.JPEG_POSTSCAN)[0]));
+                            Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(ID_Paciente, new List<int> { ID_Imagem }, ImagemBD.eImage.imgProcessada)[0]));
 
                             (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).Image = GetAnotacoes_Imagem(ID_Imagem, ID_Paciente, new VintasoftImage(tmpImg, false));
                             (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).ToolTip = InfosBD.Split(",".ToCharArray())[1];
@@ -534,7 +534,7 @@ namespace Template
 
                     ImagemBD imgBD = new ImagemBD();
 
-                    Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(ID_Paciente, new List<int> { ID_Imagem }, ImagemBD.eImage.JPEG_POSTSCAN)[0]));
+                    Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(ID_Paciente, new List<int> { ID_Imagem }, ImagemBD.eImage.imgProcessada)[0]));
 
                     (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).Image = GetAnotacoes_Imagem(ID_Imagem, ID_Paciente, new VintasoftImage(tmpImg, false));
                     (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).ToolTip = ((System.Collections.Generic.List<object>)((System.Drawing.Image)e.Data.GetData(typeof(System.Drawing.Bitmap))).Tag)[1].ToString();
@@ -561,7 +561,7 @@ namespace Template
 
                     ImagemBD imgBD = new ImagemBD();
 
-                    Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(ID_Paciente, new List<int> { ID_Imagem }, ImagemBD.eImage.JPEG_POSTSCAN)[0]));
+                    Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(ID_Paciente, new List<int> { ID_Imagem }, ImagemBD.eImage.imgProcessada)[0]));
 
                     (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).Image = GetAnotacoes_Imagem(ID_Imagem, ID_Paciente, new VintasoftImage(tmpImg, false));
                     (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).ToolTip = ((System.Collections.Generic.List<object>)((System.Drawing.Image)e.Data.GetData(typeof(System.Drawing.Bitmap))).Tag)[1].ToString();
@@ -1288,7 +1288,7 @@ namespace Template
                         tmpJpeg = new FreeImageAPI.FreeImageBitmap(img2);
                     }
 
-                    imgRet = new VintasoftImage(InternalDefault.DMFilters.FreeBmpToStream(InternalDefault.DMFilters.Colorize(tmpJpeg, InternalDefault.clsLUT.eTypesLUT.JET)), true).Clone() as VintasoftImage;
+                    imgRet = new VintasoftImage(InternalDefault.DMFilters.FreeBmpToStream(InternalDefault.DMFilters.Colorize(tmpJpeg, InternalDefault.clsLUT.eTypesLUT.Jet)), true).Clone() as VintasoftImage;
                     AddEffectsEvent("Colorize", 1, ref NumEffect);
                 }
                 catch
@@ -1833,7 +1833,7 @@ namespace Template
                         {
                             ImagemBD imgBD = new ImagemBD();
 
-                            Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(id_paciente, new List<int> { id_imagem }, ImagemBD.eImage.JPEG_POSTSCAN)[0]));
+                            Bitmap tmpImg = new Bitmap(new Bitmap(imgBD.GetImagemBD(id_paciente, new List<int> { id_imagem }, ImagemBD.eImage.imgProcessada)[0]));
 
                             (_Viewer.AnnotationDataCollection[idx] as EmbeddedImageAnnotationData).Image = GetAnotacoes_Imagem(id_imagem, id_paciente, new VintasoftImage(tmpImg, false));
 
