@@ -60,8 +60,8 @@ namespace Admin
             bool isNew = dmConfig.isNew;
             // These bindings keep the buttons in step with the mode: server search shows only for
             // remote, folder browse only for local.
-            btnFindServer.DataBindings.Add("visible", rdbRemote, "checked");
-            btnFind.DataBindings.Add("visible", rdbLocal, "checked");
+            btnFindServer.DataBindings.Add("Visible", rdbRemote, "Checked");
+            btnFind.DataBindings.Add("Visible", rdbLocal, "Checked");
         }
         #endregion
 

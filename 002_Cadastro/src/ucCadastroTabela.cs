@@ -97,6 +97,11 @@ namespace Cadastro
             // nudPagamento only accepts 1 to 31. A stored day outside that range throws when it is
             // assigned.
             this.nudPagamento.Value = (decimal)Origem.Data_de_Pagamento;
+            // The new row gets the same values, because Save reads the row, not the fields.
+            DataRowView novo = dvTabela[this.BindingContext[dvTabela].Position];
+            novo["indice"] = Origem.Indice;
+            novo["valor"] = Origem.Valor;
+            novo["data_de_pagamento"] = Origem.Data_de_Pagamento;
             
             cmbOrigem.SelectedIndexChanged += new System.EventHandler(this.cmbOrigem_SelectedIndexChanged);
         }
@@ -187,7 +192,7 @@ namespace Cadastro
                 this.txtNome.DataBindings.Add(new Binding("Text", dvTabela, "nome"));
                 this.txtIndice.DataBindings.Add(new Binding("Text", dvTabela, "indice"));
                 this.txtValor.DataBindings.Add(new Binding("Text", dvTabela, "valor"));
-                this.nudPagamento.DataBindings.Add(new Binding("Value", dvTabela, "data_de_pagamento"));
+                this.nudPagamento.DataBindings.Add(new Binding("Value", dvTabela, "data_de_pagamento", true, DataSourceUpdateMode.OnValidation, 1));
             }
         }
         

@@ -308,7 +308,7 @@ namespace DataBase
             }
         }
         
-        public DataView GetDataView(string strSQL, bool bKeepConnected, List<FbParameter> fbParam)
+        public DataView GetDataView(string strSQL, bool bKeepConnected = false, List<FbParameter> fbParam = null)
         {
                 DataSet ds = new DataSet();
                 using (FbCommand fbCmd = new FbCommand())
@@ -355,7 +355,7 @@ namespace DataBase
         /// Abre uma conexao e executa um comando SQL
         /// </summary>
         /// <returns>Linhas afetadas, -1 sem acesso, -2 em caso de erro</returns>
-        public int ExecNonQuery(string strSQL, bool bKeepConnected, List<FbParameter> fbParam)
+        public int ExecNonQuery(string strSQL, bool bKeepConnected = false, List<FbParameter> fbParam = null)
         {
             // When access is blocked (-1), the database is never touched and -1 is returned.
             // Callers tell this apart from -2.
@@ -595,7 +595,7 @@ namespace DataBase
 
                         // COUNT always returns one row, so only the count value decides the
                         // result.
-                        if (dvData.Count < 0 || (int)dvData[0][0] == 0)
+                        if (dvData.Count < 0 || Convert.ToInt32(dvData[0][0]) == 0)
                             ret = false;
                         else
                         {
@@ -619,8 +619,8 @@ namespace DataBase
                                 + "FROM RDB$TRIGGERS "
                                 + "WHERE " + strIn + "; ", false, lstParam);
 
-                            if (dvData.Count < 0 || (int)dvData[0][0] == 0
-                                || ((dvData.Count >= 0) && ((int)dvData[0][0] < lstTrigger.Count)))
+                            if (dvData.Count < 0 || Convert.ToInt32(dvData[0][0]) == 0
+                                || ((dvData.Count >= 0) && (Convert.ToInt32(dvData[0][0]) < lstTrigger.Count)))
                                 ret = false;
                             else
                             {
@@ -644,8 +644,8 @@ namespace DataBase
                                     + "WHERE RDB$RELATION_NAME = @tabela"
                                     + " AND RDB$INDEX_NAME IN (" + strIn + ");", false, lstParam);
 
-                                if (dvData.Count < 0 || (int)dvData[0][0] == 0
-                                    || ((dvData.Count >= 0) && ((int)dvData[0][0] < lstIndex.Count)))
+                                if (dvData.Count < 0 || Convert.ToInt32(dvData[0][0]) == 0
+                                    || ((dvData.Count >= 0) && (Convert.ToInt32(dvData[0][0]) < lstIndex.Count)))
                                     ret = false;
                             }
                         }

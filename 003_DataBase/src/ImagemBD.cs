@@ -311,7 +311,7 @@ namespace DataBase
 
             if (DataView.Count > 0)
             {
-                return (int)DataView[0][0];
+                return Convert.ToInt32(DataView[0][0]);
             }
 
             return 0;
@@ -743,7 +743,9 @@ namespace DataBase
 
             var bitmapTemp = new Bitmap(width, height, image.PixelFormat);
 
-            bitmapTemp.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            // Mono's GDI+ reports 0 dpi for JPEGs and new bitmaps, and SetResolution refuses 0.
+            if (image.HorizontalResolution > 0)
+                bitmapTemp.SetResolution(image.HorizontalResolution, image.VerticalResolution);
 
             try
             {
@@ -752,7 +754,8 @@ namespace DataBase
             catch
             {
                 bitmapTemp = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                bitmapTemp.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+                if (image.HorizontalResolution > 0)
+                    bitmapTemp.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             }
 
             using (var graphic = Graphics.FromImage(bitmapTemp))

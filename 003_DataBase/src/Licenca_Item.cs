@@ -310,9 +310,8 @@ namespace DataBase
 
             DataView temp = base.GetDataView(strSQL, false, null);
 
-            // count(*) comes back as a single row; the cast to int depends on the provider's
-            // column type for it.
-            return (int)temp[0][0];
+            // count(*) comes back as a single row (BIGINT in Firebird 3).
+            return Convert.ToInt32(temp[0][0]);
         }
 
 

@@ -944,7 +944,7 @@ namespace DataBase
             using (DataView dv = GetDataView(sql, false, fbParam))
             {
                 if (dv.Count > 0 && dv[0]["total"] != DBNull.Value)
-                    return ((int)dv[0]["total"]) > 0;
+                    return Convert.ToInt32(dv[0]["total"]) > 0;
                 else
                     return false;
             }
@@ -970,7 +970,7 @@ namespace DataBase
             using (DataView dv = GetDataView(sql, false, fbParam))
             {
                 if (dv.Count > 0 && dv[0]["total"] != DBNull.Value)
-                    return ((int)dv[0]["total"]) > 0;
+                    return Convert.ToInt32(dv[0]["total"]) > 0;
                 else
                     return false;
             }
@@ -990,7 +990,7 @@ namespace DataBase
             using (DataView dv = GetDataView(sql, false, null))
             {
                 if (dv.Count > 0 && dv[0]["total"] != DBNull.Value)
-                    return ((int)dv[0]["total"]) > 0;
+                    return Convert.ToInt32(dv[0]["total"]) > 0;
                 else
                     return false;
             }
@@ -1253,7 +1253,7 @@ ORDER BY 1, B.RDB$FIELD_POSITION;";
             {
                 using (DataView dv = GetDataView("Select Count(*) from paciente", false, null))
                 {
-                    if ((int)dv[0][0] > 20)
+                    if (Convert.ToInt32(dv[0][0]) > 20)
                         return true;
                     else
                         return false;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using NorbeNex;
 using System.Windows;
 using System.Threading;
 using AForge.Video;

@@ -16,12 +16,8 @@ using Vintasoft.Imaging.Codecs.Image;
 using Vintasoft.Imaging.Annotation.Wpf.UI;
 
 
-using NorbeNex.Library;
 using NorbeNex;
-using NorbeNex.Image;
-using NorbeNex.Library.VintaSoft;
 using SplashScreen;
-using PatientAgent;
 
 using MultiLang;
 

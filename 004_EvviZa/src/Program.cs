@@ -295,7 +295,7 @@ namespace EvviZa
                 ProcessStartInfo startInfo = new ProcessStartInfo();
                 startInfo.CreateNoWindow = false;
                 startInfo.UseShellExecute = true;
-                startInfo.FileName = Application.StartupPath + "\\Registro.exe";
+                startInfo.FileName = Path.Combine(Application.StartupPath, "Registro.exe");
                 startInfo.WindowStyle = ProcessWindowStyle.Normal;
 
                 startInfo.Arguments = iDays.ToString();

@@ -1,6 +1,6 @@
 namespace EvviZa
 {
-    using clsGeneral;
+    using static NorbeNex.clsGeneral;
     using System;
     using System.ComponentModel;
     using System.Drawing;

@@ -176,11 +176,11 @@ namespace EvviZa
 			this.ImgPreview2.Location = new System.Drawing.Point(59, 11);
 			this.ImgPreview2.Anchor = System.Windows.Forms.AnchorStyles.None;
 			this.ImgPreview2.Size = new System.Drawing.Size(640, 480);
-			this.ImgPreview2.SizeMode = ImageSizeMode.AutoSize;
+			this.ImgPreview2.SizeMode = ImageSizeMode.BestFit;
 			this.ImgPreview2.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			ImgPreview2.DoubleClick += new EventHandler(ucPhoto_DoubleClick);
 			ImgPreview2.Dock = DockStyle.Fill;
-			ImgPreview2.AnnotationInteractionMode = Vintasoft.Imaging.Annotation.UI.AnnotationInteractionMode.AnnotationEditing;
+			ImgPreview2.AnnotationInteractionMode = Vintasoft.Imaging.Annotation.UI.AnnotationInteractionMode.Author;
 			ImgPreview2.DeleteKeyPressed += ImgPreview2_DeleteKeyPressed;
 		}
 

@@ -9,18 +9,15 @@ using System.Windows.Forms;
 using AForge.Controls;
 using AForge.Video;
 using AForge.Video.DirectShow;
-using Captura;
 using DataBase;
 using EvviZa;
 using NorbeNex;
-using DMLayout;
 using DMPrint;
 using EvoComm;
 using FitComm;
 using HamaComm;
 using ImageProcess;
 using MultiLang;
-using Patterns;
 using Template;
 using TwainDotNet;
 using TwainDotNet.WinForms;
@@ -341,7 +338,7 @@ namespace EvviZa
                     cacheStatus status = CheckCache(sender);
 
                     //      ../  Primeira vez
-                    if ((status) == cacheStatus.csFirstTime)
+                    if ((status) == cacheStatus.csContinue)
                     {
                         // Only the first run updates the cache and hides btnConnect.
                         LoadMode(sender, e, isCamera);
@@ -618,34 +615,34 @@ namespace EvviZa
             {
                 if ((((sender as ContextMenuStrip).SourceControl) as ucPhoto).isSelected == false)
                 {
-                    t.Enabled = false;
-                    q.Enabled = false;
-                    r.Enabled = false;
+                    mnuApaga.Enabled = false;
+                    mnuClassificar.Enabled = false;
+                    mnuLocalizacao.Enabled = false;
                 }
                 else
                 {
-                    t.Enabled = true;
-                    q.Enabled = true;
-                    r.Enabled = true;
+                    mnuApaga.Enabled = true;
+                    mnuClassificar.Enabled = true;
+                    mnuLocalizacao.Enabled = true;
                 }
 
                 if ((sender as ContextMenuStrip).SourceControl is ucVideo)
                 {
-                    q.Enabled = false;
-                    r.Enabled = false;
-                    t.Text = ml.ml_string(247, "Apagar Video");
+                    mnuClassificar.Enabled = false;
+                    mnuLocalizacao.Enabled = false;
+                    mnuApaga.Text = ml.ml_string(247, "Apagar Video");
                 }
                 else
-                    t.Text = ml.ml_string(30, "Apagar Imagem");
+                    mnuApaga.Text = ml.ml_string(30, "Apagar Imagem");
 
             }
 
             // This runs last, so an access_control of -1 overrides every earlier enabling.
             if (DataBase.DataBase.access_control == -1)
             {
-                q.Enabled = false;
-                r.Enabled = false;
-                t.Enabled = false;
+                mnuClassificar.Enabled = false;
+                mnuLocalizacao.Enabled = false;
+                mnuApaga.Enabled = false;
 
             }
 
@@ -654,9 +651,9 @@ namespace EvviZa
             // two.
             if (clsGeneral.App_NewVersion == NorbeNex.General.eVersion.LI_2_0)
             {
-                t.Enabled = false;
+                mnuApaga.Enabled = false;
 
-                foreach (ToolStripMenuItem iFerr in r.DropDownItems)
+                foreach (ToolStripMenuItem iFerr in mnuLocalizacao.DropDownItems)
                 {
                     foreach (ToolStripMenuItem iTool in iFerr.DropDownItems)
                     {
@@ -667,7 +664,7 @@ namespace EvviZa
                     }
                 }
 
-                foreach (ToolStripMenuItem iFerr in q.DropDownItems)
+                foreach (ToolStripMenuItem iFerr in mnuClassificar.DropDownItems)
                 {
                     foreach (ToolStripMenuItem iSubTool in iFerr.DropDownItems)
                     {
@@ -693,45 +690,45 @@ namespace EvviZa
             {
                 if ((((sender as ContextMenuStrip).SourceControl) as ucPhoto).isSelected == false)
                 {
-                    t.Enabled = false;
-                    q.Enabled = false;
-                    r.Enabled = false;
+                    mnuApaga.Enabled = false;
+                    mnuClassificar.Enabled = false;
+                    mnuLocalizacao.Enabled = false;
                 }
                 else
                 {
-                    t.Enabled = true;
-                    q.Enabled = true;
-                    r.Enabled = true;
+                    mnuApaga.Enabled = true;
+                    mnuClassificar.Enabled = true;
+                    mnuLocalizacao.Enabled = true;
 
                     // ../ Caso seja live
                     if (videoSourcePlayer.IsRunning || TwainRunning)
                     {
-                        t.Enabled = false;
-                        q.Enabled = false;
-                        r.Enabled = false;
+                        mnuApaga.Enabled = false;
+                        mnuClassificar.Enabled = false;
+                        mnuLocalizacao.Enabled = false;
                     }
                     else
                     {
-                        t.Enabled = true;
-                        q.Enabled = true;
-                        r.Enabled = true;
+                        mnuApaga.Enabled = true;
+                        mnuClassificar.Enabled = true;
+                        mnuLocalizacao.Enabled = true;
                     }
                 }
 
                 if ((sender as ContextMenuStrip).SourceControl is ucVideo)
                 {
-                    q.Enabled = false;
-                    r.Enabled = false;
-                    t.Text = ml.ml_string(247, "Apagar Video");
+                    mnuClassificar.Enabled = false;
+                    mnuLocalizacao.Enabled = false;
+                    mnuApaga.Text = ml.ml_string(247, "Apagar Video");
                 }
                 else
-                    t.Text = ml.ml_string(30, "Apagar Imagem");
+                    mnuApaga.Text = ml.ml_string(30, "Apagar Imagem");
 
                 if (clsGeneral.App_NewVersion == NorbeNex.General.eVersion.LI_2_0)
                 {
-                    t.Enabled = false;
+                    mnuApaga.Enabled = false;
 
-                    foreach (ToolStripMenuItem iFerr in r.DropDownItems)
+                    foreach (ToolStripMenuItem iFerr in mnuLocalizacao.DropDownItems)
                     {
                         foreach (ToolStripMenuItem iTool in iFerr.DropDownItems)
                         {
@@ -742,7 +739,7 @@ namespace EvviZa
                         }
                     }
 
-                    foreach (ToolStripMenuItem iFerr in q.DropDownItems)
+                    foreach (ToolStripMenuItem iFerr in mnuClassificar.DropDownItems)
                     {
                         foreach (ToolStripMenuItem iSubTool in iFerr.DropDownItems)
                         {
@@ -754,9 +751,9 @@ namespace EvviZa
 
             if (DataBase.DataBase.access_control == -1)
             {
-                q.Enabled = false;
-                r.Enabled = false;
-                t.Enabled = false;
+                mnuClassificar.Enabled = false;
+                mnuLocalizacao.Enabled = false;
+                mnuApaga.Enabled = false;
             }
         }
 

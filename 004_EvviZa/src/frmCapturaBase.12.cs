@@ -116,7 +116,7 @@ namespace EvviZa
         {
             btnImportImage.Texto = MultiLang.ml.ml_string(34,"Importar");
             btnImportImage.ToolTip = MultiLang.ml.ml_string(258,"Importar / Exportar");
-            ((((sender as ToolStripMenuItem).Owner as ContextMenuStrip).SourceControl as Captura.ucTitleButton).btnButton.PerformClick());
+            (((sender as ToolStripMenuItem).Owner as ContextMenuStrip).SourceControl as NorbeNex.ucTitleButton).btnButton.PerformClick();
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace EvviZa
         {
             btnImportImage.Texto = MultiLang.ml.ml_string(35,"Exportar");
             btnImportImage.ToolTip = MultiLang.ml.ml_string(258,"Importar / Exportar");
-            ((((sender as ToolStripMenuItem).Owner as ContextMenuStrip).SourceControl as Captura.ucTitleButton).btnButton.PerformClick());
+            (((sender as ToolStripMenuItem).Owner as ContextMenuStrip).SourceControl as NorbeNex.ucTitleButton).btnButton.PerformClick();
         }
         #region Xray
         private void btnCapturaRaioX_Click(object sender, EventArgs e)
@@ -569,7 +569,7 @@ namespace EvviZa
             if (Viewer != null)
             {
                 Viewer.Grid = false;
-                Viewer.Viewer.AnnotationInteractionMode = Vintasoft.Imaging.Annotation.UI.AnnotationInteractionMode.Selection;
+                Viewer.Viewer.AnnotationInteractionMode = Vintasoft.Imaging.Annotation.UI.AnnotationInteractionMode.Author;
 
                 Viewer.Viewer.AllowDrop = true;
 
@@ -849,6 +849,47 @@ namespace EvviZa
                 {
                 }
 
+            }
+        }
+
+        /// <summary>
+        /// Monta as imagens da lista no layout. Na captura automática cada imagem vai à célula do
+        /// seu Seq_Controle (o layout da sequência); fora dela o layout escolhido em cmbLayout é
+        /// carregado e as imagens ocupam as células na ordem da lista.
+        /// </summary>
+        private void LayoutMount(List<object> images, bool bAutomatico)
+        {
+            if (bAutomatico && (bsSequencia.Current as System.Data.DataRowView)["Layout_ID"] == DBNull.Value)
+                return;
+            int Layout_ID = bAutomatico ? (int)(bsSequencia.Current as System.Data.DataRowView)["Layout_ID"] : (int)cmbLayout.SelectedValue;
+            LoadLayout(Layout_ID);
+            using (System.Data.DataView dv = new Layout_Item().Selecionar_Layout(Layout_ID))
+            {
+                int cell = 0;
+                foreach (object image in images)
+                {
+                    ucPhoto item = image as ucPhoto;
+                    if (item == null || item is ucVideo || item.pcbImagem.Image == null)
+                        continue;
+                    int Layout_Item_ID = 0;
+                    if (bAutomatico)
+                    {
+                        int position = bsSeq_Controle.Find("id", item.imagemBD.Seq_Controle_ID);
+                        if (position >= 0)
+                        {
+                            bsSeq_Controle.Position = position;
+                            object value = (bsSeq_Controle.Current as System.Data.DataRowView)["Layout_Item_ID"];
+                            Layout_Item_ID = value != DBNull.Value ? (int)value : 0;
+                        }
+                    }
+                    else if (cell < dv.Count)
+                        Layout_Item_ID = (int)dv[cell++]["ID"];
+                    if (Layout_Item_ID <= 0)
+                        continue;
+                    item.pcbImagem.Image.Tag = item.imagemBD.ID_Imagem;
+                    Viewer.Nome_Paciente = tbcImages.SelectedTab.Text;
+                    Viewer.SetImage(item.pcbImagem.Image, Layout_Item_ID, item.imagemBD.ID_Imagem, item.imagemBD.ID_Paciente);
+                }
             }
         }
 

@@ -206,7 +206,7 @@ namespace EvviZa
                         }
 
                         Layout_Item item = null;
-                        Collection<AnnotationData> annotationDataCollection = Viewer.Viewer.AnnotationDataCollection;
+                        AnnotationDataCollection annotationDataCollection = Viewer.Viewer.AnnotationDataCollection;
 
                         // Each annotation's location and size becomes one Layout_Item row. A
                         // failed insert shows a message, but the loop goes on with the rest.
@@ -304,6 +304,59 @@ namespace EvviZa
                     Viewer.EditMode = false;
                     MessageBox.Show(ml.ml_string(0x21d, "Layout carregado com sucesso"));
                 }
+            }
+        }
+
+        /// <summary>
+        /// Grava o layout montado como template do paciente: um Template com a descrição digitada e
+        /// um Template_Item por célula com imagem (Layout_Item_ID, ID_Imagem e os comandos CMD= da célula).
+        /// </summary>
+        private void btnSaveTemplate_ButtonClicked(object sender, EventArgs e)
+        {
+            if (Viewer == null || cmbLayout.SelectedValue == null)
+            {
+                MessageBox.Show(ml.ml_string(589, "Template não pode ser salvo"));
+                return;
+            }
+            string ds = "Template ";
+            if (General.InputBox(ml.ml_string(590, "Salvar Template"), ml.ml_string(591, "Digite uma descrição para o Template"), ref ds, false) != DialogResult.OK)
+                return;
+            try
+            {
+                DateTime now = DateTime.Now;
+                DataBase.Template template = new DataBase.Template();
+                template.ID_Paciente = clsGeneral.id_paciente;
+                template.Data = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+                template.Layout_ID = (int)cmbLayout.SelectedValue;
+                template.Descricao = ds;
+                if (template.Inserir() < 0)
+                    throw new Exception(ml.ml_string(0x21a, "Erro ao inserir dados favor verificar."));
+
+                foreach (AnnotationData data in Viewer.Viewer.AnnotationDataCollection)
+                {
+                    MedicalPortable.DMAnnImageData cell = data as MedicalPortable.DMAnnImageData;
+                    if (cell == null || cell.ID_Imagem <= 0)
+                        continue;
+                    string param = "";
+                    if (cell.Image != null)
+                        foreach (string val in Viewer.GetComment(cell.Image).Split(';'))
+                            if (val.ToUpper().StartsWith("CMD="))
+                                param = val.Substring(4);
+                    Template_Item item = new Template_Item();
+                    item.Template_ID = template.ID;
+                    item.Layout_Item_ID = cell.Layout_Item_ID;
+                    item.ID_Imagem = cell.ID_Imagem;
+                    item.Param = param;
+                    if (item.Inserir() < 0)
+                        MessageBox.Show(ml.ml_string(0x21a, "Erro ao inserir dados favor verificar."));
+                }
+                Viewer.Tag = template.ID;
+                LoadTemplate(clsGeneral.id_paciente);
+                MessageBox.Show(ml.ml_string(592, "Template salvo com sucesso"));
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
             }
         }
 

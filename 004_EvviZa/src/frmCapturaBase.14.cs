@@ -5,6 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using NorbeNex;
 using FirebirdSql.Data.FirebirdClient;
 
 namespace EvviZa

@@ -8,15 +8,11 @@ using System.Windows.Forms;
 using AForge.Video;
 using AForge.Video.DirectShow;
 using System.Drawing.Printing;
-using Imaging;
 using FreeImageAPI;
 using NorbeNex;
 using System.Drawing.Imaging;
 using FreeImageAPI.Plugins;
-using PictureView;
 using TwainDotNet;
-using TwainDotNet.WinFormsUI;
-using TwainDotNet.Win32;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Media;
@@ -26,132 +22,6 @@ namespace EvviZa
 {
     public partial class frmCapturaBase : Form
     {
-        private SplitContainer splitContainer1;
-        private Panel pnlVideo;
-        private SplitContainer splitContainer2;
-        private Panel pnlLayout;
-        private GroupBox grbLayout;
-        /// <summary>
-        /// Checked is set before CheckedChanged is attached, so chbGrid_CheckedChanged does not run
-        /// for the initial checked state.
-        /// </summary>
-        private CheckBox chbGrid;
-        private Captura.ucTitleButton btnLayoutBack;
-        private Captura.ucTitleButton btnDesignRun;
-        private Captura.ucTitleButton btnDraw;
-        private Captura.ucTitleButton btnLayoutSave;
-        private Captura.ucTitleButton btnLayoutNew;
-        private Captura.ucTitleButton btnLayoutDelete;
-        private Captura.ucTitleButton btnLayoutLoad;
-        private Button btnImportLayout;
-        private ComboBox cmbLayout;
-        private Button btnSaveAll;
-        private Panel pnlTemplate;
-        private GroupBox groupBox2;
-        private Label label2;
-        private Captura.ucTitleButton btnDicomPrint;
-        private Captura.ucTitleButton btnWinPrint;
-        private Captura.ucTitleButton btnConfigDICOM;
-        private Captura.ucTitleButton btnConfigWindows;
-        private GroupBox groupBox3;
-        private Captura.ucTitleButton btnNewLayout;
-        private Captura.ucTitleButton btnPacientes;
-        private GroupBox grbTemplate;
-        private Captura.ucTitleButton btnSaveTemplate;
-        private Captura.ucTitleButton btnDeleteTemplate;
-        private ComboBox cmbSelLayout;
-        private Label lblTemplate;
-        private Captura.ucTitleButton btnTemplate_LoadLayout;
-        private Captura.ucTitleButton btnLoadTemplate;
-        private Label lblTemplateLayout;
-        private ComboBox cmbTemplate;
-        private Panel pnlVideoInfo;
-        private Label lblVideoInfo;
-        private PictureBox pcbFreeze;
-        private Panel pnlCaptura;
-        private GroupBox grbConfig;
-        private TabControl tbcConfigVideoCaptura;
-        private TabPage tbpConfVideo;
-        private Button button10;
-        private TabPage tbpConfCaptura;
-        private Button btnConfigCaptura;
-        private Captura.ucTitleButton btnTwainSelect;
-        private Captura.ucTitleButton btnConfigXRay;
-        /// <summary>
-        /// btnConfig and button10 both call btnConfig_Click.
-        /// </summary>
-        private Captura.ucTitleButton btnConfig;
-        private GroupBox grbAmbienteGeral;
-        private Label lblTipoConexao;
-        private Captura.ucTitleButton btnSDK;
-        private Captura.ucTitleButton btnTwainCapture;
-        private Captura.ucTitleButton btnCapture;
-        private Captura.ucTitleButton btnConnect;
-        private Captura.ucTitleButton btnLoadMode;
-        private Button button6;
-        private ComboBox cmbCamera;
-        private Panel pnlAmbiente;
-        private GroupBox grbTipoCaptura;
-        private RadioButton rdbVideo;
-        private RadioButton rdbImagem;
-        private GroupBox grbAmbiente;
-        private RadioButton rdbDiagnostico;
-        /// <summary>
-        /// rdbManual and rdbAutomatico share rdbManualAutomatico_CheckedChanged. Switching between
-        /// them raises CheckedChanged on both buttons, so the handler runs twice per switch: once
-        /// for the button being unchecked and once for the one being checked. rdbManual is set
-        /// Checked before the handler is attached, so the starting state raises no call.
-        /// </summary>
-        private RadioButton rdbAutomatico;
-        private RadioButton rdbManual;
-        private ComboBox cmbSequencia;
-        private ComboBox cmbArea;
-        private Button btnVideoForm;
-        /// <summary>
-        /// pcvView.Teeth gets a new 32-element array here, with each entry at its default value.
-        /// </summary>
-        private ucPictureView pcvView;
-        private TabControl tbcImages;
-        private TabPage tabPage1;
-        private FlowLayoutPanel flwPictures;
-        private ContextMenuStrip cmnuImageMenu;
-        private ToolStripMenuItem mnuClassificar;
-        private ToolStripSeparator toolStripSeparator1;
-        private ToolStripMenuItem mnuLocalizacao;
-        private ToolStripMenuItem informacaoToolStripMenuItem;
-        private ToolStripMenuItem mnuApaga;
-        private ToolStripSeparator toolStripMenuItem1;
-        private ToolStripMenuItem mnuSelectAll;
-        private ToolStripMenuItem mnuInvertSelect;
-        private ToolStripSeparator toolStripSeparator2;
-        private ToolStripMenuItem imprimirSeleçãoToolStripMenuItem;
-        private ToolTip toolTip1;
-        private ContextMenuStrip cmnuImportExport;
-        private ToolStripMenuItem mncbImport;
-        private ToolStripMenuItem mncbExport;
-        private Panel pnlBody;
-        private Panel pnlHeader;
-        private TextBox txtPaciente;
-        private Label lblPaciente;
-        private Panel pnlCommand;
-        private Captura.ucTitleButton btnLayoutTemplate;
-        private TextBox textBox1;
-        private Captura.ucTitleButton btnCapturaRaioX;
-        private Captura.ucTitleButton btnCapturaCamera;
-        private Label lblDtFim;
-        private Label lblDtIni;
-        private DateTimePicker dtpDtFim;
-        private DateTimePicker dtpDtIni;
-        private GroupBox grbGeral;
-        private Captura.ucTitleButton btnVisualizacao;
-        private Captura.ucTitleButton btnMultiView;
-        /// <summary>
-        /// The import/export menu cmnuImportExport is attached as this button's ContextMenuStrip,
-        /// so export opens from a right-click on it.
-        /// </summary>
-        private Captura.ucTitleButton btnImportImage;
-        private Captura.ucTitleButton btnImageEdit;
-
         /// <summary>
         /// Designer layout: every control is created first, then layout is suspended so the many
         /// property sets below don't each trigger a relayout, and it is resumed at the end.
@@ -168,33 +38,33 @@ namespace EvviZa
             this.pnlLayout = new System.Windows.Forms.Panel();
             this.grbLayout = new System.Windows.Forms.GroupBox();
             this.chbGrid = new System.Windows.Forms.CheckBox();
-            this.btnLayoutBack = new Captura.ucTitleButton();
-            this.btnDesignRun = new Captura.ucTitleButton();
-            this.btnDraw = new Captura.ucTitleButton();
-            this.btnLayoutSave = new Captura.ucTitleButton();
-            this.btnLayoutNew = new Captura.ucTitleButton();
-            this.btnLayoutDelete = new Captura.ucTitleButton();
-            this.btnLayoutLoad = new Captura.ucTitleButton();
+            this.btnLayoutBack = new NorbeNex.ucTitleButton();
+            this.btnDesignRun = new NorbeNex.ucTitleButton();
+            this.btnDraw = new NorbeNex.ucTitleButton();
+            this.btnLayoutSave = new NorbeNex.ucTitleButton();
+            this.btnLayoutNew = new NorbeNex.ucTitleButton();
+            this.btnLayoutDelete = new NorbeNex.ucTitleButton();
+            this.btnLayoutLoad = new NorbeNex.ucTitleButton();
             this.btnImportLayout = new System.Windows.Forms.Button();
             this.cmbLayout = new System.Windows.Forms.ComboBox();
             this.btnSaveAll = new System.Windows.Forms.Button();
             this.pnlTemplate = new System.Windows.Forms.Panel();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.btnDicomPrint = new Captura.ucTitleButton();
-            this.btnWinPrint = new Captura.ucTitleButton();
-            this.btnConfigDICOM = new Captura.ucTitleButton();
-            this.btnConfigWindows = new Captura.ucTitleButton();
+            this.btnDicomPrint = new NorbeNex.ucTitleButton();
+            this.btnWinPrint = new NorbeNex.ucTitleButton();
+            this.btnConfigDICOM = new NorbeNex.ucTitleButton();
+            this.btnConfigWindows = new NorbeNex.ucTitleButton();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
-            this.btnNewLayout = new Captura.ucTitleButton();
-            this.btnPacientes = new Captura.ucTitleButton();
+            this.btnNewLayout = new NorbeNex.ucTitleButton();
+            this.btnPacientes = new NorbeNex.ucTitleButton();
             this.grbTemplate = new System.Windows.Forms.GroupBox();
-            this.btnSaveTemplate = new Captura.ucTitleButton();
-            this.btnDeleteTemplate = new Captura.ucTitleButton();
+            this.btnSaveTemplate = new NorbeNex.ucTitleButton();
+            this.btnDeleteTemplate = new NorbeNex.ucTitleButton();
             this.cmbSelLayout = new System.Windows.Forms.ComboBox();
             this.lblTemplate = new System.Windows.Forms.Label();
-            this.btnTemplate_LoadLayout = new Captura.ucTitleButton();
-            this.btnLoadTemplate = new Captura.ucTitleButton();
+            this.btnTemplate_LoadLayout = new NorbeNex.ucTitleButton();
+            this.btnLoadTemplate = new NorbeNex.ucTitleButton();
             this.lblTemplateLayout = new System.Windows.Forms.Label();
             this.cmbTemplate = new System.Windows.Forms.ComboBox();
             this.pnlVideoInfo = new System.Windows.Forms.Panel();
@@ -207,16 +77,16 @@ namespace EvviZa
             this.button10 = new System.Windows.Forms.Button();
             this.tbpConfCaptura = new System.Windows.Forms.TabPage();
             this.btnConfigCaptura = new System.Windows.Forms.Button();
-            this.btnTwainSelect = new Captura.ucTitleButton();
-            this.btnConfigXRay = new Captura.ucTitleButton();
-            this.btnConfig = new Captura.ucTitleButton();
+            this.btnTwainSelect = new NorbeNex.ucTitleButton();
+            this.btnConfigXRay = new NorbeNex.ucTitleButton();
+            this.btnConfig = new NorbeNex.ucTitleButton();
             this.grbAmbienteGeral = new System.Windows.Forms.GroupBox();
             this.lblTipoConexao = new System.Windows.Forms.Label();
-            this.btnSDK = new Captura.ucTitleButton();
-            this.btnTwainCapture = new Captura.ucTitleButton();
-            this.btnCapture = new Captura.ucTitleButton();
-            this.btnConnect = new Captura.ucTitleButton();
-            this.btnLoadMode = new Captura.ucTitleButton();
+            this.btnSDK = new NorbeNex.ucTitleButton();
+            this.btnTwainCapture = new NorbeNex.ucTitleButton();
+            this.btnCapture = new NorbeNex.ucTitleButton();
+            this.btnConnect = new NorbeNex.ucTitleButton();
+            this.btnLoadMode = new NorbeNex.ucTitleButton();
             this.button6 = new System.Windows.Forms.Button();
             this.cmbCamera = new System.Windows.Forms.ComboBox();
             this.pnlAmbiente = new System.Windows.Forms.Panel();
@@ -254,19 +124,19 @@ namespace EvviZa
             this.txtPaciente = new System.Windows.Forms.TextBox();
             this.lblPaciente = new System.Windows.Forms.Label();
             this.pnlCommand = new System.Windows.Forms.Panel();
-            this.btnLayoutTemplate = new Captura.ucTitleButton();
+            this.btnLayoutTemplate = new NorbeNex.ucTitleButton();
             this.textBox1 = new System.Windows.Forms.TextBox();
-            this.btnCapturaRaioX = new Captura.ucTitleButton();
-            this.btnCapturaCamera = new Captura.ucTitleButton();
+            this.btnCapturaRaioX = new NorbeNex.ucTitleButton();
+            this.btnCapturaCamera = new NorbeNex.ucTitleButton();
             this.lblDtFim = new System.Windows.Forms.Label();
             this.lblDtIni = new System.Windows.Forms.Label();
             this.dtpDtFim = new System.Windows.Forms.DateTimePicker();
             this.dtpDtIni = new System.Windows.Forms.DateTimePicker();
             this.grbGeral = new System.Windows.Forms.GroupBox();
-            this.btnVisualizacao = new Captura.ucTitleButton();
-            this.btnMultiView = new Captura.ucTitleButton();
-            this.btnImportImage = new Captura.ucTitleButton();
-            this.btnImageEdit = new Captura.ucTitleButton();
+            this.btnVisualizacao = new NorbeNex.ucTitleButton();
+            this.btnMultiView = new NorbeNex.ucTitleButton();
+            this.btnImportImage = new NorbeNex.ucTitleButton();
+            this.btnImageEdit = new NorbeNex.ucTitleButton();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();

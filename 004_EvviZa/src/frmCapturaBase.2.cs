@@ -4,14 +4,7 @@ using AForge.Video.FFMPEG;
 using DataBase;
 using NorbeNex;
 using DMPrint;
-using Evo;
-using Fit;
 using FreeImageAPI;
-using Hama;
-using Image_Process;
-using MultiLangHmf;
-using MultiTwain;
-using Standard_Templates;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -117,7 +110,7 @@ namespace EvviZa
             LimpaSelecaoMenuLocalizacao();
             if (seq_controle_id > 0)
             {
-                foreach (ToolStripMenuItem itemRootLocalizacao in r.DropDownItems)
+                foreach (ToolStripMenuItem itemRootLocalizacao in mnuLocalizacao.DropDownItems)
                 {
                     foreach (ToolStripMenuItem itemSeqControle in itemRootLocalizacao.DropDownItems)
                     {
@@ -136,7 +129,7 @@ namespace EvviZa
                                 itemLocalizacao.Checked = true;
                                 itemSeqControle.Checked = true;
                                 itemRootLocalizacao.Checked = true;
-                                (r.DropDownItems[r.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
+                                (mnuLocalizacao.DropDownItems[mnuLocalizacao.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
                                 break;
                             }
                         }
@@ -151,7 +144,7 @@ namespace EvviZa
         /// </summary>
         private void LimpaSelecaoMenuLocalizacao()
         {
-            foreach (ToolStripMenuItem itemRootLocalizacao in r.DropDownItems)
+            foreach (ToolStripMenuItem itemRootLocalizacao in mnuLocalizacao.DropDownItems)
             {
                 itemRootLocalizacao.Checked = false;
                 foreach (ToolStripMenuItem itemSeqControle in itemRootLocalizacao.DropDownItems)
@@ -163,7 +156,7 @@ namespace EvviZa
                     }
                 }
             }
-            ((r.DropDownItems[r.DropDownItems.Count - 1] as ToolStripMenuItem).Checked) = true;
+            ((mnuLocalizacao.DropDownItems[mnuLocalizacao.DropDownItems.Count - 1] as ToolStripMenuItem).Checked) = true;
         }
 
         /// <summary>
@@ -404,7 +397,7 @@ namespace EvviZa
 
                         // The preview is cleared before each add, so only the last image returned
                         // stays in ImgPreview2.
-                        foreach (System.Drawing.Image image in imgBd.GetImagemBD(ucP.imagemBD.ID_Paciente,new List<int> { ucP.imagemBD.ID_Imagem}, ImagemBD.eImage.DatabaseAmostra))
+                        foreach (System.Drawing.Image image in imgBd.GetImagemBD(ucP.imagemBD.ID_Paciente,new List<int> { ucP.imagemBD.ID_Imagem}, ImagemBD.eImage.imgAmostra))
                         {
                              ImgPreview2.Images.ClearAndDisposeItems();
                              ImgPreview2.Images.Add(new Vintasoft.Imaging.VintasoftImage(image, false));
@@ -542,7 +535,7 @@ namespace EvviZa
             LimpaSelecaoMenuCategoria();
             if (id_servico > 0)
             {
-                foreach (ToolStripMenuItem itemRootCategoria in q.DropDownItems)
+                foreach (ToolStripMenuItem itemRootCategoria in mnuClassificar.DropDownItems)
                 {
                     foreach (ToolStripMenuItem itemCategoria in itemRootCategoria.DropDownItems)
                     {
@@ -550,7 +543,7 @@ namespace EvviZa
                         {
                             itemCategoria.Checked = true;
                             itemRootCategoria.Checked = true;
-                            (q.DropDownItems[q.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
+                            (mnuClassificar.DropDownItems[mnuClassificar.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
                             break;
                         }
                     }
@@ -560,7 +553,7 @@ namespace EvviZa
 
         private void LimpaSelecaoMenuCategoria()
         {
-            foreach (ToolStripMenuItem itemRootCategoria in q.DropDownItems)
+            foreach (ToolStripMenuItem itemRootCategoria in mnuClassificar.DropDownItems)
             {
                 itemRootCategoria.Checked = false;
                 foreach (ToolStripMenuItem itemCategoria in itemRootCategoria.DropDownItems)
@@ -568,7 +561,7 @@ namespace EvviZa
                     itemCategoria.Checked = false;
                 }
             }
-            ((q.DropDownItems[q.DropDownItems.Count - 1] as ToolStripMenuItem).Checked) = true;
+            ((mnuClassificar.DropDownItems[mnuClassificar.DropDownItems.Count - 1] as ToolStripMenuItem).Checked) = true;
         }
 
         /// <summary>

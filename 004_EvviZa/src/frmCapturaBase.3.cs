@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using NorbeNex;
 using AForge.Video.DirectShow;
 using TwainDotNet;
 using Vintasoft.Imaging;
@@ -22,10 +23,8 @@ using EvviZa.Properties;
 using System.IO.Ports;
 using System.Xml.Linq;
 using DataBase;
-using Monitoring;
 using PrintPreview = Vintasoft.Imaging.UI.VisualTools.PrintPreview;
 using System.Windows.Threading;
-using CommandMouse=Monitoring.CommandMouse;
 using FitComm;
 
 namespace EvviZa

@@ -148,16 +148,16 @@ namespace EvviZa
 
             //Monta as principais categorias de classificação
 
-            q.DropDownItems.Clear();
+            mnuClassificar.DropDownItems.Clear();
 
             foreach (DataRowView row in _especialidade)
             {
-                q.DropDownItems.Add(row["Especialidade"].ToString());
+                mnuClassificar.DropDownItems.Add(row["Especialidade"].ToString());
                 // The filter narrows _servico to the services of this speciality. Reassigning it
                 // on each pass replaces the previous filter.
                 _servico.RowFilter = "id_Especialidade = " + row["ID_Especialidade"].ToString();
 
-                ToolStripDropDownItem speciality = q.DropDownItems[q.DropDownItems.Count - 1] as ToolStripDropDownItem;
+                ToolStripDropDownItem speciality = mnuClassificar.DropDownItems[mnuClassificar.DropDownItems.Count - 1] as ToolStripDropDownItem;
 
                 foreach (DataRowView serv in _servico)
                 {
@@ -175,9 +175,9 @@ namespace EvviZa
             
             // The last item stands for "no service". It starts checked, and the click handler
             // recognises it by comparing its localized text.
-            q.DropDownItems.Add(MultiLang.ml.ml_string(213, "Não Classificada"));
-            ((ToolStripMenuItem)q.DropDownItems[q.DropDownItems.Count - 1]).Checked = true;
-            q.DropDownItems[q.DropDownItems.Count - 1].Click += new EventHandler(frmCaptura_DropDownItemClicked);
+            mnuClassificar.DropDownItems.Add(MultiLang.ml.ml_string(213, "Não Classificada"));
+            ((ToolStripMenuItem)mnuClassificar.DropDownItems[mnuClassificar.DropDownItems.Count - 1]).Checked = true;
+            mnuClassificar.DropDownItems[mnuClassificar.DropDownItems.Count - 1].Click += new EventHandler(frmCaptura_DropDownItemClicked);
 
             cmbArea.DataSource = bsMasterArea;
             cmbSequencia.DataSource = bsSequencia;
@@ -194,14 +194,14 @@ namespace EvviZa
             cmbArea.DataSource = null;
             cmbSequencia.DataSource = null;
 
-            r.DropDownItems.Clear();
+            mnuLocalizacao.DropDownItems.Clear();
 
             bsMasterArea.MoveFirst();
 
             for (int i = 0; i < bsMasterArea.Count; i++)
             {
-                r.DropDownItems.Add((bsMasterArea.Current as DataRowView)["Descricao"].ToString());
-                ToolStripDropDownItem toolStripAreaItem = r.DropDownItems[r.DropDownItems.Count - 1] as ToolStripDropDownItem;
+                mnuLocalizacao.DropDownItems.Add((bsMasterArea.Current as DataRowView)["Descricao"].ToString());
+                ToolStripDropDownItem toolStripAreaItem = mnuLocalizacao.DropDownItems[mnuLocalizacao.DropDownItems.Count - 1] as ToolStripDropDownItem;
 
                 bsSequencia.MoveFirst();
 
@@ -241,9 +241,9 @@ namespace EvviZa
             
             // The last item means "no location", and the click handler recognises it by its
             // localized text.
-            r.DropDownItems.Add(MultiLang.ml.ml_string(214, "Não Localizada"));
-            ((ToolStripMenuItem)r.DropDownItems[r.DropDownItems.Count - 1]).Checked = true;
-            r.DropDownItems[r.DropDownItems.Count - 1].Click += new EventHandler(frmCaptura_mnItemLocalizacaoClicked);
+            mnuLocalizacao.DropDownItems.Add(MultiLang.ml.ml_string(214, "Não Localizada"));
+            ((ToolStripMenuItem)mnuLocalizacao.DropDownItems[mnuLocalizacao.DropDownItems.Count - 1]).Checked = true;
+            mnuLocalizacao.DropDownItems[mnuLocalizacao.DropDownItems.Count - 1].Click += new EventHandler(frmCaptura_mnItemLocalizacaoClicked);
 
             bsMasterArea.MoveFirst();
 
@@ -313,7 +313,7 @@ namespace EvviZa
                         (flwPictures.Controls["foto" + iFoto] as ucPhoto).lblTitle.Text = SelecionaMenuLocalizacao((Int32)(sender as ToolStripDropDownItem).Tag, false) + "\r\n" +
                             (flwPictures.Controls["foto" + iFoto] as ucPhoto).imagemBD.Data.ToString(MultiLang.ml.ml_string(177, "dd/MM/yyyy"));                    
 
-                    (r.DropDownItems[r.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
+                    (mnuLocalizacao.DropDownItems[mnuLocalizacao.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
                 }
 
                 // The menu checks are rebuilt from the location saved on the photo, so they follow
@@ -350,7 +350,7 @@ namespace EvviZa
                     (flwPictures.Controls["foto" + iFoto] as ucPhoto).imagemBD.AtualizarServico((Int32)(sender as ToolStripDropDownItem).Tag);
                 }                
 
-                (q.DropDownItems[q.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
+                (mnuClassificar.DropDownItems[mnuClassificar.DropDownItems.Count - 1] as ToolStripMenuItem).Checked = false;
             }
 
             // The category checks are rebuilt from the service stored on the photo.
@@ -498,10 +498,10 @@ namespace EvviZa
             viewer.Size = new Size(640, 480);
             viewer.SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.ActualSize;
             viewer.BorderStyle = BorderStyle.None;
-            viewer.AnnotationInteractionMode = AnnotationInteractionMode.Select;
+            viewer.AnnotationInteractionMode = AnnotationInteractionMode.Author;
                                     
                    
-            foreach (System.Drawing.Image _imagem in imgBD.GetImagemBD(imagemBD.ID_Paciente, new List<int> { imagemBD.ID_Imagem },  ImagemBD.eImage.Original ))
+            foreach (System.Drawing.Image _imagem in imgBD.GetImagemBD(imagemBD.ID_Paciente, new List<int> { imagemBD.ID_Imagem },  ImagemBD.eImage.imgOriginal ))
             {               
                 viewer.Images.ClearAndDisposeItems();
                 viewer.Images.Add(new Vintasoft.Imaging.VintasoftImage(_imagem, true));
@@ -599,7 +599,7 @@ namespace EvviZa
             
             // The Bitmap copy is the one the using block disposes. The image from GetImagemBD is
             // not disposed here.
-            using (Bitmap bBTmp = new Bitmap(new Bitmap(imgBD.GetImagemBD(imagemBD.ID_Paciente, new List<int> { imagemBD.ID_Imagem }, ImagemBD.eImage.Original)[0])))
+            using (Bitmap bBTmp = new Bitmap(new Bitmap(imgBD.GetImagemBD(imagemBD.ID_Paciente, new List<int> { imagemBD.ID_Imagem }, ImagemBD.eImage.imgOriginal)[0])))
             {                                                
                 new Anotacao();
                 int iFileCount = 0;

@@ -5,13 +5,10 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using EvviZa.Captura;
 using NorbeNex;
 using DataBase;
-using EvviZa.Templates;
 using AForge.Video.DirectShow;
 using AForge.Video;
-using ImageAnnotation;
 using Vintasoft.Imaging.Annotation.UI;
 using Vintasoft.Imaging.Annotation;
 using Vintasoft.Imaging;
@@ -220,7 +217,7 @@ namespace EvviZa
         {
             // The button caption holds the state. The localized "Iniciar" text means start, and
             // any other caption means cancel.
-            if ((sender as Captura.ucTitleButton).Texto == MultiLang.ml.ml_string(163, "Iniciar"))
+            if ((sender as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(163, "Iniciar"))
             {
                 ImgPreview2.Visible = false;
                 try
@@ -241,9 +238,9 @@ namespace EvviZa
                     throw new Exception(MultiLang.ml.ml_string(230, "Erro ao abrir SDK"));
                 }
 
-                (sender as Captura.ucTitleButton).Texto = MultiLang.ml.ml_string(7, "Cancelar");
+                (sender as NorbeNex.ucTitleButton).Texto = MultiLang.ml.ml_string(7, "Cancelar");
                 System.Resources.ResourceManager rm = new System.Resources.ResourceManager("EvviZa.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly());
-                (sender as Captura.ucTitleButton).ButtonImage = ((Bitmap)(rm.GetObject("cancelar1")));
+                (sender as NorbeNex.ucTitleButton).ButtonImage = ((Bitmap)(rm.GetObject("cancelar1")));
                 // Removing the handler before adding it keeps repeated starts from painting the
                 // markers twice.
                 pcvView.pcbView.Paint -= pictureBox1_Paint2;
@@ -299,9 +296,9 @@ namespace EvviZa
             }
             else
             {
-                (sender as Captura.ucTitleButton).Texto = MultiLang.ml.ml_string(163, "Iniciar");
+                (sender as NorbeNex.ucTitleButton).Texto = MultiLang.ml.ml_string(163, "Iniciar");
                 System.Resources.ResourceManager rm = new System.Resources.ResourceManager("EvviZa.Properties.Resources", System.Reflection.Assembly.GetExecutingAssembly());
-                (sender as Captura.ucTitleButton).ButtonImage = ((Bitmap)(rm.GetObject("conectar_iniciar")));
+                (sender as NorbeNex.ucTitleButton).ButtonImage = ((Bitmap)(rm.GetObject("conectar_iniciar")));
 
                 FinishAutomatic(sender, null);
             }
@@ -559,7 +556,7 @@ namespace EvviZa
             if (iID_Paciente > 0)
             {
                 FlowLayoutPanel flw = new FlowLayoutPanel();
-                Captura.ElementHostWrapPanel flwMyListBox = new ElementHostWrapPanel(); ;
+                EvviZa.ElementHostWrapPanel flwMyListBox = new ElementHostWrapPanel(); ;
 
                 try
                 {

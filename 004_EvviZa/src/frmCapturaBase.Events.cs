@@ -136,12 +136,12 @@ namespace EvviZa
 								imgPreview.Size = new Size(640, 480);
 								imgPreview.SizeMode = ImageSizeMode.Zoom;
 								imgPreview.BorderStyle = BorderStyle.None;
-								imgPreview.AnnotationInteractionMode = Vintasoft.Imaging.Annotation.UI.AnnotationInteractionMode.SelectAndDesign;
+								imgPreview.AnnotationInteractionMode = Vintasoft.Imaging.Annotation.UI.AnnotationInteractionMode.Author;
 								
 								//Imagem
 								ImagemBD imgBD = new ImagemBD();
 								using (Image img = new Bitmap(new Bitmap(imgBD.GetImagemBD(
-									ucP.imagemBD.ID_Paciente, new List<int>() { ucP.imagemBD.ID_Imagem}, ImagemBD.eImage.Image)[0])))
+									ucP.imagemBD.ID_Paciente, new List<int>() { ucP.imagemBD.ID_Imagem}, ImagemBD.eImage.imgProcessada)[0])))
 								{
 									imgPreview.Images.ClearAndDisposeItems();
 									imgPreview.Images.Add(new VintasoftImage(img, true));
@@ -447,10 +447,10 @@ namespace EvviZa
 		{
 			// The calibration prompt only runs from the title-button wrapper, with no TWAIN source
 			// chosen, and only while the caption is still Start or Connect.
-			if (((sender as Button).Parent is Captura.ucTitleButton)
+			if (((sender as Button).Parent is NorbeNex.ucTitleButton)
 				&& btnTwainSelect.Tag == null && Properties.Settings.Default.StartTwain == false) 
 			{
-				if (((sender as Button).Parent as Captura.ucTitleButton).Texto == MultiLang.ml.ml_string(163, "Iniciar") || ((sender as Button).Parent as Captura.ucTitleButton).Texto == MultiLang.ml.ml_string(162, "Conectar")) 
+				if (((sender as Button).Parent as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(163, "Iniciar") || ((sender as Button).Parent as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(162, "Conectar")) 
 				{
 					// XDR and XDR_Classic are tested together through the XDR_AND_CLASSIC bit
 					// mask.

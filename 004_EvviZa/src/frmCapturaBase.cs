@@ -26,7 +26,7 @@ namespace EvviZa
         private AForge.Controls.Joystick joy = new AForge.Controls.Joystick();
         private AForge.Controls.Joystick.Status joyStatus;
         Form frmTmp;
-        protected PictureView pcvImagem = new PictureView();
+        protected ucPictureView pcvImagem = new ucPictureView();
         protected object[] flwControls;
         protected DataSet dsDados = new DataSet("CapturaBD");
         protected DataSet dsDadosCache = new DataSet("DataCache");
@@ -79,14 +79,17 @@ namespace EvviZa
         protected double dRatio;
         protected double fatorX = 1d;
         protected double fatorY = 1d;
+        // Recorte automático, rotação e edição do paciente, que access_control -1 desabilita
+        // (frmCapturaBase.9.cs): esta tela não os mostra.
+        private Button btnRecorteAutomatico = new Button(), btnRotate = new Button(), btnPacienteEditar = new Button();
         #endregion
         private IContainer components;
         private ContextMenuStrip cmnuImageMenu;
-        protected ToolStripMenuItem mnuImageOption1;
+        protected ToolStripMenuItem mnuClassificar;
         private ToolStripSeparator toolStripSeparator1;
-        protected ToolStripMenuItem mnuImageOption2;
+        protected ToolStripMenuItem mnuLocalizacao;
         private ToolStripMenuItem informacaoToolStripMenuItem;
-        protected ToolStripMenuItem mnuImageOption3;
+        protected ToolStripMenuItem mnuApaga;
         private ToolStripSeparator toolStripMenuItem1;
         private ToolStripMenuItem mnuSelectAll;
         private ToolStripMenuItem mnuInvertSelect;
@@ -110,16 +113,19 @@ namespace EvviZa
         protected Button button10;
         private TabPage tbpConfCaptura;
         protected Button btnConfigCaptura;
-        protected Captura.ucTitleButton btnTwainSelect;
-        protected Captura.ucTitleButton btnConfigXRay;
-        protected Captura.ucTitleButton btnConfig;
+        protected NorbeNex.ucTitleButton btnTwainSelect;
+        protected NorbeNex.ucTitleButton btnConfigXRay;
+        /// <summary>
+        /// btnConfig and button10 both call btnConfig_Click.
+        /// </summary>
+        protected NorbeNex.ucTitleButton btnConfig;
         protected GroupBox grbAmbienteGeral;
         private Label lblTipoConexao;
-        protected Captura.ucTitleButton btnSDK;
-        protected Captura.ucTitleButton btnTwainCapture;
-        protected Captura.ucTitleButton btnCapture;
-        protected Captura.ucTitleButton btnConnect;
-        protected Captura.ucTitleButton btnLoadMode;
+        protected NorbeNex.ucTitleButton btnSDK;
+        protected NorbeNex.ucTitleButton btnTwainCapture;
+        protected NorbeNex.ucTitleButton btnCapture;
+        protected NorbeNex.ucTitleButton btnConnect;
+        protected NorbeNex.ucTitleButton btnLoadMode;
         protected Button button6;
         protected ComboBox cmbCamera;
         protected Panel pnlAmbiente;
@@ -128,11 +134,20 @@ namespace EvviZa
         protected RadioButton rdbImagem;
         protected GroupBox grbAmbiente;
         protected RadioButton rdbDiagnostico;
+        /// <summary>
+        /// rdbManual and rdbAutomatico share rdbManualAutomatico_CheckedChanged. Switching between
+        /// them raises CheckedChanged on both buttons, so the handler runs twice per switch: once
+        /// for the button being unchecked and once for the one being checked. rdbManual is set
+        /// Checked before the handler is attached, so the starting state raises no call.
+        /// </summary>
         protected RadioButton rdbAutomatico;
         protected RadioButton rdbManual;
         protected ComboBox cmbSequencia;
         protected ComboBox cmbArea;
         protected Button btnVideoForm;
+        /// <summary>
+        /// pcvView.Teeth gets a new 32-element array here, with each entry at its default value.
+        /// </summary>
         protected ucPictureView pcvView;
         protected TabControl tbcImages;
         private TabPage tabPage1;
@@ -142,49 +157,57 @@ namespace EvviZa
         private Label lblPaciente;
         private Panel pnlCommand;
         private TextBox textBox1;
-        protected Captura.ucTitleButton btnCapturaRaioX;
-        protected Captura.ucTitleButton btnCapturaCamera;
+        protected NorbeNex.ucTitleButton btnCapturaRaioX;
+        protected NorbeNex.ucTitleButton btnCapturaCamera;
         protected internal Label lblDtFim;
         protected internal Label lblDtIni;
         protected DateTimePicker dtpDtFim;
         protected internal DateTimePicker dtpDtIni;
         private GroupBox grbGeral;
-        protected Captura.ucTitleButton btnVisualizacao;
-        protected Captura.ucTitleButton btnMultiView;
-        protected Captura.ucTitleButton btnImportImage;
-        protected Captura.ucTitleButton btnImageEdit;
+        protected NorbeNex.ucTitleButton btnVisualizacao;
+        protected NorbeNex.ucTitleButton btnMultiView;
+        /// <summary>
+        /// The import/export menu cmnuImportExport is attached as this button's ContextMenuStrip,
+        /// so export opens from a right-click on it.
+        /// </summary>
+        protected NorbeNex.ucTitleButton btnImportImage;
+        protected NorbeNex.ucTitleButton btnImageEdit;
         protected Panel pnlTemplate;
         protected GroupBox groupBox2;
         protected Label label2;
-        protected Captura.ucTitleButton btnDicomPrint;
-        protected Captura.ucTitleButton btnWinPrint;
-        protected Captura.ucTitleButton btnConfigDICOM;
-        protected Captura.ucTitleButton btnConfigWindows;
+        protected NorbeNex.ucTitleButton btnDicomPrint;
+        protected NorbeNex.ucTitleButton btnWinPrint;
+        protected NorbeNex.ucTitleButton btnConfigDICOM;
+        protected NorbeNex.ucTitleButton btnConfigWindows;
         protected GroupBox groupBox3;
-        protected Captura.ucTitleButton btnNewLayout;
-        protected Captura.ucTitleButton btnPacientes;
+        protected NorbeNex.ucTitleButton btnNewLayout;
+        protected NorbeNex.ucTitleButton btnPacientes;
         protected GroupBox grbTemplate;
-        protected Captura.ucTitleButton btnSaveTemplate;
-        protected Captura.ucTitleButton btnDeleteTemplate;
+        protected NorbeNex.ucTitleButton btnSaveTemplate;
+        protected NorbeNex.ucTitleButton btnDeleteTemplate;
         protected ComboBox cmbSelLayout;
         private Label lblTemplate;
-        protected Captura.ucTitleButton btnTemplate_LoadLayout;
-        protected Captura.ucTitleButton btnLoadTemplate;
+        protected NorbeNex.ucTitleButton btnTemplate_LoadLayout;
+        protected NorbeNex.ucTitleButton btnLoadTemplate;
         private Label lblTemplateLayout;
         protected ComboBox cmbTemplate;
         protected Panel pnlLayout;
         protected GroupBox grbLayout;
-        protected Captura.ucTitleButton btnLayoutBack;
-        protected Captura.ucTitleButton btnDesignRun;
-        protected Captura.ucTitleButton btnDraw;
-        protected Captura.ucTitleButton btnLayoutSave;
-        protected Captura.ucTitleButton btnLayoutNew;
-        protected Captura.ucTitleButton btnLayoutDelete;
-        protected Captura.ucTitleButton btnLayoutLoad;
+        protected NorbeNex.ucTitleButton btnLayoutBack;
+        protected NorbeNex.ucTitleButton btnDesignRun;
+        protected NorbeNex.ucTitleButton btnDraw;
+        protected NorbeNex.ucTitleButton btnLayoutSave;
+        protected NorbeNex.ucTitleButton btnLayoutNew;
+        protected NorbeNex.ucTitleButton btnLayoutDelete;
+        protected NorbeNex.ucTitleButton btnLayoutLoad;
         protected Button btnImportLayout;
         protected ComboBox cmbLayout;
         protected Button btnSaveAll;
-        protected Captura.ucTitleButton btnLayoutTemplate;
+        protected NorbeNex.ucTitleButton btnLayoutTemplate;
+        /// <summary>
+        /// Checked is set before CheckedChanged is attached, so chbGrid_CheckedChanged does not run
+        /// for the initial checked state.
+        /// </summary>
         private CheckBox chbGrid;
         #region Constructor
         public frmCapturaBase()
@@ -219,7 +242,7 @@ namespace EvviZa
                 btnLayoutTemplate.Enabled = false;
                 btnImageEdit.Enabled = false;
                 btnImportImage.Enabled = false;
-                mnuImageOption3.Enabled = false;
+                mnuApaga.Enabled = false;
                 btnVisualizacao.Enabled = true;
             }
 

@@ -1136,7 +1136,7 @@ namespace EvviZa
         {
             mnuClassificar.Items.Clear();
             base.MontaMenuClassificar();
-            foreach (System.Windows.Forms.ToolStripDropDownItem tsddi in q.DropDownItems)
+            foreach (System.Windows.Forms.ToolStripDropDownItem tsddi in base.mnuClassificar.DropDownItems)
             {
                 System.Windows.Controls.MenuItem mnu = new System.Windows.Controls.MenuItem();
                 mnu.Header = tsddi.Text;
@@ -1195,7 +1195,7 @@ namespace EvviZa
             System.Windows.Controls.MenuItem mnuSub;
             System.Windows.Controls.MenuItem mnuSubSub;
 
-            foreach (System.Windows.Forms.ToolStripDropDownItem tsddi in r.DropDownItems)
+            foreach (System.Windows.Forms.ToolStripDropDownItem tsddi in base.mnuLocalizacao.DropDownItems)
             {
                 mnu = new System.Windows.Controls.MenuItem();
                 mnu.Header = tsddi.Text;
@@ -1639,7 +1639,7 @@ namespace EvviZa
                         ImagemBD ImgBD = new ImagemBD();
                         // The preview shows the processed image from the database, not the
                         // thumbnail. If no image comes back, the previous preview stays.
-                        foreach (System.Drawing.Image img in ImgBD.GetImagemBD(ucPhoto.imagemBD.ID_Paciente, new List<int>() {ucPhoto.imagemBD.ID_Imagem},ImagemBD.eImage.Processada))
+                        foreach (System.Drawing.Image img in ImgBD.GetImagemBD(ucPhoto.imagemBD.ID_Paciente, new List<int>() {ucPhoto.imagemBD.ID_Imagem},ImagemBD.eImage.imgProcessada))
                         {
                             ImgPreview2.Images.ClearAndDisposeItems();
                             ImgPreview2.Images.Add(new VintasoftImage(img, false));
@@ -3490,7 +3490,7 @@ namespace EvviZa
                                     // annotations are burnt in, so the exported file matches what
                                     // the viewer shows.
                                     using (System.Drawing.Image image = new System.Drawing.Bitmap(_ImagemBD.GetImagemBD((uPhoto as ucPhotoWPF).imagemBD.ID_Paciente,
-                                        new List<int> { (uPhoto as ucPhotoWPF).imagemBD.ID_Imagem }, ImagemBD.eImage.Processada)[0]))
+                                        new List<int> { (uPhoto as ucPhotoWPF).imagemBD.ID_Imagem }, ImagemBD.eImage.imgProcessada)[0]))
                                     {
                                         _ImgPreview.Images.ClearAndDisposeItems();
                                         _ImgPreview.Images.Add(new VintasoftImage(image, true));

@@ -6,6 +6,7 @@ using System.IO;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
+using NorbeNex;
 using System.Threading;
 using System.ComponentModel;
 

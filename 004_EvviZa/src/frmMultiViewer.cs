@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DataBase = DataBase;
+using DataBase;
 using MultiLang;
 using NorbeNex;
 
@@ -136,9 +136,9 @@ namespace EvviZa
                         int iRow = 0;
                         // Cells fill row by row in the order GetImagemBD returns the images. With
                         // 3 columns, the 4th image lands in column 0, row 1.
-                        foreach (Image itemImg in iImg.GetImagemBD(((ucPhoto)listImagem[0]).imagemBD.ID_Paciente, lstIdsImage, DataBase.ImagemBD.eImage.mAnotacao))
+                        foreach (Image itemImg in iImg.GetImagemBD(((ucPhoto)listImagem[0]).imagemBD.ID_Paciente, lstIdsImage, DataBase.ImagemBD.eImage.imgProcessada))
                         {
-                            tableLayoutPanel1.Controls.Add(new Vintasoft.Imaging.Annotation.UI.AnnotationViewer { Image = new Vintasoft.Imaging.VintasoftImage(itemImg, false), SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.FitToContainer, Dock = DockStyle.Fill }, iCol++, iRow);
+                            tableLayoutPanel1.Controls.Add(new Vintasoft.Imaging.Annotation.UI.AnnotationViewer { Image = new Vintasoft.Imaging.VintasoftImage(itemImg, false), SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.BestFit, Dock = DockStyle.Fill }, iCol++, iRow);
                             // The image id for the annotation lookup comes from the image Tag when
                             // it is an Int32, otherwise 0.
                             GetAnotacoes_Imagem(tableLayoutPanel1.Controls[tableLayoutPanel1.Controls.Count-1] as Vintasoft.Imaging.Annotation.UI.AnnotationViewer, (itemImg.Tag != null && itemImg.Tag is Int32 ? (Int32)itemImg.Tag : 0), ((ucPhoto)listImagem[0]).imagemBD.ID_Paciente);
@@ -163,9 +163,9 @@ namespace EvviZa
                         tableLayoutPanel1.SuspendLayout();
                         int iCol = 0;
                         int iRow = 0;
-                        foreach (Image itemImg in iImg.GetImagemBD(((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente, lstIdsImage, DataBase.ImagemBD.eImage.mAnotacao))
+                        foreach (Image itemImg in iImg.GetImagemBD(((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente, lstIdsImage, DataBase.ImagemBD.eImage.imgProcessada))
                         {
-                            tableLayoutPanel1.Controls.Add(new Vintasoft.Imaging.Annotation.UI.AnnotationViewer { Image = new Vintasoft.Imaging.VintasoftImage(itemImg, false), SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.FitToContainer, Dock = DockStyle.Fill }, iCol++, iRow);
+                            tableLayoutPanel1.Controls.Add(new Vintasoft.Imaging.Annotation.UI.AnnotationViewer { Image = new Vintasoft.Imaging.VintasoftImage(itemImg, false), SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.BestFit, Dock = DockStyle.Fill }, iCol++, iRow);
                             GetAnotacoes_Imagem(tableLayoutPanel1.Controls[tableLayoutPanel1.Controls.Count - 1] as Vintasoft.Imaging.Annotation.UI.AnnotationViewer, (itemImg.Tag != null && itemImg.Tag is Int32 ? (Int32)itemImg.Tag : 0), ((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente);
                             if (iCol >= _numColumns)
                             {

@@ -190,7 +190,7 @@ namespace EvviZa
 
 
                 System.Data.DataView dv = DB.GetDataView("Select Count(*) from paciente");
-                if ((int)dv[0][0] > 20) { return true; }
+                if (Convert.ToInt32(dv[0][0]) > 20) { return true; }
                 else { return false; }
             }
             catch{ return false; }

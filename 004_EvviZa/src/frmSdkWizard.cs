@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
+using NorbeNex;
 using System.Xml;
 
 namespace EvviZa

@@ -2,6 +2,7 @@ namespace EvviZa {
     using System;
     using System.Drawing;
     using System.Windows.Forms;
+    using NorbeNex;
 
     /// <summary>
     /// Classe para configuração da Impressão em Janela para imagens do Windows e AImagem.

@@ -1,8 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using NorbeNex;
 
-using NorbeNex = NorbeNex;
 using AForge.Imaging.Filters;
 using FreeImageAPI;
 using AForge.Video.DirectShow;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
-using DataBase = DataBase;
+using DataBase;
 using NorbeNex;
 
 
@@ -24,6 +24,12 @@ namespace EvviZa
             get { return _Teeth; }
             set { _Teeth = value; }
 
+        }
+        /// <summary>The picture shown (the tooth diagram or the current image).</summary>
+        public Image Image
+        {
+            get { return pcbView.Image; }
+            set { pcbView.Image = value; }
         }
         public ucPictureView() 
         {
@@ -122,5 +128,12 @@ namespace EvviZa
             // Refits the font to the label width on every text change.
             lblTitle.Font = NorbeNex.clsGeneral.fitText(lblTitle.Text, lblTitle.Font, lblTitle.Font.Size, 8, lblTitle.Width);
         }
+    }
+
+    /// <summary>A tooth of the diagram and where its marker sits on the picture.</summary>
+    public class TeethPosition
+    {
+        public clsGeneral.Teeth Tooth;
+        public Point toothPosition;
     }
 }

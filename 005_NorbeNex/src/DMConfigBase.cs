@@ -34,7 +34,14 @@ namespace NorbeNex
             xRayEvo = 1,
             xRayFit = 2,
             xRayEvoS = 4,
-            xRayEvoH = 8
+            xRayEvoH = 8,
+            // Os mesmos sensores com os nomes usados pelas telas e pelos drivers
+            NoSensor = xRayNone,
+            EVO = xRayEvo, Evolution = xRayEvo, EvoESensor = xRayEvo, SensorDriver_E = xRayEvo,
+            FIT = xRayFit, Fit = xRayFit, XDR = xRayFit, FitSensor_USB = xRayFit, SensorDriver_F = xRayFit,
+            EVOs = xRayEvoS, XDR_Classic = xRayEvoS, iRay = xRayEvoS, FitSensor = xRayEvoS, SensorDriver_S = xRayEvoS,
+            EVOh = xRayEvoH, Hamamatsu = xRayEvoH, Hama = xRayEvoH, EvoHSensor = xRayEvoH, SensorDriver_HD = xRayEvoH,
+            XDR_AND_CLASSIC = xRayFit | xRayEvoS
         };
         
         // Propriedades de sonfiguração do XRAY

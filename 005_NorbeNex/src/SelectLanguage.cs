@@ -36,7 +36,7 @@ namespace NorbeNex
             StartPosition = FormStartPosition.CenterScreen;
             MinimizeBox = false;
             MaximizeBox = false;
-            Text = ml.ml_string(9, "Idioma");
+            Text = ml.ml_string(11, "Idioma");
             ResumeLayout(false);
         }
 

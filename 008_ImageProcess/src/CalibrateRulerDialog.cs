@@ -26,7 +26,7 @@ namespace ImageProcess
             IRuler ruler = _mainForm.ActiveViewer.FocusedAnnotationData as IRuler;
             double length = RulerLength(_mainForm.ActiveViewer.FocusedAnnotationData);
             if (ruler != null && length > 0)
-                nudComprimento.Value = (decimal)Math.Min((double)nudComprimento.Maximum, Math.Round(length * ruler.Calibration, 2));
+                nudComprimento.Value = (decimal)Math.Min((double)nudComprimento.Maximum, Math.Max((double)nudComprimento.Minimum, Math.Round(length * ruler.Calibration, 2)));
             else
                 nudComprimento.Enabled = btnOk.Enabled = false;
         }

@@ -217,6 +217,7 @@ namespace ImageProcess
             this.btnUndo.Text = "Desfazer";
             this.btnUndo.UseVisualStyleBackColor = true;
             this.btnUndo.Enabled = false;
+            this.btnUndo.ForeColor = System.Drawing.Color.White;
             this.btnUndo.Name = "btnUndo";
             this.btnUndo.Click += new System.EventHandler(this.btnUndo_Click);
             // 
@@ -227,6 +228,7 @@ namespace ImageProcess
             this.btnRedo.Text = "Refazer";
             this.btnRedo.UseVisualStyleBackColor = true;
             this.btnRedo.Enabled = false;
+            this.btnRedo.ForeColor = System.Drawing.Color.White;
             this.btnRedo.Name = "btnRedo";
             this.btnRedo.Click += new System.EventHandler(this.btnRedo_Click);
             // 
@@ -236,6 +238,7 @@ namespace ImageProcess
             this.btnLoadOriginal.Size = new System.Drawing.Size(90, 28);
             this.btnLoadOriginal.Text = "Original";
             this.btnLoadOriginal.UseVisualStyleBackColor = true;
+            this.btnLoadOriginal.ForeColor = System.Drawing.Color.White;
             this.btnLoadOriginal.Name = "btnLoadOriginal";
             this.btnLoadOriginal.Click += new System.EventHandler(this.btnLoadOriginal_Click);
             // 
@@ -245,6 +248,7 @@ namespace ImageProcess
             this.btnShowOriginal.Size = new System.Drawing.Size(90, 28);
             this.btnShowOriginal.Text = "Ver original";
             this.btnShowOriginal.UseVisualStyleBackColor = true;
+            this.btnShowOriginal.ForeColor = System.Drawing.Color.White;
             this.btnShowOriginal.Name = "btnShowOriginal";
             this.btnShowOriginal.Click += new System.EventHandler(this.btnShowOriginal_Click);
             // 
@@ -254,6 +258,7 @@ namespace ImageProcess
             this.btnSave.Size = new System.Drawing.Size(75, 28);
             this.btnSave.Text = "Salvar";
             this.btnSave.UseVisualStyleBackColor = true;
+            this.btnSave.ForeColor = System.Drawing.Color.White;
             this.btnSave.Name = "btnSave";
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
@@ -263,6 +268,7 @@ namespace ImageProcess
             this.btnExport.Size = new System.Drawing.Size(75, 28);
             this.btnExport.Text = "Exportar";
             this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.ForeColor = System.Drawing.Color.White;
             this.btnExport.Name = "btnExport";
             this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             // 
@@ -313,6 +319,7 @@ namespace ImageProcess
             // chkOptionsBasic
             // 
             this.chkOptionsBasic.AutoSize = true;
+            this.chkOptionsBasic.ForeColor = System.Drawing.Color.White;
             this.chkOptionsBasic.Location = new System.Drawing.Point(190, 7);
             this.chkOptionsBasic.Text = "Opções";
             this.chkOptionsBasic.Name = "chkOptionsBasic";
@@ -320,6 +327,7 @@ namespace ImageProcess
             // chkTitles
             // 
             this.chkTitles.AutoSize = true;
+            this.chkTitles.ForeColor = System.Drawing.Color.White;
             this.chkTitles.Location = new System.Drawing.Point(5, 30);
             this.chkTitles.Text = "Títulos";
             this.chkTitles.Name = "chkTitles";
@@ -337,6 +345,7 @@ namespace ImageProcess
             // chkOptionsSpecial
             // 
             this.chkOptionsSpecial.AutoSize = true;
+            this.chkOptionsSpecial.ForeColor = System.Drawing.Color.White;
             this.chkOptionsSpecial.Location = new System.Drawing.Point(190, 308);
             this.chkOptionsSpecial.Text = "Opções";
             this.chkOptionsSpecial.Name = "chkOptionsSpecial";
@@ -344,6 +353,7 @@ namespace ImageProcess
             // chkTitlesSpecial
             // 
             this.chkTitlesSpecial.AutoSize = true;
+            this.chkTitlesSpecial.ForeColor = System.Drawing.Color.White;
             this.chkTitlesSpecial.Location = new System.Drawing.Point(5, 308);
             this.chkTitlesSpecial.Text = "Receitas";
             this.chkTitlesSpecial.Name = "chkTitlesSpecial";
@@ -436,6 +446,7 @@ namespace ImageProcess
             // lblBrightness
             // 
             this.lblBrightness.AutoSize = true;
+            this.lblBrightness.ForeColor = System.Drawing.Color.White;
             this.lblBrightness.Location = new System.Drawing.Point(70, 9);
             this.lblBrightness.Text = "Brilho";
             this.lblBrightness.Name = "lblBrightness";
@@ -465,6 +476,7 @@ namespace ImageProcess
             // lblContrast
             // 
             this.lblContrast.AutoSize = true;
+            this.lblContrast.ForeColor = System.Drawing.Color.White;
             this.lblContrast.Location = new System.Drawing.Point(70, 36);
             this.lblContrast.Text = "Contraste";
             this.lblContrast.Name = "lblContrast";
@@ -494,6 +506,7 @@ namespace ImageProcess
             // lblGamma
             // 
             this.lblGamma.AutoSize = true;
+            this.lblGamma.ForeColor = System.Drawing.Color.White;
             this.lblGamma.Location = new System.Drawing.Point(70, 63);
             this.lblGamma.Text = "Gamma";
             this.lblGamma.Name = "lblGamma";
@@ -523,6 +536,7 @@ namespace ImageProcess
             // lblFineAdjust
             // 
             this.lblFineAdjust.AutoSize = true;
+            this.lblFineAdjust.ForeColor = System.Drawing.Color.White;
             this.lblFineAdjust.Location = new System.Drawing.Point(540, 9);
             this.lblFineAdjust.Text = "Ajuste fino";
             this.lblFineAdjust.Name = "lblFineAdjust";
@@ -535,7 +549,7 @@ namespace ImageProcess
             this.tbTools.Controls.Add(this.tbpGeral);
             this.tbTools.Dock = System.Windows.Forms.DockStyle.Top;
             this.tbTools.ImageList = this.imageList1;
-            this.tbTools.Size = new System.Drawing.Size(820, 110);
+            this.tbTools.Size = new System.Drawing.Size(820, 128);
             this.tbTools.Name = "tbTools";
             this.tbTools.SelectedIndexChanged += new System.EventHandler(this.tbTools_TabIndexChanged);
             // 

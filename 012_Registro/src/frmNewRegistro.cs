@@ -545,7 +545,7 @@ namespace Registro
             dgvLicenca.Columns["Dt_Vencto"].HeaderText = LocalizedStrings.ml_string(73, "Data Vencimento");
             dgvLicenca.Columns["Data"].HeaderText = LocalizedStrings.ml_string(81, "Data");
             dgvLicenca.Columns["Quantidade"].HeaderText = LocalizedStrings.ml_string(90, "Quantidade");
-            dgvLicenca.Columns["QT_DISP"].HeaderText = LocalizedStrings.ml_string(74, "Quant. Dispon.");
+            dgvLicenca.Columns["Qt_Disp"].HeaderText = LocalizedStrings.ml_string(74, "Quant. Dispon.");
 
             dgvLicenca.Columns["Data"].DisplayIndex = 0;
             dgvLicenca.Columns["Versao"].DisplayIndex = 1;

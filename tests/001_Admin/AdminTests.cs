@@ -18,6 +18,12 @@ namespace Tests
     {
         static string Public => Environment.GetEnvironmentVariable("public");
 
+        public AdminTests()
+        {
+            // Program.Main points the data classes at DMConfig's database before anything else.
+            License.newLicense.SetNewLicense();
+        }
+
         static void Press(frmAdmin form, Keys key)
         {
             typeof(frmAdmin).GetMethod("frmAdmin_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -116,6 +122,25 @@ namespace Tests
                 string copied = Clipboard.GetText();
                 Assert.StartsWith("EvviZa - Data: ", copied);
                 Assert.Contains("DMConfig.xml", copied);
+            }
+        }
+
+        [Fact]
+        public void About_CtrlShiftV_RefusesAWrongPassword()
+        {
+            using (CadastroUi ui = new CadastroUi(new Panel()))
+            using (frmAbout about = new frmAbout())
+            {
+                about.Show();
+                ui.OnDialog = input =>
+                {
+                    input.Controls.OfType<TextBox>().Single().Text = "version";
+                    input.DialogResult = DialogResult.OK;
+                };
+                typeof(frmAbout).GetMethod("frmAbout_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(about, new object[] { about, new KeyEventArgs(Keys.Control | Keys.Shift | Keys.V) });
+                Assert.Equal(new[] { "Senha inválida" }, ui.Messages);
+                Assert.False(about.Visible);
             }
         }
 

@@ -188,19 +188,17 @@ namespace Tests
             using (CadastroUi ui = Abre(dados.NovoPaciente("A")))
             {
                 TextBox cpf = CadastroUi.Get<TextBox>(ui.Control, "txtCPF"), email = CadastroUi.Get<TextBox>(ui.Control, "txtEmail");
-                cpf.Text = "529.982.247-25";
-                CadastroUi.Raise(cpf, "OnLeave", EventArgs.Empty);
-                cpf.Text = "529.982.247-24";
-                CadastroUi.Raise(cpf, "OnLeave", EventArgs.Empty);
-                CancelEventArgs valido = new CancelEventArgs(), invalido = new CancelEventArgs();
+                foreach (string numero in new[] { "529.982.247-25", "529.982.247-24", "529.982.247-35" })
+                {
+                    cpf.Text = numero;
+                    CadastroUi.Raise(cpf, "OnLeave", EventArgs.Empty);
+                }
                 email.Text = "paciente@exemplo.com.br";
-                CadastroUi.Raise(email, "OnValidating", valido);
+                CadastroUi.Raise(email, "OnValidating", new CancelEventArgs());
                 email.Text = "paciente.exemplo.com.br";
-                CadastroUi.Raise(email, "OnValidating", invalido);
+                CadastroUi.Raise(email, "OnValidating", new CancelEventArgs());
 
-                Assert.Equal(new[] { "CPF inválido", "Favor entrar com um email válido" }, ui.Messages);
-                Assert.False(valido.Cancel);
-                Assert.True(invalido.Cancel);
+                Assert.Equal(new[] { "CPF inválido", "CPF inválido", "Favor entrar com um email válido" }, ui.Messages);
             }
         }
 

@@ -121,6 +121,24 @@ namespace Tests
         }
 
         [Fact]
+        public void BitmapEx_ReadsAStreamAlreadyReadOnce_AndSavesResized()
+        {
+            MemoryStream stream = new MemoryStream();
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(40, 20))
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            stream.Position = 0;
+            System.Drawing.Image.FromStream(stream);    // ImagemBD reads the same stream first
+
+            BitmapEx image = new BitmapEx(stream) { Mark = "f1Sensor" };
+            Assert.Equal(40, image.Width);
+            Assert.Equal("Sensor", image.GetDevice());
+            MemoryStream saved = new MemoryStream();
+            image.Save(saved, ".png", 20, 10);
+            saved.Position = 0;
+            Assert.Equal(new System.Drawing.Size(20, 10), System.Drawing.Image.FromStream(saved).Size);
+        }
+
+        [Fact]
         public void SelectLanguage_AsksOnce_ThenUsesTheSavedCulture()
         {
             string saved = Environment.GetEnvironmentVariable("public");

@@ -54,7 +54,7 @@ namespace Tests
         public void GaleriaTrocaAImagemAberta()
         {
             int outra = _dados.NovaImagem(80, 40);
-            Abrir(_dados.Miniatura(_idImagem), _dados.Miniatura(outra));
+            Abrir(new Bitmap(16, 12) { Tag = _idImagem }, new Bitmap(20, 10) { Tag = outra });
             Assert.Equal(64, _form.ActiveViewer.Image.Width);
 
             Control botao = Controle<FlowLayoutPanel>("flpGallery").Controls.Cast<Control>().First(b => (int)b.Tag == outra);
@@ -94,7 +94,7 @@ namespace Tests
 
             ImagemDados.Chamar(_form, "btnReceita_Click", Controle<FlowLayoutPanel>("flwSpecial").Controls[0], EventArgs.Empty);
 
-            Assert.NotEqual(ImagemDados.Media(antes), ImagemDados.Media(_form.ActiveViewer.Image), 1);
+            Assert.True(ImagemDados.Diferencas(antes, _form.ActiveViewer.Image) > 100);
         }
 
         [Fact]

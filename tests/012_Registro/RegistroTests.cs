@@ -13,11 +13,33 @@ namespace Tests
     {
         private const Keys CtrlShift = Keys.Control | Keys.Shift;
 
+        /// <summary>
+        /// Opens the registration window as Program does. The test runner has command-line arguments, so outside demo
+        /// mode Load first warns that the demo period expired: that message is checked and cleared.
+        /// </summary>
+        private static RegistroUi Abre(bool demo = false)
+        {
+            RegistroUi ui = new RegistroUi(new frmNewRegistro(demo));
+            try
+            {
+                // Load reads the version of Application.StartupPath\EvviZa.exe (Mono closes a window whose Load throws)
+                Assert.True(ui.Form.Visible, "Load closed the window: is EvviZa.exe beside the test runner?");
+                Assert.Equal(demo ? new string[0] : new[] { "Periodo de Modo de Demonstração expirado, Favor Registrar." }, ui.Messages);
+            }
+            catch
+            {
+                ui.Dispose();
+                throw;
+            }
+            ui.Messages.Clear();
+            return ui;
+        }
+
         [Fact]
         public void IdDoComputador_MostradoECopiadoComCliqueDuplo()
         {
             using (new RegistroDados())
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 TextBox txtPcID = RegistroUi.Get<TextBox>(ui.Form, "txtPcID");
                 Assert.Equal(HardCheck.Value(1), txtPcID.Text);
@@ -34,7 +56,7 @@ namespace Tests
         public void Identificador_CodigoInventadoTerminaNaRecusaDoCodigo()
         {
             using (new RegistroDados())
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 RegistroUi.Get<TextBox>(ui.Form, "txtIdentificador").Text = "QUJDREVGR0hJSktMTU5PUA==";
                 ui.Click("btnIdentificadorAdd");
@@ -51,7 +73,7 @@ namespace Tests
         public void Licenca_ChaveInventadaNaoAdicionaNemAltera()
         {
             using (RegistroDados dados = new RegistroDados(comLicencaSemVaga: true))
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 TextBox txtLicenca = RegistroUi.Get<TextBox>(ui.Form, "txtLicenca");
                 txtLicenca.Text = "QUJDREVGR0hJSktMTU5PUA==";
@@ -70,7 +92,7 @@ namespace Tests
         public void Ativacao_MostraListaERecusaSemVagaLivre()
         {
             using (RegistroDados dados = new RegistroDados(comLicencaSemVaga: true))
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 CheckBox chbShowItems = RegistroUi.Get<CheckBox>(ui.Form, "chbShowItems");
                 Panel pnlLicenca_Item = RegistroUi.Get<Panel>(ui.Form, "pnlLicenca_Item");
@@ -93,21 +115,29 @@ namespace Tests
         }
 
         [Fact]
-        public void AtivaComp_RecusaSemVagaLivre_DemoECancelarDefinemCodigoDeSaida()
+        public void AtivaComp_RecusaSemVagaLivre_CancelarEDemoDefinemCodigoDeSaida()
         {
-            using (RegistroDados dados = new RegistroDados(comLicencaSemVaga: true))
-            using (RegistroUi ui = new RegistroUi(new frmAtivaComp("30")))
+            using (new RegistroDados(comLicencaSemVaga: true))
             {
                 try
                 {
-                    Assert.Equal(-1, Environment.ExitCode);
-                    ui.Dialogs.Enqueue(box => box.DialogResult = DialogResult.OK);
-                    ui.Click("btnLicenca_ItemAtivar");
-                    Assert.Equal(new[] { "Erro ao ativar o computador\r\nAtingido numero maximo de ativações." }, ui.Messages);
-                    Assert.Equal(-1, Environment.ExitCode);
+                    using (RegistroUi ui = new RegistroUi(new frmAtivaComp("30")))
+                    {
+                        Assert.Equal(-1, Environment.ExitCode);
+                        ui.Dialogs.Enqueue(box => box.DialogResult = DialogResult.OK);
+                        ui.Click("btnLicenca_ItemAtivar");
+                        Assert.Equal(new[] { "Erro ao ativar o computador\r\nAtingido numero maximo de ativações." }, ui.Messages);
 
-                    ui.Click("btnDemo");
-                    Assert.Equal(1, Environment.ExitCode);
+                        Environment.ExitCode = 0;
+                        ui.Click("btnLicenca_ItemCancelar");
+                        Assert.Equal(-1, Environment.ExitCode);
+                        Assert.False(ui.Form.Visible);
+                    }
+                    using (RegistroUi ui = new RegistroUi(new frmAtivaComp("30")))
+                    {
+                        ui.Click("btnDemo");
+                        Assert.Equal(1, Environment.ExitCode);
+                    }
                 }
                 finally
                 {
@@ -120,7 +150,7 @@ namespace Tests
         public void Demo_SaiComCodigo1()
         {
             using (new RegistroDados())
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(true)))
+            using (RegistroUi ui = Abre(demo: true))
             {
                 try
                 {
@@ -139,7 +169,7 @@ namespace Tests
         public void Historico_CtrlShiftH_MostraValoresDaOperacao()
         {
             using (RegistroDados dados = new RegistroDados(comLicencaSemVaga: true))
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 string operacao = null;
                 object novo = null, antigo = null;
@@ -163,24 +193,34 @@ namespace Tests
         }
 
         [Fact]
-        public void Senhas_ErradasRecusadas_SqlVersaoLicenca()
+        public void Manutencao_SenhasErradasRecusadas()
         {
-            using (RegistroDados dados = new RegistroDados(comLicencaSemVaga: true))
+            using (new RegistroDados())
             {
-                using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+                using (RegistroUi ui = Abre())
+                {
+                    ui.Press(CtrlShift | Keys.L);   // licence delete: only with an identifier
+                    ui.Dialogs.Enqueue(RegistroUi.Type("errada"));
+                    ui.Press(CtrlShift | Keys.V);
+                    Assert.Equal(new[] { "Senha inválida" }, ui.Messages);
+                    Assert.False(ui.Form.Visible);
+                }
+                using (RegistroUi ui = Abre())
                 {
                     ui.Dialogs.Enqueue(RegistroUi.Type("errada"));
                     ui.Press(CtrlShift | Keys.S);
                     Assert.Equal(new[] { "Invalid password." }, ui.Messages);
                     Assert.False(ui.Form.Visible);
                 }
-                using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            }
+            using (new RegistroDados(comLicencaSemVaga: true))
+            {
+                using (RegistroUi ui = Abre())
                 {
+                    ui.Press(CtrlShift | Keys.V);   // version reset: only without one
                     ui.Dialogs.Enqueue(RegistroUi.Type("errada"));
                     ui.Press(CtrlShift | Keys.L);
-                    // version reset only without an identifier
-                    ui.Press(CtrlShift | Keys.V);
-                    Assert.Equal(new[] { "Senha inválida" }, ui.Messages);
+                    Assert.Equal(new[] { "Os registros de licença precisam ser removidos primeiro.", "Senha inválida" }, ui.Messages);
                 }
                 Assert.Equal(1, new Licenca_Identificador().Selecionar().Count);
             }
@@ -227,7 +267,7 @@ namespace Tests
         public void InfoHardware_CtrlShiftX_ListaOsValoresDoComputador()
         {
             using (new RegistroDados())
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 string lista = null;
                 ui.Dialogs.Enqueue(frm => { lista = frm.Controls.OfType<TextBox>().First().Text; frm.Close(); });
@@ -243,7 +283,7 @@ namespace Tests
         public void Atualizacao_BaseAnteriorGanhaColunaENovosLayouts()
         {
             using (new RegistroDados())
-            using (RegistroUi ui = new RegistroUi(new frmNewRegistro(false)))
+            using (RegistroUi ui = Abre())
             {
                 ConfigImg config = new ConfigImg();
                 config.ExecNonQuery("ALTER TABLE CONFIG ALTER COLUMN PORTA_SERIAL1 TO PORTA_SERIAL", false, null);
@@ -259,7 +299,8 @@ namespace Tests
 
                 Assert.StartsWith("Base de Dados incompatível\r\n", ui.Messages[0]);
                 Assert.True(new ConfigImg().Selecionar().Table.Columns.Contains("Porta_Serial1"));
-                Assert.Equal(Registro.Properties.Resources.ResourceManager.GetObject("Layout_Annot_12in2_pt_br"), new Layout().Selecionar(50)[0]["anotacao_file"]);
+                Assert.Equal(new System.Resources.ResourceManager("Registro.Properties.Resources", typeof(frmNewRegistro).Assembly).GetObject("Layout_Annot_12in2_pt_br"),
+                    new Layout().Selecionar(50)[0]["anotacao_file"]);
             }
         }
     }

@@ -1,15 +1,18 @@
+extern alias TemplateDll;
 using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using MedicalPortable;
-using Template;
+using TemplateDll::MedicalPortable;
+using TemplateDll::Template;
 using Vintasoft.Imaging.Annotation;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
+    /// (Template.dll is referenced under an alias: its namespace Template would hide DataBase.Template from the
+    /// other tests.)
     /// The layout view's jobs as 004 drives them: cells made by CreateLayout, filled by SetImage with an image stored
     /// in the database, the effects text replayed by ApplyParamImg, and a cell's rotation from its menu.
     /// </summary>

@@ -45,7 +45,6 @@ namespace FreeImageAPI
         public Color Color
         {
             get { return Color.FromArgb(rgbtRed, rgbtGreen, rgbtBlue); }
-            set { rgbtRed = value.R; rgbtGreen = value.G; rgbtBlue = value.B; }
         }
     }
 
@@ -53,11 +52,9 @@ namespace FreeImageAPI
     public struct FIBITMAP
     {
         internal FreeImageBitmap bitmap;
-
-        public bool IsNull { get { return bitmap == null; } }
     }
 
-    /// <summary>One row of a FreeImageBitmap (row 0 is the bottom row), read and written in place.</summary>
+    /// <summary>One row of a FreeImageBitmap (row 0 is the bottom row), read in place.</summary>
     public sealed class Scanline<T> where T : unmanaged
     {
         readonly FreeImageBitmap _owner;
@@ -81,11 +78,6 @@ namespace FreeImageAPI
             {
                 if (index < 0 || index >= Length) throw new ArgumentOutOfRangeException("index");
                 fixed (byte* p = &_owner.bits[_offset]) return ((T*)p)[index];
-            }
-            set
-            {
-                if (index < 0 || index >= Length) throw new ArgumentOutOfRangeException("index");
-                fixed (byte* p = &_owner.bits[_offset]) ((T*)p)[index] = value;
             }
         }
 
@@ -120,7 +112,7 @@ namespace FreeImageAPI
 
         public static bool SaveToStream(FIBITMAP dib, Stream stream, FREE_IMAGE_FORMAT format, FREE_IMAGE_SAVE_FLAGS flags)
         {
-            if (dib.IsNull) return false;
+            if (dib.bitmap == null) return false;
             dib.bitmap.Save(stream, format, flags);
             return true;
         }

@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 
 namespace FreeImageAPI
 {
-    public partial class FreeImageBitmap : ICloneable, IDisposable
+    public partial class FreeImageBitmap : ICloneable
     {
         int _width, _height, _bpp, _pitch;
         FREE_IMAGE_TYPE _type;
@@ -48,11 +48,6 @@ namespace FreeImageAPI
         public FreeImageBitmap(Image image)
         {
             FromGdi(image as Bitmap ?? new Bitmap(image));
-        }
-
-        public FreeImageBitmap(Bitmap bitmap)
-        {
-            FromGdi(bitmap);
         }
 
         /// <summary>Loads a TIFF (uncompressed TIFFs keep their 16-bit samples) or any format GDI+ reads.</summary>
@@ -357,11 +352,6 @@ namespace FreeImageAPI
         public object Clone()
         {
             return new FreeImageBitmap(this);
-        }
-
-        public void Dispose()
-        {
-            bits = null;
         }
     }
 }

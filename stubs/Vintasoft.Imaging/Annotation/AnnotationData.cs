@@ -10,14 +10,14 @@ using System.Linq;
 
 namespace Vintasoft.Imaging
 {
-    public class PropertyChangedEventArgs<T> : EventArgs
+    public partial class PropertyChangedEventArgs<T> : EventArgs
     {
         public PropertyChangedEventArgs(T oldValue, T newValue) { OldValue = oldValue; NewValue = newValue; }
         public T OldValue { get; private set; }
         public T NewValue { get; private set; }
     }
 
-    public class ObjectPropertyChangedEventArgs : EventArgs
+    public partial class ObjectPropertyChangedEventArgs : EventArgs
     {
         public ObjectPropertyChangedEventArgs(string propertyName, object oldValue, object newValue)
         { PropertyName = propertyName; OldValue = oldValue; NewValue = newValue; }
@@ -28,7 +28,7 @@ namespace Vintasoft.Imaging
 
     public enum CollectionChangeActionType { Add, Remove, Clear }
 
-    public class CollectionChangeEventArgs<T> : EventArgs
+    public partial class CollectionChangeEventArgs<T> : EventArgs
     {
         public CollectionChangeEventArgs(CollectionChangeActionType action, T oldValue, T newValue)
         { Action = action; OldValue = oldValue; NewValue = newValue; }
@@ -53,14 +53,14 @@ namespace Vintasoft.Imaging.Annotation
     public enum AnnotationPenDashStyle { Solid, Dash, Dot, DashDot, DashDotDot, Custom }
     public enum LineCapStyles { None, Arrow, RightArrow, Circle, Square }
 
-    public abstract class AnnotationBrush
+    public abstract partial class AnnotationBrush
     {
         internal abstract Brush CreateBrush();
         internal abstract Color MainColor { get; }
         public AnnotationBrush Clone() { return (AnnotationBrush)MemberwiseClone(); }
     }
 
-    public class AnnotationSolidBrush : AnnotationBrush
+    public partial class AnnotationSolidBrush : AnnotationBrush
     {
         public AnnotationSolidBrush(Color color) { Color = color; }
         public Color Color { get; set; }
@@ -68,13 +68,13 @@ namespace Vintasoft.Imaging.Annotation
         internal override Color MainColor { get { return Color; } }
     }
 
-    public class AnnotationLineCap
+    public partial class AnnotationLineCap
     {
         public LineCapStyles Style { get; set; }
         public SizeF Size { get; set; }
     }
 
-    public class AnnotationPen
+    public partial class AnnotationPen
     {
         public AnnotationPen(Color color, float width) { Color = color; Width = width; }
         public Color Color { get; set; }
@@ -109,7 +109,7 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class AnnotationFont
+    public partial class AnnotationFont
     {
         public AnnotationFont(string familyName, float size, bool bold, bool italic, bool strikeout, bool underline, AnnotationFontUnit unit)
         {
@@ -139,7 +139,7 @@ namespace Vintasoft.Imaging.Annotation
     }
 
     /// <summary>Base of every annotation: geometry, pen, brush and the text that callers keep in ModifiedBy.</summary>
-    public class AnnotationData : IDisposable
+    public partial class AnnotationData : IDisposable
     {
         PointF _location;
         SizeF _size;
@@ -229,9 +229,9 @@ namespace Vintasoft.Imaging.Annotation
         public virtual void Dispose() { }
     }
 
-    public class RectangleAnnotationData : AnnotationData { }
+    public partial class RectangleAnnotationData : AnnotationData { }
 
-    public class EllipseAnnotationData : AnnotationData
+    public partial class EllipseAnnotationData : AnnotationData
     {
         internal override void Draw(Graphics g)
         {
@@ -243,14 +243,14 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class HighlightAnnotationData : AnnotationData
+    public partial class HighlightAnnotationData : AnnotationData
     {
         public HighlightAnnotationData() { FillBrush = new AnnotationSolidBrush(Color.FromArgb(50, Color.Yellow)); }
     }
 
-    public class LinkAnnotationData : AnnotationData { }
+    public partial class LinkAnnotationData : AnnotationData { }
 
-    public class TextAnnotationData : AnnotationData
+    public partial class TextAnnotationData : AnnotationData
     {
         public TextAnnotationData()
         {
@@ -277,7 +277,7 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class FreeTextAnnotationData : TextAnnotationData
+    public partial class FreeTextAnnotationData : TextAnnotationData
     {
         public FreeTextAnnotationData() { LeaderOutline = new AnnotationPen(Color.Black, 1); Border = false; }
         public AnnotationPen LeaderOutline { get; set; }
@@ -290,10 +290,10 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class StampAnnotationData : TextAnnotationData { }
+    public partial class StampAnnotationData : TextAnnotationData { }
 
     /// <summary>An annotation that shows an image inside its rectangle.</summary>
-    public class ImageAnnotationData : AnnotationData
+    public partial class ImageAnnotationData : AnnotationData
     {
         public VintasoftImage Image { get; set; }
         public bool MaintainAspectRatio { get; set; }
@@ -336,14 +336,14 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class EmbeddedImageAnnotationData : ImageAnnotationData
+    public partial class EmbeddedImageAnnotationData : ImageAnnotationData
     {
         public bool HorizontalMirrored { get; set; }
         public bool VerticalMirrored { get; set; }
     }
 
     /// <summary>Annotations defined by a list of absolute points.</summary>
-    public class PointBasedAnnotationData : AnnotationData
+    public partial class PointBasedAnnotationData : AnnotationData
     {
         List<PointF> _points = new List<PointF>();
 
@@ -409,7 +409,7 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class LineAnnotationData : PointBasedAnnotationData
+    public partial class LineAnnotationData : PointBasedAnnotationData
     {
         public LineAnnotationData() { PointList.Add(PointF.Empty); PointList.Add(PointF.Empty); }
         public PointF StartPoint { get { return PointList[0]; } set { PointList[0] = value; } }
@@ -418,18 +418,18 @@ namespace Vintasoft.Imaging.Annotation
         internal override void SetFromDrag(PointF start, PointF end) { StartPoint = start; EndPoint = end; }
     }
 
-    public class ArrowAnnotationData : LineAnnotationData
+    public partial class ArrowAnnotationData : LineAnnotationData
     {
         public ArrowAnnotationData() { Outline.EndCap.Style = LineCapStyles.Arrow; }
         public bool BothCaps { get; set; }
     }
 
-    public class LinesAnnotationData : PointBasedAnnotationData
+    public partial class LinesAnnotationData : PointBasedAnnotationData
     {
         public bool UseInterpolation { get; set; }
     }
 
-    public class PolygonAnnotationData : LinesAnnotationData
+    public partial class PolygonAnnotationData : LinesAnnotationData
     {
         internal override bool Closed { get { return true; } }
     }
@@ -453,7 +453,7 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class RulerAnnotationData : LineAnnotationData, IRuler
+    public partial class RulerAnnotationData : LineAnnotationData, IRuler
     {
         public RulerAnnotationData()
         {
@@ -476,7 +476,7 @@ namespace Vintasoft.Imaging.Annotation
         }
     }
 
-    public class RulersAnnotationData : LinesAnnotationData, IRuler
+    public partial class RulersAnnotationData : LinesAnnotationData, IRuler
     {
         public RulersAnnotationData()
         {
@@ -498,7 +498,7 @@ namespace Vintasoft.Imaging.Annotation
     }
 
     /// <summary>Angle between the two segments that meet at the second point.</summary>
-    public class AngleAnnotationData : LinesAnnotationData
+    public partial class AngleAnnotationData : LinesAnnotationData
     {
         public AngleAnnotationData()
         {
@@ -527,7 +527,7 @@ namespace Vintasoft.Imaging.Annotation
     }
 
     /// <summary>Annotation made of other annotations.</summary>
-    public class CompositeAnnotationData : AnnotationData, IEnumerable<AnnotationData>
+    public partial class CompositeAnnotationData : AnnotationData, IEnumerable<AnnotationData>
     {
         protected List<AnnotationData> Items = new List<AnnotationData>();
         public IEnumerator<AnnotationData> GetEnumerator() { return Items.GetEnumerator(); }
@@ -547,7 +547,7 @@ namespace Vintasoft.Imaging.Annotation
     }
 
     /// <summary>A note: a rectangle with its text as the only child.</summary>
-    public class StickyNoteAnnotationData : CompositeAnnotationData
+    public partial class StickyNoteAnnotationData : CompositeAnnotationData
     {
         bool _isCollapsed;
         public StickyNoteAnnotationData() { Items.Add(new TextAnnotationData()); }

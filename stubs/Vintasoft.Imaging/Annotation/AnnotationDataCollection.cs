@@ -16,7 +16,7 @@ using Vintasoft.Imaging.Annotation.Formatters;
 
 namespace Vintasoft.Imaging.Annotation
 {
-    public class AnnotationDataCollection : IEnumerable<AnnotationData>, ICloneable
+    public partial class AnnotationDataCollection : IEnumerable<AnnotationData>, ICloneable
     {
         readonly List<AnnotationData> _items = new List<AnnotationData>();
 
@@ -288,7 +288,7 @@ namespace Vintasoft.Imaging.Annotation
 namespace Vintasoft.Imaging.Annotation.Formatters
 {
     /// <summary>Writes annotations as an XMP (XML) packet.</summary>
-    public class AnnotationVintasoftXmpFormatter : IFormatter
+    public partial class AnnotationVintasoftXmpFormatter : IFormatter
     {
         public AnnotationVintasoftXmpFormatter() { }
         public AnnotationVintasoftXmpFormatter(Resolution resolution) { }
@@ -300,7 +300,7 @@ namespace Vintasoft.Imaging.Annotation.Formatters
     }
 
     /// <summary>Writes annotations in a compact binary form.</summary>
-    public class AnnotationVintasoftBinaryFormatter : IFormatter
+    public partial class AnnotationVintasoftBinaryFormatter : IFormatter
     {
         public SerializationBinder Binder { get; set; }
         public StreamingContext Context { get; set; }

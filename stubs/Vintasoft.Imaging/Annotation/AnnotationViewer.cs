@@ -20,7 +20,7 @@ using Vintasoft.Imaging.UIActions;
 namespace Vintasoft.Imaging.UIActions
 {
     /// <summary>An action of a tool (delete, cut, copy, paste).</summary>
-    public class UIAction
+    public partial class UIAction
     {
         readonly Func<bool> _isEnabled;
         readonly Action _execute;
@@ -30,7 +30,7 @@ namespace Vintasoft.Imaging.UIActions
     }
 
     /// <summary>Pastes the copied items moved by an offset.</summary>
-    public class PasteItemWithOffsetUIAction : UIAction
+    public partial class PasteItemWithOffsetUIAction : UIAction
     {
         internal PasteItemWithOffsetUIAction(Func<bool> isEnabled, Action execute) : base(isEnabled, execute) { }
         public float OffsetX { get; set; }
@@ -43,7 +43,7 @@ namespace Vintasoft.Imaging.Annotation.UI.VisualTools.UserInteraction
     public enum GripMode { Rectangular, Points, RectangularAndPoints }
 
     /// <summary>Builds a point-based annotation from the points the mouse passes while its button is down.</summary>
-    public class PointBasedAnnotationFreehandBuilder : IInteractionController
+    public partial class PointBasedAnnotationFreehandBuilder : IInteractionController
     {
         public PointBasedAnnotationFreehandBuilder(IPointBasedAnnotation annotation, int minPointCount, float minStep)
         {
@@ -60,14 +60,14 @@ namespace Vintasoft.Imaging.Annotation.UI.VisualTools.UserInteraction
 
 namespace Vintasoft.Imaging.Annotation.UI.VisualTools
 {
-    public class AnnotationViewEventArgs : EventArgs
+    public partial class AnnotationViewEventArgs : EventArgs
     {
         public AnnotationViewEventArgs(AnnotationView annotationView) { AnnotationView = annotationView; }
         public AnnotationView AnnotationView { get; private set; }
     }
 
     /// <summary>The selected views of a viewer.</summary>
-    public class AnnotationViewSelection : IEnumerable<AnnotationView>
+    public partial class AnnotationViewSelection : IEnumerable<AnnotationView>
     {
         readonly List<AnnotationView> _items = new List<AnnotationView>();
         public event EventHandler Changed;
@@ -84,7 +84,7 @@ namespace Vintasoft.Imaging.Annotation.UI.VisualTools
     }
 
     /// <summary>The tool that draws, selects and edits annotations of its viewer.</summary>
-    public class AnnotationVisualTool : VisualTool
+    public partial class AnnotationVisualTool : VisualTool
     {
         readonly AnnotationViewer _viewer;
         List<AnnotationData> _clipboard = new List<AnnotationData>();
@@ -132,12 +132,12 @@ namespace Vintasoft.Imaging.Annotation.UI
 {
     public enum AnnotationInteractionMode { None, View, Author, New }
 
-    public class AnnotationViewChangedEventArgs : PropertyChangedEventArgs<AnnotationView>
+    public partial class AnnotationViewChangedEventArgs : PropertyChangedEventArgs<AnnotationView>
     {
         public AnnotationViewChangedEventArgs(AnnotationView oldValue, AnnotationView newValue) : base(oldValue, newValue) { }
     }
 
-    public class AnnotationLinkClickedEventArgs : EventArgs
+    public partial class AnnotationLinkClickedEventArgs : EventArgs
     {
         public AnnotationLinkClickedEventArgs(string linkText) { LinkText = linkText; }
         public string LinkText { get; private set; }
@@ -149,7 +149,7 @@ namespace Vintasoft.Imaging.Annotation.UI
     }
 
     /// <summary>What the viewer shows of one annotation data; geometry and pen are the data's.</summary>
-    public class AnnotationView : IInteractionController
+    public partial class AnnotationView : IInteractionController
     {
         public AnnotationView(AnnotationData data) { Data = data; Transformer = this; }
 
@@ -191,7 +191,7 @@ namespace Vintasoft.Imaging.Annotation.UI
         }
     }
 
-    public class LineAnnotationViewBase : AnnotationView, IPointBasedAnnotation
+    public partial class LineAnnotationViewBase : AnnotationView, IPointBasedAnnotation
     {
         public LineAnnotationViewBase(AnnotationData data) : base(data) { }
         public GripMode GripMode { get; set; }
@@ -202,19 +202,19 @@ namespace Vintasoft.Imaging.Annotation.UI
         }
     }
 
-    public class RulerAnnotationView : LineAnnotationViewBase
+    public partial class RulerAnnotationView : LineAnnotationViewBase
     {
         public RulerAnnotationView(AnnotationData data) : base(data) { }
     }
 
-    public class LinkAnnotationView : AnnotationView
+    public partial class LinkAnnotationView : AnnotationView
     {
         public LinkAnnotationView(AnnotationData data) : base(data) { }
         public event EventHandler<AnnotationLinkClickedEventArgs> LinkClicked;
         internal void OnLinkClicked(string text) { if (LinkClicked != null) LinkClicked(this, new AnnotationLinkClickedEventArgs(text)); }
     }
 
-    public static class AnnotationViewFactory
+    public static partial class AnnotationViewFactory
     {
         public static AnnotationView CreateView(AnnotationData data)
         {
@@ -226,7 +226,7 @@ namespace Vintasoft.Imaging.Annotation.UI
     }
 
     /// <summary>The views of the focused image's annotations, in the same order.</summary>
-    public class AnnotationViewCollection : IEnumerable<AnnotationView>
+    public partial class AnnotationViewCollection : IEnumerable<AnnotationView>
     {
         readonly AnnotationViewer _viewer;
         internal AnnotationViewCollection(AnnotationViewer viewer) { _viewer = viewer; }
@@ -237,7 +237,7 @@ namespace Vintasoft.Imaging.Annotation.UI
     }
 
     /// <summary>Annotations of each image of the viewer.</summary>
-    public class AnnotationDataController
+    public partial class AnnotationDataController
     {
         readonly AnnotationViewer _viewer;
         readonly ConditionalWeakTable<VintasoftImage, AnnotationDataCollection> _byImage = new ConditionalWeakTable<VintasoftImage, AnnotationDataCollection>();
@@ -303,7 +303,7 @@ namespace Vintasoft.Imaging.Annotation.UI
     }
 
     /// <summary>Burns annotations onto images.</summary>
-    public class AnnotationViewController
+    public partial class AnnotationViewController
     {
         readonly AnnotationViewer _viewer;
         internal AnnotationViewController(AnnotationViewer viewer) { _viewer = viewer; }
@@ -336,7 +336,7 @@ namespace Vintasoft.Imaging.Annotation.UI
     }
 
     /// <summary>Image viewer that also shows, builds and edits the annotations of its images.</summary>
-    public class AnnotationViewer : ImageViewer
+    public partial class AnnotationViewer : ImageViewer
     {
         readonly ConditionalWeakTable<AnnotationData, AnnotationView> _views = new ConditionalWeakTable<AnnotationData, AnnotationView>();
         readonly AnnotationViewSelection _selected = new AnnotationViewSelection();

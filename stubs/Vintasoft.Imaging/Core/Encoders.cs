@@ -22,18 +22,6 @@ namespace Vintasoft.Imaging.Codecs.Encoders
     {
         internal abstract void Encode(Bitmap bitmap, Stream stream);
 
-        internal static EncoderBase ForFileName(string filename)
-        {
-            switch (Path.GetExtension(filename).ToLowerInvariant())
-            {
-                case ".jpg": case ".jpeg": return new JpegEncoder();
-                case ".png": return new PngEncoder();
-                case ".bmp": return new BmpEncoder();
-                case ".gif": return new GifEncoder();
-                default: return new TiffEncoder();
-            }
-        }
-
         internal static void EncodeGdi(Bitmap bitmap, Stream stream, ImageFormat format)
         {
             bitmap.Save(stream, format);

@@ -37,11 +37,6 @@ namespace Vintasoft.Imaging.ImageProcessing
             return MemberwiseClone();
         }
 
-        public override string ToString()
-        {
-            return Name;
-        }
-
         /// <summary>Returns a new processed image; the source is left as it is.</summary>
         public VintasoftImage Execute(VintasoftImage image)
         {

@@ -22,6 +22,8 @@ namespace Vintasoft.Imaging
     public partial class VintasoftImage : IDisposable
     {
         Bitmap _bitmap;
+        // a bitmap handed in by the caller, which the stand-in never disposes
+        bool _callersBitmap;
 
         /// <summary>A blank (white) 24-bit image.</summary>
         public VintasoftImage(int width, int height)
@@ -32,8 +34,8 @@ namespace Vintasoft.Imaging
         }
 
         /// <summary>
-        /// Wraps a bitmap. With takeOwnership the given bitmap itself is held (and disposed with this image);
-        /// otherwise a copy is held and the caller's image is left alone.
+        /// Wraps a bitmap. With takeOwnership the given bitmap itself is held (when its format is one the stand-in
+        /// works on), otherwise a copy; the caller's bitmap is never disposed by the stand-in.
         /// </summary>
         public VintasoftImage(Image image, bool takeOwnership)
         {
@@ -41,22 +43,22 @@ namespace Vintasoft.Imaging
             if (takeOwnership && image is Bitmap && (pf == System.Drawing.Imaging.PixelFormat.Format1bppIndexed
                 || pf == System.Drawing.Imaging.PixelFormat.Format8bppIndexed || pf == System.Drawing.Imaging.PixelFormat.Format24bppRgb
                 || pf == System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            {
                 _bitmap = (Bitmap)image;
+                _callersBitmap = true;
+            }
             else
                 _bitmap = PixelBuffer.Copy(image);
         }
 
-        public VintasoftImage(Image image) : this(image, false) { }
-
         /// <summary>
-        /// Decodes the first image of the stream into memory; the stream is not needed afterwards.
-        /// With closeStream the stream is closed once read.
+        /// Decodes the first image of the stream into memory at once, so the stream is not needed afterwards
+        /// and is left to the caller whatever the flag says.
         /// </summary>
-        public VintasoftImage(Stream stream, bool closeStream)
+        public VintasoftImage(Stream stream, bool keepStreamOpen)
         {
             using (Image img = Image.FromStream(stream))
                 _bitmap = PixelBuffer.Copy(img);
-            if (closeStream) stream.Dispose();
         }
 
         public VintasoftImage(Stream stream) : this(stream, false) { }
@@ -78,7 +80,8 @@ namespace Vintasoft.Imaging
                 {
                     Bitmap old = _bitmap;
                     _bitmap = value;
-                    if (old != null) old.Dispose();
+                    if (old != null && !_callersBitmap) old.Dispose();
+                    _callersBitmap = false;
                     OnChanged();
                 }
             }
@@ -115,15 +118,9 @@ namespace Vintasoft.Imaging
                 Save(fs, encoder);
         }
 
-        /// <summary>Saves with the encoder that the file's extension names.</summary>
-        public void Save(string filename)
-        {
-            Save(filename, EncoderBase.ForFileName(filename));
-        }
-
         public void Dispose()
         {
-            if (_bitmap != null) _bitmap.Dispose();
+            if (_bitmap != null && !_callersBitmap) _bitmap.Dispose();
             _bitmap = null;
         }
     }

@@ -12,7 +12,7 @@ namespace Vintasoft.Imaging
     public enum ImageRotateFlipType { Horizontal, Vertical }
 
     /// <summary>Images of a viewer.</summary>
-    public class ImageCollection : IEnumerable<VintasoftImage>
+    public partial class ImageCollection : IEnumerable<VintasoftImage>
     {
         readonly List<VintasoftImage> _items = new List<VintasoftImage>();
 
@@ -56,7 +56,7 @@ namespace Vintasoft.Imaging.UI
 {
     public enum ImageSizeMode { Normal, ActualSize, BestFit, FitToWidth, FitToHeight, Zoom }
 
-    public class VisualToolChangedEventArgs : EventArgs
+    public partial class VisualToolChangedEventArgs : EventArgs
     {
         public VisualToolChangedEventArgs(VisualTool oldValue, VisualTool newValue) { OldValue = oldValue; NewValue = newValue; }
         public VisualTool OldValue { get; private set; }
@@ -64,7 +64,7 @@ namespace Vintasoft.Imaging.UI
     }
 
     /// <summary>Shows the focused image; coordinates of the visual tools are image pixels.</summary>
-    public class ImageViewer : UserControl
+    public partial class ImageViewer : UserControl
     {
         readonly ImageCollection _images = new ImageCollection();
         int _focusedIndex;
@@ -119,11 +119,11 @@ namespace Vintasoft.Imaging.UI
             }
         }
 
-        /// <summary>Zoom in percent; setting it switches the size mode to Zoom.</summary>
+        /// <summary>Zoom in percent, used while the size mode is Zoom (otherwise it reads the zoom the mode gives).</summary>
         public float Zoom
         {
             get { return _sizeMode == ImageSizeMode.Zoom || Image == null ? _zoom : ViewScale * 100; }
-            set { _zoom = Math.Max(1, value); _sizeMode = ImageSizeMode.Zoom; Invalidate(); }
+            set { _zoom = Math.Max(1, value); Invalidate(); }
         }
 
         public float ZoomExtended { get; set; }

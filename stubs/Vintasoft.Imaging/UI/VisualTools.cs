@@ -12,7 +12,7 @@ using Vintasoft.Imaging.ImageProcessing;
 namespace Vintasoft.Imaging.UI.VisualTools.UserInteraction
 {
     /// <summary>A named part of an annotation that the mouse acts on ("Move", "Resize", ...).</summary>
-    public class InteractionArea
+    public partial class InteractionArea
     {
         public InteractionArea(string interactionName) { InteractionName = interactionName; }
         public string InteractionName { get; private set; }
@@ -26,7 +26,7 @@ namespace Vintasoft.Imaging.UI.VisualTools.UserInteraction
 
 namespace Vintasoft.Imaging.UI.VisualTools
 {
-    public class VisualTool
+    public partial class VisualTool
     {
         public ImageViewer ImageViewer { get; private set; }
 
@@ -40,7 +40,7 @@ namespace Vintasoft.Imaging.UI.VisualTools
     }
 
     /// <summary>Several tools that all get the mouse, in order.</summary>
-    public class CompositeVisualTool : VisualTool, IEnumerable<VisualTool>
+    public partial class CompositeVisualTool : VisualTool, IEnumerable<VisualTool>
     {
         readonly List<VisualTool> _tools;
 
@@ -63,7 +63,7 @@ namespace Vintasoft.Imaging.UI.VisualTools
     }
 
     /// <summary>Selects a rectangle of the image by dragging.</summary>
-    public class RectangularSelectionTool : VisualTool
+    public partial class RectangularSelectionTool : VisualTool
     {
         PointF? _start;
 
@@ -115,19 +115,20 @@ namespace Vintasoft.Imaging.UI.VisualTools
     }
 
     /// <summary>Zooms the viewer to the selected rectangle.</summary>
-    public class ZoomSelectionTool : RectangularSelectionTool
+    public partial class ZoomSelectionTool : RectangularSelectionTool
     {
         public void Zoom()
         {
             if (Rectangle.Width <= 0 || Rectangle.Height <= 0) return;
             float z = Math.Min((float)ImageViewer.ClientSize.Width / Rectangle.Width, (float)ImageViewer.ClientSize.Height / Rectangle.Height) * 100;
+            ImageViewer.SizeMode = ImageSizeMode.Zoom;
             ImageViewer.Zoom = z;
             Rectangle = Rectangle.Empty;
         }
     }
 
     /// <summary>Crops the viewer's image to the selected rectangle.</summary>
-    public class CropSelectionTool : RectangularSelectionTool
+    public partial class CropSelectionTool : RectangularSelectionTool
     {
         public void Crop()
         {
@@ -143,7 +144,7 @@ namespace Vintasoft.Imaging.UI.VisualTools
     }
 
     /// <summary>Shows the region under the mouse enlarged, optionally processed by a command.</summary>
-    public class MagnifierTool : VisualTool
+    public partial class MagnifierTool : VisualTool
     {
         Point? _mouse;
 

@@ -23,7 +23,7 @@ namespace Tests
 
         public ImagemDados()
         {
-            ID_Paciente = _cadastro.NovoPaciente("Imagem");
+            ID_Paciente = _cadastro.NovoPaciente("Imagem", _cadastro.NovoDentista("Imagem"), _cadastro.NovaTabela("Imagem", "I", 1, 1));
         }
 
         /// <summary>A dark grey image with a light square, stored as a new image of the patient; returns its id.</summary>
@@ -41,14 +41,6 @@ namespace Tests
             return imagem.ID_Imagem;
         }
 
-        /// <summary>The stored thumbnail of an image, with its id in the Tag (as the capture hands them to the editor).</summary>
-        public Image Miniatura(int idImagem)
-        {
-            Image img = new ImagemBD().GetImagemBD(ID_Paciente, new List<int> { idImagem }, ImagemBD.eImage.imgAmostra)[0];
-            img.Tag = idImagem;
-            return img;
-        }
-
         public static double Media(VintasoftImage imagem)
         {
             using (Bitmap bmp = imagem.GetAsBitmap())
@@ -63,6 +55,19 @@ namespace Tests
                 for (int x = 0; x < bmp.Width; x++)
                     soma += bmp.GetPixel(x, y).GetBrightness() * 255;
             return soma / (bmp.Width * bmp.Height);
+        }
+
+        /// <summary>How many pixels of two images of the same size differ.</summary>
+        public static int Diferencas(VintasoftImage a, VintasoftImage b)
+        {
+            int n = 0;
+            using (Bitmap x = a.GetAsBitmap())
+            using (Bitmap y = b.GetAsBitmap())
+                for (int j = 0; j < x.Height; j++)
+                    for (int i = 0; i < x.Width; i++)
+                        if (x.GetPixel(i, j).ToArgb() != y.GetPixel(i, j).ToArgb())
+                            n++;
+            return n;
         }
 
         /// <summary>Calls a non-public member of a form (its event handlers) as the form's controls do.</summary>
