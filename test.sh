@@ -7,7 +7,9 @@ export public="${public:-$PWD/run/public}" MONO_IOMAP=all
 mkdir -p "$public"
 bash 003_DataBase/start-db.sh
 flock /tmp/build.lock dotnet build tests/tests.csproj -nologo -v q   # tests.csproj references every part
-runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+# the runner is started from bin/, beside the programs: the forms look for EvviZa.exe in Application.StartupPath
+cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/* bin/
+runner=bin/xunit.console.exe
 log=$(mktemp)
 set +e
 xvfb-run -a -s "-screen 0 1600x1200x24" mono "$runner" bin/tests.dll -noshadow -parallel none "$@" 2>&1 | tee "$log"

@@ -57,17 +57,13 @@ for pair in dbImageImagem:imagem dbImagedDM:DM dbImageVideo:Video; do
     fi
 done
 
-# %PUBLIC%\EvviZa\DMConfig.xml, DataBase section: written into an existing file, or into a file holding only this
-# section (DMConfig adds the other sections when it loads it).
+# %PUBLIC%\EvviZa\DMConfig.xml, DataBase section: added to an existing file that lacks it (a section that Admin saved
+# stays as it is), or written into a file holding only this section (DMConfig adds the other sections when it loads it).
 mkdir -p "$public/EvviZa"
 cfg="$public/EvviZa/DMConfig.xml"
 section="<DataBase><Server>127.0.0.1</Server><Port>3050</Port><RootDB>dbImageImagem</RootDB><ConnectionString>User ID=sysdba;Password=masterkey;Dialect=3;Charset=WIN1252;</ConnectionString></DataBase>"
 if [ -s "$cfg" ] && grep -q "<DMConfig" "$cfg"; then
-    # rewritten only when the values differ (DMConfig saves the section indented)
-    SECTION="$section" perl -0ni -e 'my $s = $_; (my $t = $s) =~ s{>\s+<}{><}g;
-        $s =~ s{<DataBase>.*?</DataBase>|<DataBase\s*/>}{}s, $s =~ s{</DMConfig>}{$ENV{SECTION}</DMConfig>}
-            if index($t, $ENV{SECTION}) < 0;
-        print $s' "$cfg"
+    grep -q "<DataBase>" "$cfg" || SECTION="$section" perl -0pi -e 's{</DMConfig>}{$ENV{SECTION}</DMConfig>}' "$cfg"
 else
     printf '<?xml version="1.0" encoding="utf-8"?>\n<DMConfig>%s</DMConfig>\n' "$section" > "$cfg"
 fi

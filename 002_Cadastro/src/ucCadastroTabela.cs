@@ -192,6 +192,7 @@ namespace Cadastro
                 this.txtNome.DataBindings.Add(new Binding("Text", dvTabela, "nome"));
                 this.txtIndice.DataBindings.Add(new Binding("Text", dvTabela, "indice"));
                 this.txtValor.DataBindings.Add(new Binding("Text", dvTabela, "valor"));
+                // A new row has no day yet; it shows as 1, the default RefreshData also gives it.
                 this.nudPagamento.DataBindings.Add(new Binding("Value", dvTabela, "data_de_pagamento", true, DataSourceUpdateMode.OnValidation, 1));
             }
         }

@@ -36,8 +36,8 @@ namespace Cadastro
             txtRamal = NewField("Ramal:", 4, new TextBox { Width = 60 });
             txtObservacao = NewField("Observação:", 5, new TextBox { Width = 200 });
 
-            btnSave = new Button { Image = Properties.Resources.salvar, Location = new Point(250, 206), Size = new Size(40, 36) };
-            btnFechar = new Button { Image = Properties.Resources.fechar1, Location = new Point(294, 206), Size = new Size(40, 36) };
+            btnSave = new Button { Image = Properties.Resources.salvar, Text = "OK", Location = new Point(250, 206), Size = new Size(40, 36) };
+            btnFechar = new Button { Image = Properties.Resources.fechar1, Text = "X", Location = new Point(294, 206), Size = new Size(40, 36) };
             btnSave.Click += new EventHandler(btnSave_Click);
             btnFechar.Click += new EventHandler(btnFechar_Click);
 

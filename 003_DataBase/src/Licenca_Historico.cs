@@ -47,7 +47,17 @@ namespace DataBase
 
         public DataView Selecionar()
         {
-            return GetDataView("select id, data, historico, old_aux, new_aux from licenca_historico order by id", false, null);
+            DataView dv = GetDataView("select id, data, historico, old_aux, new_aux from licenca_historico order by id", false, null);
+            // the grid of frmLicencaHistorico reads the columns as "old_aux"/"new_aux" and needs a column for each:
+            // typed object, since a grid makes no column of its own for byte[] under Mono
+            DataTable dt = dv.Table.Clone();
+            foreach (string aux in new[] { "old_aux", "new_aux" })
+            {
+                dt.Columns[aux].DataType = typeof(object);
+                dt.Columns[aux].ColumnName = aux;
+            }
+            foreach (DataRow r in dv.Table.Rows) dt.ImportRow(r);
+            return dt.DefaultView;
         }
 
         /// <summary>

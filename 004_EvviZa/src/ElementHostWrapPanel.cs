@@ -11,9 +11,6 @@ using System.Drawing.Imaging;
 
 using Vintasoft.Imaging.Codecs.Decoders;
 using Vintasoft.Imaging;
-using Vintasoft.Imaging.Processing;
-using Vintasoft.Imaging.Codecs.Image;
-using Vintasoft.Imaging.Annotation.Wpf.UI;
 
 
 using NorbeNex;

@@ -11,7 +11,6 @@ using System.Drawing.Printing;
 using FreeImageAPI;
 using NorbeNex;
 using System.Drawing.Imaging;
-using FreeImageAPI.Plugins;
 using TwainDotNet;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -16,14 +16,12 @@ using System.Drawing.Imaging;
 using System.Threading;
 using Vintasoft.Imaging.Annotation.UI;
 using Vintasoft.Imaging.Annotation;
-using Vintasoft.Imaging.Annotation.UI.Tools;
 using EvviZa.Properties;
 
 
 using System.IO.Ports;
 using System.Xml.Linq;
 using DataBase;
-using PrintPreview = Vintasoft.Imaging.UI.VisualTools.PrintPreview;
 using System.Windows.Threading;
 using FitComm;
 

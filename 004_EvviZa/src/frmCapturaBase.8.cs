@@ -32,11 +32,7 @@ using AForge.Video.DirectShow;
 using AForge.Video.FFMPEG;
 
 using Vintasoft.Imaging.Annotation;
-using Vintasoft.Imaging.Annotation.Printing;
 using Vintasoft.Imaging.Annotation.UI;
-using Vintasoft.Imaging.Printing;
-using Vintasoft.Imaging.Printing.WinForms;
-using Vintasoft.Imaging.Printing.UI;
 using Vintasoft.Imaging.UI;
 
 using MultiLang;

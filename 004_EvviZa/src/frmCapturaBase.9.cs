@@ -16,13 +16,9 @@ using Vintasoft.Imaging.Annotation.Comments;
 using Vintasoft.Imaging.UI.VisualTools;
 using Vintasoft.Imaging.Codecs.ImageFiles;
 using  Vintasoft.Imaging.Codecs.Encoders;
-using Vintasoft.Imaging.ImagingCommon.Tags.TIFF;
 using System.Text.RegularExpressions;
 using ClearCanvas.Dicom;
-using Vintasoft.Annotations;
 using System.Xml.Linq;
-using Vintasoft.Imaging.FormatValues.TIFF;
-using Vintasoft.Imaging.MetadataProcessing.InformationValues.DICOM;
 using DMPrint;
 using System.Runtime.CompilerServices;
 

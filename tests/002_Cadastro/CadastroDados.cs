@@ -15,7 +15,7 @@ namespace Tests
     {
         public readonly string Prefixo = "Cad" + Guid.NewGuid().ToString("N").Substring(0, 6) + " ";
 
-        static CadastroDados()
+        public CadastroDados()
         {
             DMConfig config = new DMConfig(Environment.GetEnvironmentVariable("public"));
             DataBase.DataBase.strConnection = new[] { "Database=" + config.dmDataBase.RootDB, "",

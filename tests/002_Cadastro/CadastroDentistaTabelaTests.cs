@@ -73,6 +73,7 @@ namespace Tests
         [Fact]
         public void VersaoLimited_NaoEdita()
         {
+            using (new CadastroDados())
             using (CadastroUi ui = Abre(1, General.eVersion.Limited))
                 foreach (string botao in new[] { "btnInsert", "btnUpdate", "btnDelete" })
                     Assert.False(CadastroUi.Get<Button>(ui.Control, botao).Enabled, botao);
@@ -128,6 +129,7 @@ namespace Tests
         [Fact]
         public void VersaoCadastroMedico_SoConsulta()
         {
+            using (new CadastroDados())
             using (CadastroUi ui = Abre(General.eVersion.cadastroMedico))
                 foreach (string botao in new[] { "btnInsert", "btnUpdate", "btnDelete" })
                     Assert.False(CadastroUi.Get<Button>(ui.Control, botao).Enabled, botao);

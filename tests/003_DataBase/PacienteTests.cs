@@ -31,7 +31,7 @@ namespace Tests
             Assert.Equal("5555-1234", fones[0]["numero"]);
 
             Paciente lido = new Paciente();
-            DataView dv = lido.Selecionar(paciente.ID_Paciente);
+            lido.Selecionar(paciente.ID_Paciente);
             Assert.Equal(paciente.Nome, lido.Nome);
             Assert.Equal(new DateTime(1980, 5, 17), lido.Nascimento);
 

@@ -8,7 +8,10 @@ namespace Vintasoft.Imaging.ImageProcessing
 {
     public enum BlendingMode
     {
-        Normal
+        Normal,
+        Multiply,
+        DarkColor,
+        Overlay
     }
 
     /// <summary>A command that turns one image into another, or changes an image in place.</summary>
@@ -243,7 +246,11 @@ namespace Vintasoft.Imaging.ImageProcessing.Fft.Filtering
 {
     public enum FrequencyFilterType
     {
-        UnsharpMasking
+        UnsharpMasking,
+        BandPass,
+        Gaussian,
+        HighPass,
+        SharpeningHighpass
     }
 }
 
@@ -252,9 +259,13 @@ namespace Vintasoft.Imaging.ImageProcessing.Fft.Filters
     using Vintasoft.Imaging.ImageProcessing.Fft.Filtering;
 
     /// <summary>
-    /// Sharpening by unsharp masking. Radius is the cut-off radius in the frequency domain; the stand-in
-    /// removes the same low frequencies in the spatial domain with a blur of sigma = size / (2 pi Radius)
-    /// (three box passes), adds the difference to the image and blends the result with OverlayAlpha.
+    /// Frequency filter with a cut-off Radius (in the frequency domain) whose result is blended with the image.
+    /// The stand-in works in the spatial domain: the low-pass L below the radius is a blur of
+    /// sigma = size / (2 pi Radius) (three box passes). Filters: Gaussian gives L; UnsharpMasking gives
+    /// I + (I - L); HighPass and SharpeningHighpass give the high frequencies I - L around middle grey;
+    /// BandPass gives the frequencies between Radius / 2 and Radius around middle grey. Blending of the
+    /// image I with the filtered F: Normal F, Multiply I * F / 255, DarkColor min(I, F), Overlay the usual
+    /// overlay; the blend is mixed with the image by OverlayAlpha. GrayscaleFiltration filters the luminance.
     /// </summary>
     public partial class ImageSharpeningCommand : ProcessingCommandWithRegion
     {
@@ -266,38 +277,63 @@ namespace Vintasoft.Imaging.ImageProcessing.Fft.Filters
             BlendingMode = BlendingMode.Normal;
         }
 
-        public int Radius { get; set; }
+        public float Radius { get; set; }
         public double OverlayAlpha { get; set; }
         public FrequencyFilterType Filter { get; set; }
         public BlendingMode BlendingMode { get; set; }
 
         public override string Name { get { return "Image sharpening"; } }
 
-        internal override int[] ProcessPixels(int[] px, int width, int height)
+        static int[] LowPass(int[] px, int width, int height, double radius)
         {
-            double sigma = Math.Max(width, height) / (2 * Math.PI * Math.Max(1, Radius));
+            double sigma = Math.Max(width, height) / (2 * Math.PI * Math.Max(0.5, radius));
             // three box passes of width n approximate a Gaussian of variance 3 (n^2 - 1) / 12
             int n = Math.Max(1, (int)Math.Round(Math.Sqrt(4 * sigma * sigma + 1)));
             if (n % 2 == 0) n++;
             int[] blur = px;
             for (int i = 0; i < 3; i++) blur = PixelBuffer.BoxMean(blur, width, height, n);
-            double a = OverlayAlpha;
+            return blur;
+        }
+
+        internal override int[] ProcessPixels(int[] px, int width, int height)
+        {
+            int[] source = px;
+            if (GrayscaleFiltration)
+            {
+                source = new int[px.Length];
+                for (int i = 0; i < px.Length; i++) { int g = PixelBuffer.Luminance(px[i]); source[i] = (g << 16) | (g << 8) | g; }
+            }
+            int[] low = LowPass(source, width, height, Radius);
+            int[] lowBand = Filter == FrequencyFilterType.BandPass ? LowPass(source, width, height, Radius / 2) : null;
             int[] res = new int[px.Length];
             for (int i = 0; i < px.Length; i++)
             {
-                int v = px[i], b = blur[i];
-                int r = Sharp((v >> 16) & 0xFF, (b >> 16) & 0xFF, a);
-                int g = Sharp((v >> 8) & 0xFF, (b >> 8) & 0xFF, a);
-                int bl = Sharp(v & 0xFF, b & 0xFF, a);
-                res[i] = (v & unchecked((int)0xFF000000)) | (r << 16) | (g << 8) | bl;
+                int v = px[i], result = v & unchecked((int)0xFF000000);
+                for (int shift = 0; shift <= 16; shift += 8)
+                {
+                    int c = (v >> shift) & 0xFF, s = (source[i] >> shift) & 0xFF, l = (low[i] >> shift) & 0xFF;
+                    double f;
+                    switch (Filter)
+                    {
+                        case FrequencyFilterType.Gaussian: f = c + (l - s); break;
+                        case FrequencyFilterType.UnsharpMasking: f = c + (s - l); break;
+                        case FrequencyFilterType.BandPass: f = 127.5 + (l - ((lowBand[i] >> shift) & 0xFF)); break;
+                        default: f = 127.5 + (s - l); break;
+                    }
+                    f = PixelBuffer.Clamp(f);
+                    double b;
+                    switch (BlendingMode)
+                    {
+                        case BlendingMode.Multiply: b = c * f / 255.0; break;
+                        case BlendingMode.DarkColor: b = Math.Min(c, f); break;
+                        case BlendingMode.Overlay: b = c < 128 ? 2 * c * f / 255.0 : 255 - 2 * (255 - c) * (255 - f) / 255.0; break;
+                        default: b = f; break;
+                    }
+                    result |= PixelBuffer.Clamp(OverlayAlpha * b + (1 - OverlayAlpha) * c) << shift;
+                }
+                res[i] = result;
             }
             return res;
-        }
-
-        static int Sharp(int v, int blurred, double alpha)
-        {
-            int sharpened = PixelBuffer.Clamp(2.0 * v - blurred);
-            return PixelBuffer.Clamp(alpha * sharpened + (1 - alpha) * v);
         }
     }
 }

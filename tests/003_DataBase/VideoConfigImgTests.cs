@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests
 {
-    public class VideoConfigTests
+    public class VideoConfigImgTests
     {
-        public VideoConfigTests() { Banco.Conectar(); }
+        public VideoConfigImgTests() { Banco.Conectar(); }
 
         [Fact]
         public void A_video_is_inserted_read_updated_and_deleted()

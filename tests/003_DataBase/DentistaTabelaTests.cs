@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests
 {
-    public class CadastroTests
+    public class DentistaTabelaTests
     {
-        public CadastroTests() { Banco.Conectar(); }
+        public DentistaTabelaTests() { Banco.Conectar(); }
 
         [Fact]
         public void The_administrator_is_a_dentist_and_dentists_are_inserted_updated_and_deleted()

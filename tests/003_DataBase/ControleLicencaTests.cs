@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Tests
 {
-    public class ControleTests
+    public class ControleLicencaTests
     {
-        public ControleTests() { Banco.Conectar(); }
+        public ControleLicencaTests() { Banco.Conectar(); }
 
         [Fact]
         public void Selecionar_version_creates_the_control_and_licence_tables_once_and_keeps_the_version_row()

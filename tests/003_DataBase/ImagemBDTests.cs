@@ -7,13 +7,14 @@ using Xunit;
 
 namespace Tests
 {
-    public class ImagemTests : IDisposable
+    public class ImagemBDTests : IDisposable
     {
-        readonly Paciente paciente = new Paciente();
+        readonly Paciente paciente;
 
-        public ImagemTests()
+        public ImagemBDTests()
         {
             Banco.Conectar();
+            paciente = new Paciente();
             paciente.Nome = "Paciente Imagem " + Guid.NewGuid().ToString("N").Substring(0, 8);
             paciente.Handle = "";
             paciente.Inserir();
