@@ -169,13 +169,24 @@ namespace EvviZa
 
             if (ObjList is FlowLayoutPanel)
             {
+                // a WinForms panel holds no WPF control
                 foreach (object c in (ObjList as FlowLayoutPanel).Controls)
                 {
-                    if ((c is ucVideo) | (c is ucVideoWPF))
+                    if (c is ucVideo)
                         n++;
                 }
             }
-            else if (ObjList is System.Windows.Controls.ListBox)
+            else if (!(ObjList is Control))
+                n = getTotalVideosWPF(ObjList);
+
+            return n;
+        }
+
+        // (Mono cannot load WPF types: the tablet (WPF) branch stands in its own method so that this one loads.)
+        private int getTotalVideosWPF(object ObjList)
+        {
+            int n = 0;
+            if (ObjList is System.Windows.Controls.ListBox)
             {
                 foreach (object c in (ObjList as System.Windows.Controls.ListBox).Items)
                 {
@@ -462,6 +473,12 @@ namespace EvviZa
         /// Loads the stored image behind a thumbnail into both main views. This does nothing in
         /// manual mode or for videos.
         /// </summary>
+        // (Mono cannot load WPF types: the tablet (WPF) branch stands in its own method so that this one loads.)
+        private int SeqControleWPF(object sender)
+        {
+            return (sender as ucPhotoWPF).Seq_Controle_ID;
+        }
+
         protected void ChangeImage(object sender)
         {
             if (!this.rdbManual.Checked)
@@ -474,7 +491,7 @@ namespace EvviZa
                 {
                     if (_area != null)
                     {
-                        int reg_id = sender is ucPhoto ? (sender as ucPhoto).Seq_Controle_ID : (sender as ucPhotoWPF).Seq_Controle_ID;
+                        int reg_id = sender is ucPhoto ? (sender as ucPhoto).Seq_Controle_ID : SeqControleWPF(sender);
 
                         int oldImg_id = bsImagem.Current != null && (bsImagem.Current as System.Data.DataRowView)["ImagemData"] != DBNull.Value ? (int)(bsImagem.Current as System.Data.DataRowView)["id"] : 0;
 

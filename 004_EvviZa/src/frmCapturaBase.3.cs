@@ -29,6 +29,17 @@ namespace EvviZa
 {
     public partial class frmCapturaBase : Form
     {
+        // (Mono cannot load WPF types: the WPF sender of btnPlayVideo_Click is read here so that the handler loads.)
+        private bool VideoWPF(object sender, out int iIDPaciente, out int iIDVideo)
+        {
+            iIDPaciente = iIDVideo = 0;
+            if (!(sender is System.Windows.Controls.Control && ((System.Windows.Controls.Control)sender).Parent is System.Windows.Controls.Primitives.UniformGrid && ((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent is System.Windows.Controls.Grid && ((System.Windows.Controls.Grid)((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent).Parent is ucPhotoWPF))
+                return false;
+            iIDVideo = ((ucVideoWPF)((System.Windows.Controls.Grid)((ucPhotoWPF)((System.Windows.Controls.Grid)((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent).Parent).Parent).Parent).video.ID_Video;
+            iIDPaciente = ((ucVideoWPF)((System.Windows.Controls.Grid)((ucPhotoWPF)((System.Windows.Controls.Grid)((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent).Parent).Parent).Parent).video.ID_Paciente;
+            return true;
+        }
+
         /// <summary>
         /// Plays the selected stored video in a modal pop-up player. It does nothing while the live
         /// camera is running, so live capture and file playback never share the player.
@@ -77,13 +88,8 @@ namespace EvviZa
                     }
                 }
             }
-            else if (sender is System.Windows.Controls.Control && ((System.Windows.Controls.Control)sender).Parent is System.Windows.Controls.Primitives.UniformGrid && ((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent is System.Windows.Controls.Grid && ((System.Windows.Controls.Grid)((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent).Parent is ucPhotoWPF)
+            else if (!(sender is Control) && VideoWPF(sender, out int iIDPaciente, out int iIDVideo))
             {
-
-                int iIDVideo = ((ucVideoWPF)((System.Windows.Controls.Grid)((ucPhotoWPF)((System.Windows.Controls.Grid)((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent).Parent).Parent).Parent).video.ID_Video;
-                int iIDPaciente = ((ucVideoWPF)((System.Windows.Controls.Grid)((ucPhotoWPF)((System.Windows.Controls.Grid)((System.Windows.Controls.Primitives.UniformGrid)((System.Windows.Controls.Control)sender).Parent).Parent).Parent).Parent).Parent).video.ID_Paciente;
-
-
                 using (DataView dtvVideo = new DataBase.Video().Selecionar(iIDPaciente, iIDVideo))
                 {
                     if (dtvVideo.Count > 0)

@@ -413,10 +413,8 @@ namespace EvviZa
                             this.Enabled = false;
                             
                             // In tablet view the list stays hidden during the load.
-                            if (NorbeNex.General.TabletView && tbcImages.SelectedTab.Controls[0] is ElementHostWrapPanel)
-                            {
-                                (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Visibility = System.Windows.Visibility.Hidden;
-                            }
+                            if (NorbeNex.General.TabletView)
+                                SetTabletListVisibility(false);
 
                             this.backgroundWorker1.RunWorkerAsync();
 
@@ -636,9 +634,9 @@ namespace EvviZa
             else
             {
                 ShowPreview(true);
-                // sender must be a Control with a parent, because the connect/disconnect caption
-                // is read from the parent and compared with the localized "conectar".
-                if ((sender as Control).Parent.Text.ToLower() == MultiLang.ml.ml_string(203, "conectar"))
+                // sender is the title button (ButtonClicked hands over the ucTitleButton), whose
+                // Text is its caption, compared with the localized "conectar".
+                if ((sender as Control).Text.ToLower() == MultiLang.ml.ml_string(203, "conectar"))
                 {
                     //Inseri o texto das apicações
                     if (rdbManual.Checked && rdbImagem.Checked)
@@ -931,7 +929,7 @@ namespace EvviZa
                 {
                     // On connect, iFoto becomes the index of the new picture among photos only;
                     // e.g. 5 controls with 2 videos give 3.
-                    if ((sender as Control).Parent.Text.ToLower() == MultiLang.ml.ml_string(203, "conectar"))
+                    if ((sender as Control).Text.ToLower() == MultiLang.ml.ml_string(203, "conectar"))
                     {
                         // Irá Capturar uma imagem
                         iFoto = flwPictures.Controls.Count - getTotalVideos(flwPictures);

@@ -83,36 +83,7 @@ namespace EvviZa
 
                             // para tablet
                             if (General.TabletView)
-                            {
-                                // Tablet view previews the last item of the selected tab's list.
-                                // Any item that is not a ucPhotoWPF is treated as a ucVideoWPF.
-                                if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count > 0)
-                                {
-                                    object cntrlImage;
-                                    if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - 1] is ucPhotoWPF)
-                                    {
-                                        cntrlImage = (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - 1] as ucPhotoWPF;
-                                        (cntrlImage as ucPhotoWPF).isSelected = true;
-
-                                        ImgPreview2.SuspendLayout();
-                                        ImgPreview2.Images.ClearAndDisposeItems();
-                                        ImgPreview2.Images.Add(new VintasoftImage(General.ConvertToBitmap2((cntrlImage as ucPhotoWPF).ImgControl as System.Windows.Media.Imaging.BitmapSource), false));
-                                        ImgPreview2.Invalidate();
-                                        ImgPreview2.ResumeLayout();
-                                    }
-                                    else
-                                    {
-                                        cntrlImage = (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - 1] as ucVideoWPF;
-                                        (cntrlImage as ucVideoWPF).ucPhotoWPF1.isSelected = true;
-
-                                        ImgPreview2.SuspendLayout();
-                                        ImgPreview2.Images.ClearAndDisposeItems();
-                                        ImgPreview2.Images.Add(new VintasoftImage(General.ConvertToBitmap2((cntrlImage as ucVideoWPF).ucPhotoWPF1.ImgControl as System.Windows.Media.Imaging.BitmapSource), false));
-                                        ImgPreview2.Invalidate();
-                                        ImgPreview2.ResumeLayout();
-                                    }
-                                }
-                            }
+                                StartVideoTablet();
                             // PC
                             else if (flwPictures.Controls.Count > 0)
                             {
@@ -145,6 +116,40 @@ namespace EvviZa
                 MessageBox.Show(MultiLang.ml.ml_string(204, "Erro no ambiente de captura ") + ex.Message);
             }
         }
+
+        // (Mono cannot load WPF types: the tablet (WPF) branch of StartVideo stands in its own method so that StartVideo loads.)
+        private void StartVideoTablet()
+        {
+            // Tablet view previews the last item of the selected tab's list.
+            // Any item that is not a ucPhotoWPF is treated as a ucVideoWPF.
+            if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count > 0)
+            {
+                object cntrlImage;
+                if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - 1] is ucPhotoWPF)
+                {
+                    cntrlImage = (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - 1] as ucPhotoWPF;
+                    (cntrlImage as ucPhotoWPF).isSelected = true;
+
+                    ImgPreview2.SuspendLayout();
+                    ImgPreview2.Images.ClearAndDisposeItems();
+                    ImgPreview2.Images.Add(new VintasoftImage(General.ConvertToBitmap2((cntrlImage as ucPhotoWPF).ImgControl as System.Windows.Media.Imaging.BitmapSource), false));
+                    ImgPreview2.Invalidate();
+                    ImgPreview2.ResumeLayout();
+                }
+                else
+                {
+                    cntrlImage = (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - 1] as ucVideoWPF;
+                    (cntrlImage as ucVideoWPF).ucPhotoWPF1.isSelected = true;
+
+                    ImgPreview2.SuspendLayout();
+                    ImgPreview2.Images.ClearAndDisposeItems();
+                    ImgPreview2.Images.Add(new VintasoftImage(General.ConvertToBitmap2((cntrlImage as ucVideoWPF).ucPhotoWPF1.ImgControl as System.Windows.Media.Imaging.BitmapSource), false));
+                    ImgPreview2.Invalidate();
+                    ImgPreview2.ResumeLayout();
+                }
+            }
+        }
+
         private void PrepareCapture(object sender, EventArgs e, bool bCamera)
         {
             // Senders other than btnConnect start a guided sequence. The load button then becomes

@@ -618,6 +618,7 @@ namespace EvviZa
                 FIBITMAP fiBitmap = FreeImage.LoadFromStream(ms);
                 ms = new MemoryStream();
                 FreeImage.SaveToStream(fiBitmap, ms, FREE_IMAGE_FORMAT.FIF_TIFF, FREE_IMAGE_SAVE_FLAGS.TIFF_NONE);
+                ms.Position = 0;
 
                 imgFilter = new FreeImageBitmap(ms, FREE_IMAGE_FORMAT.FIF_TIFF);
             }

@@ -246,8 +246,7 @@ namespace EvviZa
                 // tablet view the WPF list items are copied instead.
                 if (NorbeNex.General.TabletView)
                 {
-                    flwControls = new System.Windows.Controls.Control[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count];
-                    (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.CopyTo(flwControls, 0);
+                    CopyTabletList();
                 }
                 else
                 {
@@ -298,6 +297,13 @@ namespace EvviZa
 
                 FinishAutomatic(sender, null);
             }
+        }
+
+        // (Mono cannot load WPF types: the tablet (WPF) copy of LoadMode stands in its own method so that LoadMode loads.)
+        private void CopyTabletList()
+        {
+            flwControls = new System.Windows.Controls.Control[(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count];
+            (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.CopyTo(flwControls, 0);
         }
 
         protected virtual void pictureBox1_Paint2(object sender, PaintEventArgs e)
@@ -546,13 +552,25 @@ namespace EvviZa
             }
         }
 
+        // (Mono cannot load WPF types: the tablet (WPF) branch stands in its own method so that this one loads.)
+        private void createTabTablet()
+        {
+            EvviZa.ElementHostWrapPanel flwMyListBox = new ElementHostWrapPanel(); ;
+            flwMyListBox.Tag = new PacienteSelecao(clsGeneral.id_paciente, 0);
+            tbcImages.TabPages[tbcImages.TabCount - 1].Controls.Add(flwMyListBox);
+            flwMyListBox.Dock = DockStyle.Fill;
+            flwMyListBox.myListBox.Width = flwMyListBox.ClientSize.Width - 10;
+            flwMyListBox.BringToFront();
+            flwMyListBox.Invalidate();
+            flwMyListBox.myListBox.Visibility = System.Windows.Visibility.Hidden;
+        }
+
         protected virtual void createTab(int iID_Paciente)
         {
             // A non-positive ID adds no tab and then removes the current last tab.
             if (iID_Paciente > 0)
             {
                 FlowLayoutPanel flw = new FlowLayoutPanel();
-                EvviZa.ElementHostWrapPanel flwMyListBox = new ElementHostWrapPanel(); ;
 
                 try
                 {
@@ -564,15 +582,7 @@ namespace EvviZa
                     tbcImages.TabPages.Add(txtPaciente.Text);
 
                     if (NorbeNex.General.TabletView)
-                    {
-                        flwMyListBox.Tag = new PacienteSelecao(clsGeneral.id_paciente, 0);
-                        tbcImages.TabPages[tbcImages.TabCount - 1].Controls.Add(flwMyListBox);
-                        flwMyListBox.Dock = DockStyle.Fill;
-                        flwMyListBox.myListBox.Width = flwMyListBox.ClientSize.Width - 10;
-                        flwMyListBox.BringToFront();
-                        flwMyListBox.Invalidate();
-                        flwMyListBox.myListBox.Visibility = System.Windows.Visibility.Hidden;
-                    }
+                        createTabTablet();
                     else
                     {
                         flw.Tag = new PacienteSelecao(clsGeneral.id_paciente, 0);

@@ -447,10 +447,10 @@ namespace EvviZa
 		{
 			// The calibration prompt only runs from the title-button wrapper, with no TWAIN source
 			// chosen, and only while the caption is still Start or Connect.
-			if (((sender as Button).Parent is NorbeNex.ucTitleButton)
+			if ((sender is NorbeNex.ucTitleButton)
 				&& btnTwainSelect.Tag == null && Properties.Settings.Default.StartTwain == false) 
 			{
-				if (((sender as Button).Parent as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(163, "Iniciar") || ((sender as Button).Parent as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(162, "Conectar")) 
+				if ((sender as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(163, "Iniciar") || (sender as NorbeNex.ucTitleButton).Texto == MultiLang.ml.ml_string(162, "Conectar")) 
 				{
 					// XDR and XDR_Classic are tested together through the XDR_AND_CLASSIC bit
 					// mask.

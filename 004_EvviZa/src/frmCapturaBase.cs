@@ -224,6 +224,17 @@ namespace EvviZa
             PrepareEnvironment(id_paciente);
         }
 
+        /// <summary>
+        /// Windows Forms calls an EventHandler invoked with one argument as (argument, EventArgs.Empty), which the
+        /// background workers of this form rely on; Mono's Control.Invoke does not, so the form hands the second one.
+        /// </summary>
+        public new object Invoke(Delegate method, params object[] args)
+        {
+            if (method is EventHandler && args != null && args.Length == 1)
+                args = new object[] { args[0], EventArgs.Empty };
+            return base.Invoke(method, args);
+        }
+
         private void PrepareEnvironment(int id_paciente)
         {
             Cursor.Current = Cursors.WaitCursor;
@@ -522,7 +533,7 @@ namespace EvviZa
             // FlowLayoutPanel. In both, the preview is cleared when the tab has no thumbnails.
             if (General.TabletView)
             {
-                if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count == 0)
+                if (TabletListCount() == 0)
                 {
                     this.ImgPreview2.Images.ClearAndDisposeItems();
                 }
@@ -536,15 +547,24 @@ namespace EvviZa
             }
 
             if (General.TabletView)
-            {
-                if (tbcImages.SelectedTab.Controls[0] is ElementHostWrapPanel)
-                {
-                    (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Visibility = System.Windows.Visibility.Visible;
-                }
-            }
+                SetTabletListVisibility(true);
 
             // This returns focus to the form once the progress form has closed.
             Activate();
+        }
+
+        // (Mono cannot load WPF types: the tablet (WPF) branch stands in its own method so that this one loads.)
+        private void SetTabletListVisibility(bool visible)
+        {
+            if (tbcImages.SelectedTab.Controls[0] is ElementHostWrapPanel)
+            {
+                (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Visibility = visible ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+            }
+        }
+
+        private int TabletListCount()
+        {
+            return (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count;
         }
 
         protected virtual void EditImage(object sender)

@@ -1,4 +1,3 @@
-using System;
 using Vintasoft.Imaging.Annotation;
 
 namespace MedicalPortable
@@ -8,7 +7,6 @@ namespace MedicalPortable
     /// (ID_Imagem) e o item de layout que ela representa (Layout_Item_ID). As duas propriedades são
     /// copiadas por Clone e gravadas pelos formatadores de anotação junto com as demais.
     /// </summary>
-    [Serializable]
     public class DMAnnImageData : EmbeddedImageAnnotationData
     {
         public int ID_Imagem { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in for AForge.Video.DirectShow (AForge.NET), which no package registry serves here.
-// The camera is a device: this machine has none, so the device list holds one stand-in camera that
-// delivers synthetic frames (a grey gradient with the time written on it). FileVideoSource plays back
+// The camera is a device: this machine has none, so the device list holds two stand-in cameras that
+// deliver synthetic frames (a grey gradient with the time written on it): a plain one and one whose name
+// holds "sopro", the kind of device (blow/air trigger) that EvviZa saves on the first press. FileVideoSource plays back
 // the files that the AForge.Video.FFMPEG stand-in's VideoFileWriter writes.
 using System;
 using System.Collections.Generic;
@@ -23,20 +24,24 @@ namespace AForge.Video.DirectShow
         public string MonikerString { get; }
     }
 
-    /// <summary>The devices of a category: one stand-in camera for VideoInputDevice.</summary>
+    /// <summary>The devices of a category: the stand-in cameras for VideoInputDevice.</summary>
     public class FilterInfoCollection : List<FilterInfo>
     {
         public FilterInfoCollection(Guid category)
         {
             if (category == FilterCategory.VideoInputDevice)
+            {
                 Add(new FilterInfo("Stand-in Camera", VideoCaptureDevice.StandInMoniker));
+                Add(new FilterInfo("Stand-in Sopro Camera", VideoCaptureDevice.StandInSoproMoniker));
+            }
         }
     }
 
-    /// <summary>The stand-in camera: 640x480 frames at about 15 per second.</summary>
+    /// <summary>A stand-in camera: 640x480 frames at about 15 per second.</summary>
     public class VideoCaptureDevice : ThreadedVideoSource
     {
         public const string StandInMoniker = "@device:standin:camera0";
+        public const string StandInSoproMoniker = "@device:standin:camera1";
         private readonly string moniker;
         public VideoCaptureDevice(string deviceMoniker) { moniker = deviceMoniker; }
         public override string Source { get { return moniker; } }
@@ -46,7 +51,7 @@ namespace AForge.Video.DirectShow
 
         protected override ReasonToFinishPlaying Produce()
         {
-            if (moniker != StandInMoniker) return ReasonToFinishPlaying.DeviceLost;
+            if (moniker != StandInMoniker && moniker != StandInSoproMoniker) return ReasonToFinishPlaying.DeviceLost;
             int n = 0;
             using (Font font = new Font(FontFamily.GenericSansSerif, 20f))
                 while (!StopRequested)

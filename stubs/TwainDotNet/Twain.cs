@@ -1,6 +1,6 @@
 // Stand-in for TwainDotNet (a TWAIN scanning wrapper, here in the variant that hands over a NorbeNex.BitmapEx),
 // which no package registry serves here. The scanner is a device: this machine has none, so the one
-// stand-in source "Stand-in Scanner" delivers one grey 16-bit TIFF radiograph-sized image per scan.
+// stand-in source "Stand-in Scanner" delivers one grey 600x800 image (as a TIFF BitmapEx and an Image) per scan.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

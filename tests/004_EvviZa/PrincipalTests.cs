@@ -12,67 +12,28 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The main window as Program.Main builds it once its licence checks have passed: the state it
-    /// leaves in clsGeneral on a demonstration copy within its trial days, then new frmPrincipal().
-    /// A timer on the test thread keeps running inside the modal loops: it records and confirms each
-    /// message box (the exit question included) and hands other modal forms to OnDialog.
+    /// The main window as Program.Main builds it once its licence checks have passed (ProgramaEvviZa), then new frmPrincipal().
     /// </summary>
     public class PrincipalTests
     {
         private sealed class Principal : IDisposable
         {
-            public readonly List<string> Messages = new List<string>();
-            public Action<Form> OnDialog;
+            public readonly ProgramaEvviZa Programa = new ProgramaEvviZa();
             public readonly frmPrincipal Form;
-            private readonly Timer timer = new Timer { Interval = 100 };
+            public List<string> Messages { get { return Programa.Messages; } }
+            public Action<Form> OnDialog { set { Programa.OnDialog = value; } }
 
             public Principal()
             {
-                timer.Tick += Tick;
-                timer.Start();
-
-                DataBase.DataBase.strIdioma = "pt-BR";
-                License.newLicense.SetNewLicense();
-                General.eVersion newVersion = General.eVersion.eMonoUser;
-                clsGeneral.isLicenced = true;
-                clsGeneral.isDICOMPrint = false;
-                clsGeneral.App_NewVersion = newVersion;
-                clsGeneral.dmConfig = new DMConfig(Environment.GetEnvironmentVariable("public"));
-                clsGeneral.strRootDir = clsGeneral.dmConfig.dmApplication.RootDir;
-                clsGeneral.strConnection[0] = "Database=" + clsGeneral.dmConfig.dmDataBase.RootDB;
-                clsGeneral.strConnection[1] = clsGeneral.dmConfig.dmDataBase.RootDBisAlias() ? "; " : "\\imagem.fdb; ";
-                clsGeneral.strConnection[2] = "DataSource=" + clsGeneral.dmConfig.dmDataBase.Server + ";Port=" + clsGeneral.dmConfig.dmDataBase.Port + ";" + clsGeneral.dmConfig.dmDataBase.ConnectionString;
-                clsGeneral.stringConnection = "Database=" + clsGeneral.dmConfig.dmDataBase.RootDB + (clsGeneral.dmConfig.dmDataBase.RootDBisAlias() ? "; " : "\\imagem.fdb;") + clsGeneral.dmConfig.dmDataBase.ConnectionString;
-                clsGeneral.dmConfig.dmApplication.isDICOMPrint = false;
-                clsGeneral.dmConfig.dmApplication.App_Version = (int)newVersion;
-
                 Form = new frmPrincipal();
                 Application.DoEvents();
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
-                        form.DialogResult = DialogResult.OK;
-                    }
-                    else if (OnDialog != null)
-                    {
-                        Action<Form> dialog = OnDialog;
-                        OnDialog = null;
-                        dialog(form);
-                    }
-                }
             }
 
             public void Dispose()
             {
                 Form.Close();
                 Form.Dispose();
-                timer.Dispose();
+                Programa.Dispose();
             }
         }
 

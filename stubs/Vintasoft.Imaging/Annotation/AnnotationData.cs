@@ -185,6 +185,8 @@ namespace Vintasoft.Imaging.Annotation
         }
         public string ModifiedBy { get; set; }
         public string ToolTip { get; set; }
+        /// <summary>A name the caller gives the annotation (templates find their parts by it).</summary>
+        public string Name { get; set; }
         public bool CanResize { get; set; }
         public float Rotation { get; set; }
         public Vintasoft.Imaging.ImageProcessing.BlendingMode BlendingMode { get; set; }
@@ -261,6 +263,7 @@ namespace Vintasoft.Imaging.Annotation
         public string Text { get; set; }
         public AnnotationFont Font { get; set; }
         public AnnotationBrush FontBrush { get; set; }
+        public ContentAlignment TextAlign { get; set; } = ContentAlignment.TopLeft;
 
         internal override void SetFromDrag(PointF start, PointF end)
         {
@@ -273,7 +276,13 @@ namespace Vintasoft.Imaging.Annotation
             base.Draw(g);
             using (Font f = Font.CreateFont())
             using (Brush b = FontBrush != null ? FontBrush.CreateBrush() : new SolidBrush(Color.Black))
-                g.DrawString(Text ?? "", f, b, GetBoundingBox());
+            using (StringFormat sf = new StringFormat())
+            {
+                int a = (int)Math.Log((int)TextAlign, 2);   // TopLeft..BottomRight as bits 0,1,2,4,5,6,8,9,10
+                sf.LineAlignment = (StringAlignment)(a / 4);
+                sf.Alignment = (StringAlignment)(a % 4);
+                g.DrawString(Text ?? "", f, b, GetBoundingBox(), sf);
+            }
         }
     }
 
@@ -333,6 +342,17 @@ namespace Vintasoft.Imaging.Annotation
             ImageAnnotationData d = (ImageAnnotationData)base.Clone();
             d.Image = Image == null ? null : Image.Clone();
             return d;
+        }
+    }
+
+    /// <summary>An image annotation whose image is read from a file.</summary>
+    public partial class ReferencedImageAnnotationData : ImageAnnotationData
+    {
+        string _filename;
+        public string Filename
+        {
+            get { return _filename; }
+            set { _filename = value; if (value != null && System.IO.File.Exists(value)) Image = new VintasoftImage(value); }
         }
     }
 

@@ -137,6 +137,11 @@ namespace Vintasoft.Imaging.Annotation.UI
         public AnnotationViewChangedEventArgs(AnnotationView oldValue, AnnotationView newValue) : base(oldValue, newValue) { }
     }
 
+    public partial class AnnotationInteractionModeChangingEventArgs : PropertyChangedEventArgs<AnnotationInteractionMode>
+    {
+        public AnnotationInteractionModeChangingEventArgs(AnnotationInteractionMode oldValue, AnnotationInteractionMode newValue) : base(oldValue, newValue) { }
+    }
+
     public partial class AnnotationLinkClickedEventArgs : EventArgs
     {
         public AnnotationLinkClickedEventArgs(string linkText) { LinkText = linkText; }
@@ -159,6 +164,7 @@ namespace Vintasoft.Imaging.Annotation.UI
         public AnnotationPen Outline { get { return Data.Outline; } set { Data.Outline = value; } }
         public string ModifiedBy { get { return Data.ModifiedBy; } set { Data.ModifiedBy = value; } }
         public float Rotation { get { return Data.Rotation; } set { Data.Rotation = value; } }
+        public string ToolTip { get { return Data.ToolTip; } set { Data.ToolTip = value; } }
         public bool CanMirror { get; set; }
         public bool HorizontalMirrored
         {
@@ -236,14 +242,26 @@ namespace Vintasoft.Imaging.Annotation.UI
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    /// <summary>Annotations of each image of the viewer.</summary>
+}
+
+namespace Vintasoft.Imaging.Annotation
+{
+    using Vintasoft.Imaging.Annotation.UI;
+
+    /// <summary>Annotations of each image of an image collection (a viewer's or one built by the caller).</summary>
     public partial class AnnotationDataController
     {
         readonly AnnotationViewer _viewer;
         readonly ConditionalWeakTable<VintasoftImage, AnnotationDataCollection> _byImage = new ConditionalWeakTable<VintasoftImage, AnnotationDataCollection>();
         internal AnnotationDataController(AnnotationViewer viewer) { _viewer = viewer; }
+        public AnnotationDataController(ImageCollection images) { _images = images; }
+        readonly ImageCollection _images;
 
-        public AnnotationDataCollection this[int index] { get { return Of(_viewer.Images[index]); } }
+        public ImageCollection Images { get { return _viewer != null ? _viewer.Images : _images; } }
+
+        public AnnotationDataCollection this[int index] { get { return Of(Images[index]); } }
+
+        public AnnotationDataCollection GetAnnotations(int index) { return this[index]; }
 
         internal AnnotationDataCollection Of(VintasoftImage image)
         {
@@ -254,10 +272,10 @@ namespace Vintasoft.Imaging.Annotation.UI
         /// <summary>Inserts at targetIndex a copy of image sourceIndex with copies of its annotations.</summary>
         public void CloneImageWithAnnotations(int sourceIndex, int targetIndex)
         {
-            VintasoftImage copy = _viewer.Images[sourceIndex].Clone();
+            VintasoftImage copy = Images[sourceIndex].Clone();
             AnnotationDataCollection anns = (AnnotationDataCollection)this[sourceIndex].Clone();
             _byImage.Add(copy, anns);
-            _viewer.Images.Insert(targetIndex, copy);
+            Images.Insert(targetIndex, copy);
         }
 
         /// <summary>Rotates the image (by any angle, clockwise in degrees) and moves its annotations with it.</summary>
@@ -298,24 +316,37 @@ namespace Vintasoft.Imaging.Annotation.UI
                 d.Size = s;
                 d.Location = new PointF(c.X - s.Width / 2, c.Y - s.Height / 2);
             }
-            _viewer.Invalidate();
+            if (_viewer != null) _viewer.Invalidate();
         }
     }
+}
 
+namespace Vintasoft.Imaging.Annotation.UI
+{
     /// <summary>Burns annotations onto images.</summary>
     public partial class AnnotationViewController
     {
         readonly AnnotationViewer _viewer;
         internal AnnotationViewController(AnnotationViewer viewer) { _viewer = viewer; }
+        public AnnotationViewController(AnnotationDataController dataController) { _dataController = dataController; }
+        readonly AnnotationDataController _dataController;
 
-        public void BurnAnnotationCollectionOnImage(int index) { BurnAnnotationCollectionOnImage(_viewer.Images[index]); }
+        public AnnotationDataController DataController { get { return _viewer != null ? _viewer.AnnotationDataController : _dataController; } }
+        public ImageCollection Images { get { return DataController.Images; } }
 
-        /// <summary>Draws the image's visible annotations into its pixels and removes them from its collection.</summary>
-        public void BurnAnnotationCollectionOnImage(VintasoftImage image)
+        public void BurnAnnotationCollectionOnImage(int index) { BurnAnnotationCollectionOnImage(Images[index]); }
+
+        /// <summary>A copy of image index with its visible annotations drawn into its pixels; the image and its annotations stay as they are.</summary>
+        public VintasoftImage GetImageWithAnnotations(int index)
         {
-            AnnotationDataCollection anns = _viewer.AnnotationDataController.Of(image);
-            if (anns.Count == 0) return;
-            Bitmap bmp = image.GetAsBitmap();
+            VintasoftImage copy = Images[index].Clone();
+            Bitmap bmp = Burn(copy.GetAsBitmap(), DataController[index]);
+            copy.Bitmap = bmp;
+            return copy;
+        }
+
+        static Bitmap Burn(Bitmap bmp, AnnotationDataCollection anns)
+        {
             if ((bmp.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0)
             {
                 Bitmap rgb = new Bitmap(bmp.Width, bmp.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
@@ -329,9 +360,17 @@ namespace Vintasoft.Imaging.Annotation.UI
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 foreach (AnnotationData d in anns) if (d.IsVisible) d.Draw(g);
             }
-            image.Bitmap = bmp;
+            return bmp;
+        }
+
+        /// <summary>Draws the image's visible annotations into its pixels and removes them from its collection.</summary>
+        public void BurnAnnotationCollectionOnImage(VintasoftImage image)
+        {
+            AnnotationDataCollection anns = DataController.Of(image);
+            if (anns.Count == 0) return;
+            image.Bitmap = Burn(image.GetAsBitmap(), anns);
             anns.ClearAndDisposeItems();
-            _viewer.Invalidate();
+            if (_viewer != null) _viewer.Invalidate();
         }
     }
 
@@ -364,7 +403,20 @@ namespace Vintasoft.Imaging.Annotation.UI
             VisualTool = AnnotationVisualTool;
         }
 
-        public AnnotationInteractionMode AnnotationInteractionMode { get; set; }
+        AnnotationInteractionMode _interactionMode;
+        public event EventHandler<AnnotationInteractionModeChangingEventArgs> AnnotationInteractionModeChanging;
+
+        /// <summary>How the mouse works on annotations; AnnotationInteractionModeChanging is raised before a new mode is set.</summary>
+        public AnnotationInteractionMode AnnotationInteractionMode
+        {
+            get { return _interactionMode; }
+            set
+            {
+                if (value != _interactionMode && AnnotationInteractionModeChanging != null)
+                    AnnotationInteractionModeChanging(this, new AnnotationInteractionModeChangingEventArgs(_interactionMode, value));
+                _interactionMode = value;
+            }
+        }
         public bool IsAnnotationBoundingRectEnabled { get; set; }
 
         /// <summary>Rectangle (image pixels) meant to bound the annotations; the stand-in keeps it but does not restrict moves.</summary>

@@ -1,0 +1,349 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DataBase;
+using EvviZa;
+using NorbeNex;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The image workspace as frmPrincipal's btnImages opens it (new frmCapturaBase(id) for the register's patient),
+    /// behind the licence checks (ProgramaEvviZa), on a patient of its own in the test databases.
+    /// </summary>
+    public class WorkspaceTests : IDisposable
+    {
+        private readonly ProgramaEvviZa programa = new ProgramaEvviZa();
+        private readonly Paciente paciente = new Paciente();
+
+        public WorkspaceTests()
+        {
+            DataBase.DataBase.strConnection = clsGeneral.strConnection;
+            paciente.Nome = "Workspace " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            paciente.Handle = "";
+            paciente.Inserir();
+            // The localization chain (area > sequence > control > location > image sequence) needs one row per level:
+            // Mono's BindingSource cannot bind a relation below an empty parent list, and the schema ships no areas.
+            using (FirebirdSql.Data.FirebirdClient.FbConnection c = new FirebirdSql.Data.FirebirdClient.FbConnection(clsGeneral.strConnection[0] + clsGeneral.strConnection[1] + clsGeneral.strConnection[2]))
+            {
+                c.Open();
+                foreach (string sql in new[] { "update or insert into area (id, descricao) values (1, 'Arcada')",
+                    "update or insert into sequencia (id, descricao, area_id, total_imagem) values (1, 'Periapical', 1, 1)",
+                    "update or insert into seq_controle (id, sequencia_id, localizacao_id, seq_imagem, total) values (1, 1, 1, 1, 1)",
+                    "update or insert into localizacao (id, descricao, imagem_seq_id, teeth) values (1, 'Incisivos', 1, 0)",
+                    "update or insert into imagem_seq (id, descricao) values (1, 'Incisivos')" })
+                    using (FirebirdSql.Data.FirebirdClient.FbCommand cmd = new FirebirdSql.Data.FirebirdClient.FbCommand(sql, c)) cmd.ExecuteNonQuery();
+            }
+        }
+
+        public void Dispose()
+        {
+            paciente.Deletar();
+            programa.Dispose();
+        }
+
+        private void InserirImagem(string descricao)
+        {
+            Bitmap bitmap = new Bitmap(300, 200);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                g.FillRectangle(Brushes.White, 100, 50, 100, 100);
+            ImagemBD imagem = new ImagemBD { ID_Paciente = paciente.ID_Paciente, Data = DateTime.Now, Descricao = descricao, Formato = "png", Imagem = bitmap };
+            Assert.Equal(1, imagem.Inserir());
+        }
+
+        /// <summary>Opens the workspace and waits until the background load has given back the form.</summary>
+        private frmCapturaBase Abrir()
+        {
+            frmCapturaBase captura = new frmCapturaBase(paciente.ID_Paciente);
+            captura.Show();
+            Esperar(captura);
+            return captura;
+        }
+
+        private static void Esperar(frmCapturaBase captura)
+        {
+            Assert.True(ProgramaEvviZa.Esperar(() => captura.Enabled && !ProgramaEvviZa.Campo<System.ComponentModel.BackgroundWorker>(captura, "backgroundWorker1").IsBusy));
+            Application.DoEvents();
+        }
+
+        private static void Clicar(frmCapturaBase captura, string botao)
+        {
+            ProgramaEvviZa.Campo<ucTitleButton>(captura, botao).btnButton.PerformClick();
+        }
+
+        private static ucPhoto[] Miniaturas(frmCapturaBase captura)
+        {
+            TabControl abas = ProgramaEvviZa.Campo<TabControl>(captura, "tbcImages");
+            return abas.SelectedTab.Controls[0].Controls.OfType<ucPhoto>().ToArray();
+        }
+
+        [Fact]
+        public void Abrir_CarregaAsImagensDoPacienteEmMiniaturas()
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            using (frmCapturaBase captura = Abrir())
+            {
+                Assert.Empty(programa.Messages);
+                Assert.Equal(paciente.Nome, ProgramaEvviZa.Campo<TextBox>(captura, "txtPaciente").Text);
+                ucPhoto[] fotos = Miniaturas(captura);
+                Assert.Equal(2, fotos.Length);
+                Assert.All(fotos, f => Assert.NotNull(f.pcbImagem.Image));
+                captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void Importar_GravaOArquivoNasImagensDoPaciente()
+        {
+            string arquivo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "importar-" + Guid.NewGuid().ToString("N") + ".png");
+            using (Bitmap b = new Bitmap(320, 240)) b.Save(arquivo, System.Drawing.Imaging.ImageFormat.Png);
+            using (frmCapturaBase captura = Abrir())
+            {
+                programa.OnDialog = dialogo => ProgramaEvviZa.EscolherArquivo(dialogo, arquivo);
+                // the import is the button's context menu entry (the button's own caption exports)
+                ucTitleButton botao = ProgramaEvviZa.Campo<ucTitleButton>(captura, "btnImportImage");
+                ProgramaEvviZa.Menu(botao.ContextMenuStrip, botao, "mncbImport");
+                Esperar(captura);
+                Assert.Contains("Importação realizada com sucesso", programa.Messages.Last());
+                Assert.Single(Miniaturas(captura));
+                Assert.Equal(1, new ImagemBD { ID_Paciente = paciente.ID_Paciente }.ContaImagens(paciente.ID_Paciente));
+                captura.Close();
+            }
+            System.IO.File.Delete(arquivo);
+        }
+    
+
+        [Fact]
+        public void Exportar_GravaAImagemSelecionadaNaPasta()
+        {
+            InserirImagem("Periapical");
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "exportar-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(pasta);
+            using (frmCapturaBase captura = Abrir())
+            {
+                Miniaturas(captura)[0].isSelected = true;
+                programa.OnDialog = dialogo =>
+                {
+                    dialogo.Controls.Find("txtFolder", true)[0].Text = pasta;
+                    ((ComboBox)dialogo.Controls.Find("cmbExtension", true)[0]).SelectedIndex = 3;   // PNG (*.png)
+                    ((CheckBox)dialogo.Controls.Find("chkEmail", true)[0]).Checked = false;
+                    ((Button)dialogo.Controls.Find("btnOK", true)[0]).PerformClick();
+                };
+                Clicar(captura, "btnImportImage");
+                Esperar(captura);
+                string[] arquivos = System.IO.Directory.GetFiles(pasta, "*.png", System.IO.SearchOption.AllDirectories);
+                Assert.Single(arquivos);
+                using (Image exportada = Image.FromFile(arquivos[0])) Assert.Equal(new Size(300, 200), exportada.Size);
+                captura.Close();
+            }
+            System.IO.Directory.Delete(pasta, true);
+        }
+    
+
+        [Fact]
+        public void MenuDaImagem_SelecionaInverteEApaga()
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            using (frmCapturaBase captura = Abrir())
+            {
+                ucPhoto[] fotos = Miniaturas(captura);
+                ContextMenuStrip menu = ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu");
+                ProgramaEvviZa.Menu(menu, fotos[0], "mnuSelectAll");
+                Assert.All(fotos, f => Assert.True(f.isMultiSelected));
+                ProgramaEvviZa.Menu(menu, fotos[0], "mnuInvertSelect");
+                Assert.Equal(fotos.Count(f => f.isSelected), fotos.Count(f => f.isMultiSelected || f.isSelected));
+
+                programa.Resposta = DialogResult.Yes;
+                ProgramaEvviZa.Menu(menu, fotos[0], "mnuApaga");
+                Assert.Equal(new[] { "Apagar Imagem?" }, programa.Messages);
+                Assert.Equal(new[] { fotos[1] }, Miniaturas(captura));
+                Assert.Equal(1, new ImagemBD { ID_Paciente = paciente.ID_Paciente }.ContaImagens(paciente.ID_Paciente));
+                captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void Editar_GravaAImagemProcessadaEAtualizaAMiniatura()
+        {
+            InserirImagem("Periapical");
+            using (frmCapturaBase captura = Abrir())
+            {
+                ucPhoto foto = Miniaturas(captura).Single();
+                foto.isSelected = true;
+                programa.OnDialog = editor =>
+                {
+                    ProgramaEvviZa.Chamar(editor, "btnRotate90cw_Click");
+                    ProgramaEvviZa.Chamar(editor, "btnSave_Click");
+                    editor.Close();
+                };
+                Clicar(captura, "btnImageEdit");
+                Assert.Null(programa.OnDialog);
+                Assert.Empty(programa.Messages);
+                ImagemBD gravada = new ImagemBD();
+                Assert.True(gravada.GetImagemBD(paciente.ID_Paciente, foto.imagemBD.ID_Imagem));
+                Assert.Equal(new Size(200, 300), gravada.Imagem_Processada.Size);
+                Assert.True(Miniaturas(captura).Single().pcbImagem.Image.Height > Miniaturas(captura).Single().pcbImagem.Image.Width);
+                captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void Layout_NovoDesenhadoESalvo()
+        {
+            InserirImagem("Periapical");
+            string nome = "Layout " + paciente.Nome;
+            using (frmCapturaBase captura = Abrir())
+            {
+                ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
+                ProgramaEvviZa.Chamar(captura, "btnNewLayout_Click");
+                ProgramaEvviZa.Chamar(captura, "btnLayoutNew_Click");
+                programa.OnDialog = caixa =>
+                {
+                    caixa.Controls.OfType<TextBox>().Single().Text = nome;
+                    caixa.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+                };
+                ProgramaEvviZa.Chamar(captura, "btnLayoutSave_ButtonClicked");
+                Assert.Equal(new[] { "Layout Salvo com sucesso" }, programa.Messages);
+                DataView layouts = new Layout().SelecionarDesc(nome);
+                Assert.Equal(1, layouts.Count);
+                int id = (int)layouts[0]["id"];
+                Assert.Equal(id, ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue);
+                Assert.Single(new Layout_Item().Selecionar_Layout(id).Cast<DataRowView>());
+                captura.Close();
+                new Layout_Item().DeletarLayout(id);
+                new Layout { ID = id }.Deletar();
+            }
+        }
+    
+
+        [Fact]
+        public void ImprimirWindows_ComAsOpcoesDeSalvarGravaOArquivoDoLayout()
+        {
+            InserirImagem("Periapical");
+            Layout layout = new Layout { Descricao = "Impressao " + paciente.Nome };
+            layout.Inserir();
+            new Layout_Item(0, layout.ID, 100, 100, 400, 300).Inserir();
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imprimir-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(pasta);
+            DMWinPrint opcoes = clsGeneral.dmConfig.dmWinPrint;
+            bool[] antes = { opcoes.PrintFile, opcoes.SavePrintFile, opcoes.ConfirmSaveFile, opcoes.IDNomeFile, clsGeneral.dmConfig.dmLayout.ExameNumber };
+            string pastaAntes = opcoes.SaveFolder;
+            try
+            {
+                using (frmCapturaBase captura = Abrir())
+                {
+                    ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
+                    ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
+                    ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");
+                    Assert.Equal("Layout carregado com sucesso", programa.Messages.Last());
+
+                    programa.OnDialog = dialogo =>
+                    {
+                        ((ComboBox)dialogo.Controls.Find("cmbPrintSave", true)[0]).SelectedIndex = 1;   // save the file only
+                        dialogo.Controls.Find("txtSaveFolder", true)[0].Text = pasta;
+                        ((CheckBox)dialogo.Controls.Find("chkSaveConfirm", true)[0]).Checked = false;
+                        ((CheckBox)dialogo.Controls.Find("chkIDNomeFile", true)[0]).Checked = false;
+                        ((CheckBox)dialogo.Controls.Find("chkExameNumber", true)[0]).Checked = false;
+                        ((Button)dialogo.Controls.Find("btnOK", true)[0]).PerformClick();
+                    };
+                    ProgramaEvviZa.Chamar(captura, "btnConfigWindows_ButtonClicked");
+                    Assert.True(opcoes.SavePrintFile && !opcoes.PrintFile);
+
+                    ProgramaEvviZa.Chamar(captura, "btnWinPrint_ButtonClicked");
+                    Assert.Equal("Arquivo salvo com sucesso", programa.Messages.Last());
+                    string arquivo = System.IO.Directory.GetFiles(pasta, "*.jpg").Single();
+                    Assert.StartsWith(layout.Descricao + "_", System.IO.Path.GetFileName(arquivo));
+                    captura.Close();
+                }
+            }
+            finally
+            {
+                opcoes.PrintFile = antes[0]; opcoes.SavePrintFile = antes[1]; opcoes.ConfirmSaveFile = antes[2]; opcoes.IDNomeFile = antes[3];
+                clsGeneral.dmConfig.dmLayout.ExameNumber = antes[4]; opcoes.SaveFolder = pastaAntes;
+                new Layout_Item().DeletarLayout(layout.ID);
+                layout.Deletar();
+                System.IO.Directory.Delete(pasta, true);
+            }
+        }
+    
+
+        [Fact]
+        public void ImprimirDicom_EnviaOLayoutAImpressora()
+        {
+            InserirImagem("Periapical");
+            Layout layout = new Layout { Descricao = "Dicom " + paciente.Nome };
+            layout.Inserir();
+            new Layout_Item(0, layout.ID, 100, 100, 400, 300).Inserir();
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dicom-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("DICOM_PRINT_DIR", pasta);
+            clsGeneral.isDICOMPrint = true;   // a licence with DICOM printing
+            string[] antes = { clsGeneral.dmConfig.dmDicomPrint.Address, clsGeneral.dmConfig.dmDicomPrint.CalledAE };
+            try
+            {
+                using (frmCapturaBase captura = Abrir())
+                {
+                    ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
+                    ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
+                    ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");
+                    Assert.True(ProgramaEvviZa.Campo<ucTitleButton>(captura, "btnDicomPrint").Enabled);
+                    programa.OnDialog = dialogo =>
+                    {
+                        ProgramaEvviZa.Campo<TextBox>(dialogo, "txtAddress").Text = "localhost";   // the print server of this machine
+                        ProgramaEvviZa.Campo<TextBox>(dialogo, "txtCalledAE").Text = "PRINTSCP";
+                        ProgramaEvviZa.Campo<Button>(dialogo, "btnOK").PerformClick();
+                    };
+                    ProgramaEvviZa.Chamar(captura, "btnConfigDICOM_ButtonClicked");
+                    ProgramaEvviZa.Chamar(captura, "btnDicomPrint_ButtonClicked");
+                    Assert.Equal("Layout carregado com sucesso", programa.Messages.Last());
+                    Assert.Single(System.IO.Directory.GetFiles(pasta, "PRINTSCP_*.png"));
+                    captura.Close();
+                }
+            }
+            finally
+            {
+                clsGeneral.isDICOMPrint = false;
+                clsGeneral.dmConfig.dmDicomPrint.Address = antes[0];
+                clsGeneral.dmConfig.dmDicomPrint.CalledAE = antes[1];
+                Environment.SetEnvironmentVariable("DICOM_PRINT_DIR", null);
+                new Layout_Item().DeletarLayout(layout.ID);
+                layout.Deletar();
+                if (System.IO.Directory.Exists(pasta)) System.IO.Directory.Delete(pasta, true);
+            }
+        }
+    
+
+        [Fact]
+        public void ReproduzirVideo_AbreOPlayerComOFilmeGravado()
+        {
+            string avi = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "video-" + Guid.NewGuid().ToString("N") + ".avi");
+            using (AForge.Video.FFMPEG.VideoFileWriter escritor = new AForge.Video.FFMPEG.VideoFileWriter())
+            {
+                escritor.Open(avi, 64, 48, 10, AForge.Video.FFMPEG.VideoCodec.MPEG4, 1000000);
+                for (int i = 0; i < 5; i++)
+                    using (Bitmap quadro = new Bitmap(64, 48)) escritor.WriteVideoFrame(quadro, TimeSpan.FromMilliseconds(100 * i));
+            }
+            byte[] filme = System.IO.File.ReadAllBytes(avi);
+            System.IO.File.Delete(avi);
+            new Video { ID_Paciente = paciente.ID_Paciente, Filme = new System.IO.MemoryStream(filme), Amostra = new Bitmap(64, 48), Data = DateTime.Now, Formato = "avi", Descricao = "Video", Info = "" }.Inserir();
+            using (frmCapturaBase captura = Abrir())
+            {
+                ucVideo video = (ucVideo)Miniaturas(captura).Single();
+                Form player = null;
+                programa.OnDialog = dialogo => { player = dialogo; dialogo.Close(); };
+                video.btnPlay.PerformClick();
+                Assert.NotNull(player);
+                Assert.NotNull(player.Controls.Find("camViewer", true).SingleOrDefault());
+                Assert.Equal(filme, System.IO.File.ReadAllBytes(System.IO.Path.GetTempPath() + "\\tmpVideo.avi"));
+                captura.Close();
+            }
+        }
+    }
+}
