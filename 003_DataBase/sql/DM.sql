@@ -124,4 +124,10 @@ INSERT INTO DENTISTA (ID_DENTISTA, NOME, USUARIO, SENHA, PORCENTAGEM, VALOR_FIXO
     DDD, TELEFONES, CPF, CRO)
 VALUES (1, 'Administrador', 'Administrador', '', 0, 0, 1, '', '', '', '', '', '', '', '');
 SET GENERATOR ID_DENTISTA_GEN TO 1;
+/* the insurance table that the patient register preselects (id 1), and the phone types of the phone dialog */
+INSERT INTO TABELA (ID_TABELA, NOME, INDICE, VALOR, PARTICULAR, DATA_DE_PAGAMENTO) VALUES (1, 'Particular', '', 0, 'S', 1);
+SET GENERATOR ID_TABELA_GEN TO 1;
+INSERT INTO TIPO_FONE (ID_TIPO_FONE, NOME, ABREVIADO) VALUES (1, 'Residencial', 'Res');
+INSERT INTO TIPO_FONE (ID_TIPO_FONE, NOME, ABREVIADO) VALUES (2, 'Comercial', 'Com');
+INSERT INTO TIPO_FONE (ID_TIPO_FONE, NOME, ABREVIADO) VALUES (3, 'Celular', 'Cel');
 COMMIT;

@@ -82,7 +82,8 @@ namespace DataBase
         /// </summary>
         public DataView Selecionar(int id_paciente)
         {
-            string strSQL = "select t.id_telefone, t.id_paciente, t.id_tipo_fone, t.pessoa, f.abreviado tipo, t.ddd, t.numero, t.ramal, t.observacao " +
+            string strSQL = "select t.id_telefone \"id_telefone\", t.id_paciente \"id_paciente\", t.id_tipo_fone \"id_tipo_fone\", t.pessoa \"pessoa\", " +
+                            " f.abreviado \"tipo\", t.ddd \"ddd\", t.numero \"numero\", t.ramal \"ramal\", t.observacao \"observacao\" " +
                             " from telefone t left join tipo_fone f on f.id_tipo_fone = t.id_tipo_fone " +
                             " where t.id_paciente = @id_paciente order by t.id_telefone";
             List<FbParameter> fbParam = new List<FbParameter>();

@@ -26,7 +26,7 @@ namespace EvviZa
             // caller's own list.
             for (int i = (lstImagem != null ? lstImagem.Count : 0) - 1; i >= 0; i--)
             {
-                if(lstImagem[i] is ucVideo || lstImagem[i] is ucVideoWPF)
+                if(lstImagem[i] is ucVideo || (!(lstImagem[i] is Control) && IsVideoWPF(lstImagem[i])))
                 {
                     lstImagem.RemoveAt(i);
                 }
@@ -153,30 +153,7 @@ namespace EvviZa
                     this.Invoke(myDelegate);
                 } 
                 else
-                {
-                    foreach (ucPhotoWPF item in listImagem)
-                    {
-                        lstIdsImage.Add(item.imagemBD.ID_Imagem);
-                    }
-                    myDelegate = delegate
-                    {
-                        tableLayoutPanel1.SuspendLayout();
-                        int iCol = 0;
-                        int iRow = 0;
-                        foreach (Image itemImg in iImg.GetImagemBD(((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente, lstIdsImage, DataBase.ImagemBD.eImage.imgProcessada))
-                        {
-                            tableLayoutPanel1.Controls.Add(new Vintasoft.Imaging.Annotation.UI.AnnotationViewer { Image = new Vintasoft.Imaging.VintasoftImage(itemImg, false), SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.BestFit, Dock = DockStyle.Fill }, iCol++, iRow);
-                            GetAnotacoes_Imagem(tableLayoutPanel1.Controls[tableLayoutPanel1.Controls.Count - 1] as Vintasoft.Imaging.Annotation.UI.AnnotationViewer, (itemImg.Tag != null && itemImg.Tag is Int32 ? (Int32)itemImg.Tag : 0), ((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente);
-                            if (iCol >= _numColumns)
-                            {
-                                iCol = 0;
-                                iRow++;
-                            }
-                        }
-                        tableLayoutPanel1.ResumeLayout();
-                    };
-                    this.Invoke(myDelegate);
-                }
+                    initClassTablet(iImg, lstIdsImage);
                 
 
                 // Syncs the spinners with the grid actually built. These assignments fire the
@@ -229,6 +206,39 @@ namespace EvviZa
             this.Controls.Add((sender as Control));
             (sender as Control).Dock = DockStyle.Fill;
             (sender as Control).BringToFront();
+        }
+
+        // (Mono cannot load WPF types: the tablet (WPF) parts stand in their own methods so that the form loads.)
+        private static bool IsVideoWPF(object item)
+        {
+            return item is ucVideoWPF;
+        }
+
+        private void initClassTablet(DataBase.ImagemBD iImg, List<int> lstIdsImage)
+        {
+            Action myDelegate;
+            foreach (ucPhotoWPF item in listImagem)
+            {
+                lstIdsImage.Add(item.imagemBD.ID_Imagem);
+            }
+            myDelegate = delegate
+            {
+                tableLayoutPanel1.SuspendLayout();
+                int iCol = 0;
+                int iRow = 0;
+                foreach (Image itemImg in iImg.GetImagemBD(((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente, lstIdsImage, DataBase.ImagemBD.eImage.imgProcessada))
+                {
+                    tableLayoutPanel1.Controls.Add(new Vintasoft.Imaging.Annotation.UI.AnnotationViewer { Image = new Vintasoft.Imaging.VintasoftImage(itemImg, false), SizeMode = Vintasoft.Imaging.UI.ImageSizeMode.BestFit, Dock = DockStyle.Fill }, iCol++, iRow);
+                    GetAnotacoes_Imagem(tableLayoutPanel1.Controls[tableLayoutPanel1.Controls.Count - 1] as Vintasoft.Imaging.Annotation.UI.AnnotationViewer, (itemImg.Tag != null && itemImg.Tag is Int32 ? (Int32)itemImg.Tag : 0), ((ucPhotoWPF)listImagem[0]).imagemBD.ID_Paciente);
+                    if (iCol >= _numColumns)
+                    {
+                        iCol = 0;
+                        iRow++;
+                    }
+                }
+                tableLayoutPanel1.ResumeLayout();
+            };
+            this.Invoke(myDelegate);
         }
 
         /// <summary>

@@ -25,6 +25,7 @@ namespace Tests
         readonly List<string> messages = new List<string>();
         readonly Timer timer = new Timer { Interval = 100 };
         Action<Form> onDialog;
+        Exception falha;
         readonly frmCapturaBase form;
 
         public CaptureTests()
@@ -67,7 +68,8 @@ namespace Tests
 
         void Tick(object sender, EventArgs e)
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+            // Only the topmost modal form is answered (a dialog can open another).
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).Reverse().Take(1).ToList())
             {
                 if (f.GetType().Name == "MessageBoxForm")
                 {
@@ -78,23 +80,25 @@ namespace Tests
                 {
                     Action<Form> dialog = onDialog;
                     onDialog = null;
-                    dialog(f);
+                    try { dialog(f); }
+                    catch (Exception ex) { falha = ex; f.DialogResult = DialogResult.Cancel; }
                 }
             }
         }
 
-        static void Until(Func<bool> done, int ms)
+        void Until(Func<bool> done, int ms)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done())
             {
+                if (falha != null) throw new Exception("dialog", falha);
                 Assert.True(sw.ElapsedMilliseconds < ms, "timed out");
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
         }
 
-        static void Wait(int ms) { Stopwatch sw = Stopwatch.StartNew(); Until(() => sw.ElapsedMilliseconds >= ms, ms + 1000); }
+        void Wait(int ms) { Stopwatch sw = Stopwatch.StartNew(); Until(() => sw.ElapsedMilliseconds >= ms, ms + 1000); }
 
         T Campo<T>(string name) { return (T)typeof(frmCapturaBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form); }
 
@@ -315,9 +319,10 @@ namespace Tests
                     onDialog = w =>
                     {
                         frmSdkWizard wizard = (frmSdkWizard)w;
-                        Assert.True(((CheckBox)wizard.Controls.Find("chkCustomize", true)[0]).Enabled);
                         ((RadioButton)wizard.Controls.Find("rdbSensorEvo1", true)[0]).Checked = true;
                         ((CheckBox)wizard.Controls.Find("chkApplyFilters1", true)[0]).Checked = true;
+                        // Enabled only when SDKWizard.xml was read (otherwise the wizard locks itself in manual mode).
+                        Assert.True(((CheckBox)wizard.Controls.Find("chkCustomize", true)[0]).Enabled);
                         ((RadioButton)wizard.Controls.Find("rdbAC70", true)[0]).Checked = true;
                         ((RadioButton)wizard.Controls.Find("rdbLevel4", true)[0]).Checked = true;
                         Assert.Equal(120, ((TrackBar)wizard.Controls.Find("trbGamma1", true)[0]).Value);

@@ -54,7 +54,8 @@ namespace Tests
                 {
                     Action<Form> dialog = OnDialog;
                     OnDialog = null;
-                    dialog(form);
+                    // posted, so that the timer is free to answer the message boxes the dialog itself shows
+                    form.BeginInvoke((Action)(() => dialog(form)));
                 }
             }
         }

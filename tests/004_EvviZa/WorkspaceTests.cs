@@ -336,12 +336,76 @@ namespace Tests
             using (frmCapturaBase captura = Abrir())
             {
                 ucVideo video = (ucVideo)Miniaturas(captura).Single();
-                Form player = null;
-                programa.OnDialog = dialogo => { player = dialogo; dialogo.Close(); };
+                Bitmap quadroVisto = null;
+                programa.OnDialog = player =>
+                {
+                    // watched to the end, then closed
+                    AForge.Controls.VideoSourcePlayer tela = ((CamViewer)player.Controls.Find("camViewer", true).Single()).videoSourcePlayer;
+                    ProgramaEvviZa.Esperar(() => !tela.IsRunning, 10000);
+                    quadroVisto = tela.GetCurrentVideoFrame();
+                    player.Close();
+                };
                 video.btnPlay.PerformClick();
-                Assert.NotNull(player);
-                Assert.NotNull(player.Controls.Find("camViewer", true).SingleOrDefault());
+                Assert.NotNull(quadroVisto);
+                Assert.Equal(new Size(64, 48), quadroVisto.Size);
                 Assert.Equal(filme, System.IO.File.ReadAllBytes(System.IO.Path.GetTempPath() + "\\tmpVideo.avi"));
+                captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void MultiplaVisualizacao_MostraAsImagensSelecionadasEmGrade()
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            InserirImagem("Oclusal");
+            using (frmCapturaBase captura = Abrir())
+            {
+                ContextMenuStrip menu = ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu");
+                ProgramaEvviZa.Menu(menu, Miniaturas(captura)[0], "mnuSelectAll");
+                TableLayoutPanel grade = null;
+                int visualizadores = 0;
+                programa.OnDialog = multi =>
+                {
+                    grade = multi.Controls.OfType<TableLayoutPanel>().Concat(multi.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<TableLayoutPanel>())).First();
+                    TableLayoutPanel celulas = grade;
+                    ProgramaEvviZa.Esperar(() => celulas.Controls.Count >= 3, 10000);   // filled by the form's loading thread
+                    visualizadores = grade.Controls.OfType<Vintasoft.Imaging.Annotation.UI.AnnotationViewer>().Count(v => v.Image != null);
+                    multi.Close();
+                };
+                Clicar(captura, "btnMultiView");
+                Assert.NotNull(grade);
+                Assert.Equal(new[] { 1, 3 }, new[] { grade.RowCount, grade.ColumnCount });
+                Assert.Equal(3, visualizadores);
+                captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void GerenciadorDeImagens_ApagaAsSelecionadasEVoltaAoVisualizador()
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            using (frmCapturaBase captura = Abrir())
+            {
+                int listadas = 0;
+                programa.Resposta = DialogResult.Yes;
+                programa.OnDialog = gerenciador =>
+                {
+                    ListView lista = ProgramaEvviZa.Campo<ListView>(gerenciador, "lsvImages");
+                    listadas = lista.Items.Count;
+                    ProgramaEvviZa.Chamar(gerenciador, "selecionarTodasToolStripMenuItem_Click");
+                    ProgramaEvviZa.Campo<ToolStripMenuItem>(gerenciador, "apagarToolStripMenuItem").PerformClick();
+                    ProgramaEvviZa.Esperar(() => gerenciador.Enabled && !ProgramaEvviZa.Campo<System.ComponentModel.BackgroundWorker>(gerenciador, "backgroundWorker1").IsBusy);
+                    gerenciador.Close();
+                };
+                Clicar(captura, "btnVisualizacao");
+                Esperar(captura);
+                Assert.Equal(2, listadas);
+                Assert.Equal(0, new ImagemBD { ID_Paciente = paciente.ID_Paciente }.ContaImagens(paciente.ID_Paciente));
+                Assert.Empty(Miniaturas(captura));
                 captura.Close();
             }
         }
