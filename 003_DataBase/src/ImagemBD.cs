@@ -305,7 +305,7 @@ namespace DataBase
                              " from imagem " +
                              " where ID_Paciente = @ID_Paciente";
 
-            fbParam.Add(new FbParameter("@ID_Paciente", FbDbType.Integer)); fbParam[fbParam.Count - 1].Value = ID_Paciente;
+            fbParam.Add(new FbParameter("@ID_Paciente", FbDbType.Integer)); fbParam[fbParam.Count - 1].Value = iID_Paciente;
 
             DataView DataView = GetDataView(strSelect, false, fbParam);
 
@@ -413,9 +413,11 @@ namespace DataBase
 
                     for (int i = 0; i < DataView.Count; i++)
                     {
-                        if (DataView[i]["imagem_processada"] != DBNull.Value)
+                        // the last image column chosen above (imagem_processada when it is asked for)
+                        int col = DataView.Table.Columns.Count - 2;
+                        if (DataView[i][col] != DBNull.Value)
                         {
-                            MemoryStream MemoryStream = new MemoryStream((byte[])DataView[i]["imagem_processada"]);
+                            MemoryStream MemoryStream = new MemoryStream((byte[])DataView[i][col]);
                             lstImage.Add(Image.FromStream(MemoryStream));
                             lstImage.Last().Tag = DataView[i]["id_imagem"];
                         }

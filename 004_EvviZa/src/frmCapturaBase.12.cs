@@ -673,6 +673,34 @@ namespace EvviZa
             }
         }
 
+        // (Mono cannot load WPF types: the tablet (WPF) part of btnLoadTemplate_Click stands in its own method so that the handler loads.)
+        private void LoadTemplateItemTablet(System.Data.DataView dv, int i)
+        {
+            if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count > 0)
+            {
+                foreach (object item2 in (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items)
+                {
+                    if (item2 != null && !(item2 is ucVideoWPF) && (item2 != null && (item2 as ucPhotoWPF).ImgControl != null) && (item2 as ucPhotoWPF).imagemBD.ID_Imagem == (int)dv[i]["ID_Imagem"])
+                    {
+                        (item2 as ucPhotoWPF).Tag = (item2 as ucPhotoWPF).imagemBD.ID_Imagem;
+                        Viewer.Nome_Paciente = tbcImages.SelectedTab.Text;
+                        string param = "";
+                        // The Param column is optional; without it an empty parameter
+                        // is passed.
+                        if (dv.Table.Columns.IndexOf("param") >= 0)
+                        {
+                            param = dv[i]["Param"].ToString();
+                        }
+                        Viewer.SetImage(
+                            NorbeNex.General.ConvertToBitmap2((item2 as ucPhotoWPF).ImgControl as System.Windows.Media.Imaging.BitmapSource), 
+                            (int)dv[i]["Layout_Item_ID"], (item2 as ucPhotoWPF).imagemBD.ID_Imagem, (item2 as ucPhotoWPF).imagemBD.ID_Paciente, param);
+                        break;
+
+                    }
+                }
+            }
+        }
+
         private void btnLoadTemplate_Click(object sender, EventArgs e)
         {
             if (cmbTemplate.SelectedIndex == -1)
@@ -696,31 +724,7 @@ namespace EvviZa
                 for (int i = 0; i < dv.Count; i++)
                 {
                     if (NorbeNex.General.TabletView)
-                    {
-                        if ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count > 0)
-                        {
-                            foreach (object item2 in (tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items)
-                            {
-                                if (item2 != null && !(item2 is ucVideoWPF) && (item2 != null && (item2 as ucPhotoWPF).ImgControl != null) && (item2 as ucPhotoWPF).imagemBD.ID_Imagem == (int)dv[i]["ID_Imagem"])
-                                {
-                                    (item2 as ucPhotoWPF).Tag = (item2 as ucPhotoWPF).imagemBD.ID_Imagem;
-                                    Viewer.Nome_Paciente = tbcImages.SelectedTab.Text;
-                                    string param = "";
-                                    // The Param column is optional; without it an empty parameter
-                                    // is passed.
-                                    if (dv.Table.Columns.IndexOf("param") >= 0)
-                                    {
-                                        param = dv[i]["Param"].ToString();
-                                    }
-                                    Viewer.SetImage(
-                                        NorbeNex.General.ConvertToBitmap2((item2 as ucPhotoWPF).ImgControl as System.Windows.Media.Imaging.BitmapSource), 
-                                        (int)dv[i]["Layout_Item_ID"], (item2 as ucPhotoWPF).imagemBD.ID_Imagem, (item2 as ucPhotoWPF).imagemBD.ID_Paciente, param);
-                                    break;
-
-                                }
-                            }
-                        }
-                    }
+                        LoadTemplateItemTablet(dv, i);
                     else
                     {
                         foreach (ucPhoto item in flwPictures.Controls)

@@ -211,7 +211,8 @@ namespace EvviZa
 
                 // Rows are walked in Sequencia_ID, Seq_Imagem order, so slot order follows the
                 // sequence's image order.
-                bsSeq_Controle.Sort = "Sequencia_ID, Seq_Imagem";
+                // Named as the database returns the columns (Mono's BindingSource matches sort names by case).
+                bsSeq_Controle.Sort = "SEQUENCIA_ID, SEQ_IMAGEM";
                 bsSeq_Controle.MoveFirst();
                 for (int i = 0; i < (int)(bsSequencia.Current as DataRowView)["Total_Imagem"]; i++)
                 {

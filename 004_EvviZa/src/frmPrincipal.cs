@@ -236,7 +236,7 @@ namespace EvviZa
             Form frmImage = new Form();
             if (General.TabletView)
             {
-                 frmImage = new frmCapturaTablet(ucCadastroPaciente1.Id_Paciente);
+                 frmImage = NewCapturaTablet(ucCadastroPaciente1.Id_Paciente);
                 frmImage.Width = 1024;
                 frmImage.Height = 600;
             }
@@ -247,6 +247,12 @@ namespace EvviZa
             clsGeneral.dmConfig.dmApplication.LastCode = clsGeneral.id_paciente;
 
             frmImage.ShowDialog(this);
+        }
+
+        // (Mono cannot load WPF types: the tablet workspace is built in its own method so that button1_Click loads.)
+        private static Form NewCapturaTablet(int id_paciente)
+        {
+            return new frmCapturaTablet(id_paciente);
         }
 
         /// <summary>

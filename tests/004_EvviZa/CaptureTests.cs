@@ -26,7 +26,7 @@ namespace Tests
         readonly Timer timer = new Timer { Interval = 100 };
         Action<Form> onDialog;
         Exception falha;
-        readonly frmCapturaBase form;
+        frmCapturaBase form;
 
         public CaptureTests()
         {
@@ -49,8 +49,13 @@ namespace Tests
             paciente.Handle = "";
             paciente.Inserir();
 
+            Abre();
+        }
+
+        void Abre()
+        {
             form = new frmCapturaBase(paciente.ID_Paciente);
-            form.Show();
+            try { form.Show(); } catch (ObjectDisposedException) { throw new Exception("closed: " + string.Join(" | ", messages)); }
             Until(() => form.Enabled && !Application.OpenForms.OfType<frmProgress>().Any(f => f.Visible), 20000);
         }
 
@@ -92,7 +97,7 @@ namespace Tests
             while (!done())
             {
                 if (falha != null) throw new Exception("dialog", falha);
-                Assert.True(sw.ElapsedMilliseconds < ms, "timed out");
+                Assert.True(sw.ElapsedMilliseconds < ms, "timed out; messages: " + string.Join(" | ", messages));
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
@@ -316,19 +321,29 @@ namespace Tests
                 Clica("btnCapturaRaioX");
                 onDialog = f =>
                 {
-                    onDialog = w =>
+                    // The wizard opens inside this dialog's handler: a second timer answers it.
+                    Timer segundo = new Timer { Interval = 200 };
+                    segundo.Tick += (o, a) =>
                     {
-                        frmSdkWizard wizard = (frmSdkWizard)w;
-                        ((RadioButton)wizard.Controls.Find("rdbSensorEvo1", true)[0]).Checked = true;
-                        ((CheckBox)wizard.Controls.Find("chkApplyFilters1", true)[0]).Checked = true;
-                        // Enabled only when SDKWizard.xml was read (otherwise the wizard locks itself in manual mode).
-                        Assert.True(((CheckBox)wizard.Controls.Find("chkCustomize", true)[0]).Enabled);
-                        ((RadioButton)wizard.Controls.Find("rdbAC70", true)[0]).Checked = true;
-                        ((RadioButton)wizard.Controls.Find("rdbLevel4", true)[0]).Checked = true;
-                        Assert.Equal(120, ((TrackBar)wizard.Controls.Find("trbGamma1", true)[0]).Value);
-                        ((Button)wizard.Controls.Find("btnOk1", true)[0]).PerformClick();
+                        frmSdkWizard wizard = Application.OpenForms.OfType<frmSdkWizard>().FirstOrDefault(w => w.Visible);
+                        if (wizard == null) return;
+                        segundo.Stop();
+                        try
+                        {
+                            ((RadioButton)wizard.Controls.Find("rdbSensorEvo1", true)[0]).Checked = true;
+                            ((CheckBox)wizard.Controls.Find("chkApplyFilters1", true)[0]).Checked = true;
+                            // Enabled only when SDKWizard.xml was read (otherwise the wizard locks itself in manual mode).
+                            Assert.True(((CheckBox)wizard.Controls.Find("chkCustomize", true)[0]).Enabled);
+                            ((RadioButton)wizard.Controls.Find("rdbAC70", true)[0]).Checked = true;
+                            ((RadioButton)wizard.Controls.Find("rdbLevel4", true)[0]).Checked = true;
+                            Assert.Equal(120, ((TrackBar)wizard.Controls.Find("trbGamma1", true)[0]).Value);
+                            ((Button)wizard.Controls.Find("btnOk1", true)[0]).PerformClick();
+                        }
+                        catch (Exception ex) { falha = ex; wizard.DialogResult = DialogResult.Cancel; }
                     };
+                    segundo.Start();
                     typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { new KeyEventArgs(Keys.Control | Keys.Shift | Keys.S) });
+                    segundo.Dispose();
                     ((Form)f).DialogResult = DialogResult.Cancel;
                 };
                 Clica("btnConfigXRay");
@@ -359,6 +374,7 @@ namespace Tests
                     ((TrackBar)f.Controls.Find("tkbQuality", true)[0]).Value = 2;
                     ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
                 };
+                Campo<TabControl>("tbcConfigVideoCaptura").SelectedTab = Campo<TabPage>("tbpConfCaptura");
                 Campo<Button>("btnConfigCaptura").PerformClick();
                 Until(() => onDialog == null && !Application.OpenForms.OfType<frmCameraSettings>().Any(), 5000);
 

@@ -74,5 +74,43 @@ namespace Tests
                 Assert.Contains(arquivos, a => a.StartsWith("NorbeNex.dll - "));
             }
         }
+    
+
+        [Fact]
+        public void BuscarPaciente_PeloNomeEAbrirSuasImagens()
+        {
+            using (Principal principal = new Principal())
+            {
+                DataBase.Paciente paciente = new DataBase.Paciente { Nome = "Principal " + Guid.NewGuid().ToString("N").Substring(0, 8), Handle = "", ID_Dentista = 1,
+                    ID_Tabela = CadastroDados.PrimeiraTabela(), Nascimento = DateTime.Today, Inicio_Tratamento = DateTime.Today, Data_de_Retorno = DateTime.Today };
+                paciente.Inserir();
+                try
+                {
+                    Cadastro.ucCadastroPaciente cadastro = principal.Form.Controls.Find("ucCadastroPaciente1", true).OfType<Cadastro.ucCadastroPaciente>().Single();
+                    principal.OnDialog = selecao =>
+                    {
+                        selecao.Controls.Find("txtNome", true)[0].Text = paciente.Nome;
+                        selecao.GetType().GetMethod("btnFind_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(selecao, new object[] { null, EventArgs.Empty });
+                        ((Button)selecao.Controls.Find("btnOk", true)[0]).PerformClick();
+                    };
+                    ((Button)principal.Form.Controls.Find("btnFind", true).Single()).PerformClick();
+                    Assert.Equal(paciente.ID_Paciente, cadastro.Id_Paciente);
+
+                    string aberto = null;
+                    principal.OnDialog = captura =>
+                    {
+                        ProgramaEvviZa.Esperar(() => captura.Enabled && !ProgramaEvviZa.Campo<System.ComponentModel.BackgroundWorker>(captura, "backgroundWorker1").IsBusy);
+                        aberto = ProgramaEvviZa.Campo<TextBox>(captura, "txtPaciente").Text;
+                        captura.Close();
+                    };
+                    ((Button)principal.Form.Controls.Find("btnImages", true).Single()).PerformClick();
+                    Assert.Equal(paciente.Nome, aberto);
+                }
+                finally
+                {
+                    paciente.Deletar();
+                }
+            }
+        }
     }
 }

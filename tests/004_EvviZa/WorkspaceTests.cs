@@ -30,11 +30,11 @@ namespace Tests
             using (FirebirdSql.Data.FirebirdClient.FbConnection c = new FirebirdSql.Data.FirebirdClient.FbConnection(clsGeneral.strConnection[0] + clsGeneral.strConnection[1] + clsGeneral.strConnection[2]))
             {
                 c.Open();
-                foreach (string sql in new[] { "update or insert into area (id, descricao) values (1, 'Arcada')",
-                    "update or insert into sequencia (id, descricao, area_id, total_imagem) values (1, 'Periapical', 1, 1)",
-                    "update or insert into seq_controle (id, sequencia_id, localizacao_id, seq_imagem, total) values (1, 1, 1, 1, 1)",
-                    "update or insert into localizacao (id, descricao, imagem_seq_id, teeth) values (1, 'Incisivos', 1, 0)",
-                    "update or insert into imagem_seq (id, descricao) values (1, 'Incisivos')" })
+                foreach (string sql in new[] { "update or insert into area (id, descricao) values (9001, 'Arcada')",
+                    "update or insert into sequencia (id, descricao, area_id, total_imagem) values (9001, 'Periapical', 9001, 1)",
+                    "update or insert into seq_controle (id, sequencia_id, localizacao_id, seq_imagem, total) values (9001, 9001, 9001, 1, 1)",
+                    "update or insert into localizacao (id, descricao, imagem_seq_id, teeth) values (9001, 'Incisivos', 9001, 0)",
+                    "update or insert into imagem_seq (id, descricao) values (9001, 'Incisivos')" })
                     using (FirebirdSql.Data.FirebirdClient.FbCommand cmd = new FirebirdSql.Data.FirebirdClient.FbCommand(sql, c)) cmd.ExecuteNonQuery();
             }
         }
@@ -92,6 +92,8 @@ namespace Tests
                 ucPhoto[] fotos = Miniaturas(captura);
                 Assert.Equal(2, fotos.Length);
                 Assert.All(fotos, f => Assert.NotNull(f.pcbImagem.Image));
+                // the selected (last) image in the preview viewer
+                Assert.NotNull(ProgramaEvviZa.Campo<Vintasoft.Imaging.Annotation.UI.AnnotationViewer>(captura, "ImgPreview2").Image);
                 captura.Close();
             }
         }
@@ -407,6 +409,109 @@ namespace Tests
                 Assert.Equal(0, new ImagemBD { ID_Paciente = paciente.ID_Paciente }.ContaImagens(paciente.ID_Paciente));
                 Assert.Empty(Miniaturas(captura));
                 captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void MenuDaImagem_ClassificaELocaliza()
+        {
+            using (FirebirdSql.Data.FirebirdClient.FbConnection c = new FirebirdSql.Data.FirebirdClient.FbConnection("Database=dbImagedDM; " + clsGeneral.strConnection[2]))
+            {
+                c.Open();
+                foreach (string sql in new[] { "update or insert into especialidade (id_especialidade, especialidade) values (9001, 'Radiologia')",
+                    "update or insert into servico (id_servico, id_especialidade, servico) values (9001, 9001, 'Periapical')" })
+                    using (FirebirdSql.Data.FirebirdClient.FbCommand cmd = new FirebirdSql.Data.FirebirdClient.FbCommand(sql, c)) cmd.ExecuteNonQuery();
+            }
+            InserirImagem("Periapical");
+            using (frmCapturaBase captura = Abrir())
+            {
+                ucPhoto foto = Miniaturas(captura).Single();
+                ToolStripMenuItem classificar = ProgramaEvviZa.Campo<ToolStripMenuItem>(captura, "mnuClassificar");
+                ((ToolStripMenuItem)classificar.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Radiologia")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Periapical").PerformClick();
+                ToolStripMenuItem localizar = ProgramaEvviZa.Campo<ToolStripMenuItem>(captura, "mnuLocalizacao");
+                ((ToolStripMenuItem)((ToolStripMenuItem)localizar.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Arcada")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Periapical")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Incisivos").PerformClick();
+
+                DataRowView gravada = new ImagemBD().Selecionar(paciente.ID_Paciente, foto.imagemBD.ID_Imagem)[0];
+                Assert.Equal(9001, gravada["id_servico"]);
+                Assert.Equal(9001, gravada["seq_controle_id"]);
+                captura.Close();
+            }
+        }
+    
+
+        [Fact]
+        public void Template_PreencheOLayoutSalvaECarrega()
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            Layout layout = new Layout { Descricao = "Template " + paciente.Nome };
+            layout.Inserir();
+            new Layout_Item(0, layout.ID, 50, 50, 300, 300).Inserir();
+            new Layout_Item(0, layout.ID, 350, 50, 600, 300).Inserir();
+            try
+            {
+                using (frmCapturaBase captura = Abrir())
+                {
+                    ProgramaEvviZa.Menu(ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu"), Miniaturas(captura)[0], "mnuSelectAll");
+                    ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
+                    ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
+                    ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");   // the selected images fill the cells
+                    programa.OnDialog = caixa =>
+                    {
+                        caixa.Controls.OfType<TextBox>().Single().Text = "Template " + paciente.Nome;
+                        caixa.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+                    };
+                    ProgramaEvviZa.Chamar(captura, "btnSaveTemplate_ButtonClicked");
+                    Assert.Equal("Template salvo com sucesso", programa.Messages.Last());
+                    ComboBox templates = ProgramaEvviZa.Campo<ComboBox>(captura, "cmbTemplate");
+                    Assert.Equal(1, templates.Items.Count);
+                    int idTemplate = (int)((DataView)templates.DataSource)[0]["id"];
+                    Assert.Equal(2, new Template_Item().SelecionarTemplate(idTemplate).Count);
+
+                    templates.SelectedIndex = 0;
+                    ProgramaEvviZa.Chamar(captura, "btnLoadTemplate_Click");
+                    Assert.Equal("Template carregado com sucesso", programa.Messages.Last());
+                    captura.Close();
+                    new Template_Item().DeletarTemplate(idTemplate);
+                    new Template { ID = idTemplate }.Deletar();
+                }
+            }
+            finally
+            {
+                new Layout_Item().DeletarLayout(layout.ID);
+                layout.Deletar();
+            }
+        }
+    
+
+        [Fact]
+        public void OutroPaciente_BuscadoPeloNomeAbreNovaAba()
+        {
+            Paciente outro = new Paciente { Nome = "Outro " + paciente.Nome, Handle = "" };
+            outro.Inserir();
+            try
+            {
+                using (frmCapturaBase captura = Abrir())
+                {
+                    programa.OnDialog = selecao =>
+                    {
+                        selecao.Controls.Find("txtNome", true)[0].Text = outro.Nome;
+                        ProgramaEvviZa.Chamar(selecao, "btnFind_Click");
+                        ((Button)selecao.Controls.Find("btnOk", true)[0]).PerformClick();
+                    };
+                    ProgramaEvviZa.Chamar(captura, "btnPacientes_ButtonClicked");
+                    Esperar(captura);
+                    TabControl abas = ProgramaEvviZa.Campo<TabControl>(captura, "tbcImages");
+                    Assert.Equal(new[] { paciente.Nome, outro.Nome }, abas.TabPages.Cast<TabPage>().Select(t => t.Text));
+                    Assert.Equal(outro.Nome, abas.SelectedTab.Text);
+                    Assert.Equal(outro.ID_Paciente, clsGeneral.id_paciente);
+                    captura.Close();
+                }
+            }
+            finally
+            {
+                outro.Deletar();
             }
         }
     }
