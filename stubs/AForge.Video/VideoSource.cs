@@ -53,7 +53,8 @@ namespace AForge.Video
         }
         public void SignalToStop() { stopRequested = true; }
         public void WaitForStop() { if (thread != null) { thread.Join(); thread = null; } }
-        public void Stop() { SignalToStop(); WaitForStop(); }
+        /// <summary>Ends the thread at once (a thread waiting for the UI would otherwise never see the stop flag).</summary>
+        public void Stop() { if (IsRunning) { thread.Abort(); WaitForStop(); } }
 
         protected bool StopRequested { get { return stopRequested; } }
 

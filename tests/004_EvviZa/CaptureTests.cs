@@ -47,6 +47,7 @@ namespace Tests
             paciente = new DataBase.Paciente();
             paciente.Nome = "Paciente Captura " + Guid.NewGuid().ToString("N").Substring(0, 8);
             paciente.Handle = "";
+            paciente.Nascimento = paciente.Inicio_Tratamento = paciente.Data_de_Retorno = DateTime.Today;
             paciente.Inserir();
 
             Abre();

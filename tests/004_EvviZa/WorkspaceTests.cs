@@ -24,6 +24,7 @@ namespace Tests
             DataBase.DataBase.strConnection = clsGeneral.strConnection;
             paciente.Nome = "Workspace " + Guid.NewGuid().ToString("N").Substring(0, 8);
             paciente.Handle = "";
+            paciente.Nascimento = paciente.Inicio_Tratamento = paciente.Data_de_Retorno = DateTime.Today;
             paciente.Inserir();
             // The localization chain (area > sequence > control > location > image sequence) needs one row per level:
             // Mono's BindingSource cannot bind a relation below an empty parent list, and the schema ships no areas.
