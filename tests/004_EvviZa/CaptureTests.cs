@@ -43,6 +43,7 @@ namespace Tests
             clsGeneral.dmConfig.dmApplication.App_Version = (int)General.eVersion.eMonoUser;
             DataBase.DataBase.strConnection = clsGeneral.strConnection;
             AForge.Controls.Joystick.PressedButtons = 0;
+            ProgramaEvviZa.SemearLocalizacao();
 
             paciente = new DataBase.Paciente();
             paciente.Nome = "Paciente Captura " + Guid.NewGuid().ToString("N").Substring(0, 8);
