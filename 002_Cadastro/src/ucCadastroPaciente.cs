@@ -780,9 +780,9 @@ namespace Cadastro
             }
             SetButtons(false);
             dvPaciente.AddNew();
-            setDataBinding();
-            //fill default values
+            //fill default values (before binding: a new row's empty values cannot be bound to the check boxes)
             PacienteNewRecord();
+            setDataBinding();
             cmbDentista.SelectedValue = iIndex;
             SetControls(false);
             btnInsert.Tag = true;

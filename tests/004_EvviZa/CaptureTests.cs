@@ -34,6 +34,8 @@ namespace Tests
             timer.Start();
             DataBase.DataBase.strIdioma = "pt-BR";
             License.newLicense.SetNewLicense();
+            // the version control (and the licence tables it creates), as Program.Main has it
+            new DataBase.Controle().Selecionar(System.Diagnostics.FileVersionInfo.GetVersionInfo(typeof(EvviZa.frmPrincipal).Assembly.Location).FileVersion);
             clsGeneral.isLicenced = true;
             clsGeneral.App_NewVersion = General.eVersion.eMonoUser;
             clsGeneral.dmConfig = new DMConfig(Environment.GetEnvironmentVariable("public"));

@@ -27,6 +27,8 @@ namespace Tests
 
             DataBase.DataBase.strIdioma = "pt-BR";
             License.newLicense.SetNewLicense();
+            // the version control (and the licence tables it creates), as Program.Main has it
+            new DataBase.Controle().Selecionar(System.Diagnostics.FileVersionInfo.GetVersionInfo(typeof(EvviZa.frmPrincipal).Assembly.Location).FileVersion);
             General.eVersion newVersion = General.eVersion.eMonoUser;
             clsGeneral.isLicenced = true;
             clsGeneral.isDICOMPrint = false;
