@@ -112,5 +112,138 @@ namespace Tests
                 }
             }
         }
+
+        private static ToolStripItem Ajuda(Principal principal, string item)
+        {
+            ToolStripItemCollection itens = principal.Form.Controls.Find("pnlHelp", true).Single().ContextMenuStrip.Items;
+            // (Mono's Find does not look into the drop-down of "Visualização")
+            return itens[item] ?? ((ToolStripMenuItem)itens["vizualicaoToolStripMenuItem"]).DropDownItems[item];
+        }
+
+        [Fact]
+        public void CadastroConvenio_IncluiTabelaQueOPacienteJaOferece()
+        {
+            using (Principal principal = new Principal())
+            {
+                string nome = "Convenio " + Guid.NewGuid().ToString("N").Substring(0, 8);
+                try
+                {
+                    bool semBorda = false;
+                    principal.OnDialog = dialogo =>
+                    {
+                        semBorda = dialogo.FormBorderStyle == FormBorderStyle.None;
+                        Cadastro.ucCadastroTabela tela = dialogo.Controls.OfType<Cadastro.ucCadastroTabela>().Single();
+                        CadastroUi.Click(tela, "btnInsert");
+                        CadastroUi.Type(tela, "txtNome", nome);
+                        CadastroUi.Click(tela, "btnSave");
+                        CadastroUi.Click(tela, "btnFecharCancelar");
+                    };
+                    ((Button)principal.Form.Controls.Find("btnCadastroConvenio", true).Single()).PerformClick();
+
+                    Assert.True(semBorda);
+                    Assert.Equal(new[] { "Dados incluídos com sucesso" }, principal.Messages);
+                    ComboBox convenios = ProgramaEvviZa.Campo<ComboBox>(principal.Form.Controls.Find("ucCadastroPaciente1", true).Single(), "cmbConvenio");
+                    Assert.Contains(((System.Data.DataView)convenios.DataSource).Cast<System.Data.DataRowView>(), r => nome.Equals(r["nome"]));
+                }
+                finally
+                {
+                    foreach (System.Data.DataRowView r in new DataBase.Tabela().Selecionar().Cast<System.Data.DataRowView>().Where(r => nome.Equals(r["nome"])).ToList())
+                        new DataBase.Tabela { ID_Tabela = (int)r["id_tabela"] }.Deletar();
+                }
+            }
+        }
+
+        [Fact]
+        public void CadastroDentista_IncluiDentistaQueOPacienteJaOferece()
+        {
+            using (Principal principal = new Principal())
+            {
+                string nome = "Dentista " + Guid.NewGuid().ToString("N").Substring(0, 8);
+                try
+                {
+                    principal.OnDialog = dialogo =>
+                    {
+                        Cadastro.ucCadastroDentista tela = dialogo.Controls.OfType<Cadastro.ucCadastroDentista>().Single();
+                        CadastroUi.Click(tela, "btnInsert");
+                        CadastroUi.Type(tela, "txtNome", nome);
+                        CadastroUi.Click(tela, "btnSave");
+                        CadastroUi.Click(tela, "btnFecharCancelar");
+                    };
+                    ((Button)principal.Form.Controls.Find("btnCadastroDentista", true).Single()).PerformClick();
+
+                    Assert.Equal(new[] { "Dados incluídos com sucesso" }, principal.Messages);
+                    ComboBox dentistas = ProgramaEvviZa.Campo<ComboBox>(principal.Form.Controls.Find("ucCadastroPaciente1", true).Single(), "cmbDentista");
+                    Assert.Contains(((System.Data.DataView)dentistas.DataSource).Cast<System.Data.DataRowView>(), r => nome.Equals(r["nome"]));
+                }
+                finally
+                {
+                    foreach (System.Data.DataRowView r in new DataBase.Dentista().Selecionar().Cast<System.Data.DataRowView>().Where(r => nome.Equals(r["nome"])).ToList())
+                        new DataBase.Dentista { ID_Dentista = (int)r["id_dentista"] }.Deletar();
+                }
+            }
+        }
+
+        [Fact]
+        public void Ajuda_Visualizacao_AlternaEntreTabletENormal()
+        {
+            using (Principal principal = new Principal())
+            {
+                try
+                {
+                    Ajuda(principal, "tabletToolStripMenuItem").PerformClick();
+                    Assert.True(General.TabletView);
+                    Assert.False(((ToolStripMenuItem)Ajuda(principal, "normalToolStripMenuItem")).Checked);
+                }
+                finally
+                {
+                    // the choice is kept in user.config: back to normal, as the other tests start
+                    if (General.TabletView) Ajuda(principal, "normalToolStripMenuItem").PerformClick();
+                }
+                Assert.False(General.TabletView);
+                Assert.False(((ToolStripMenuItem)Ajuda(principal, "tabletToolStripMenuItem")).Checked);
+            }
+        }
+
+        [Fact]
+        public void Ajuda_ManualEAcessoRemoto_SemOArquivoNaPastaNadaAbrem()
+        {
+            // Manual_EvviZa.pdf and acessoremoto.exe are looked for in the program folder; this build ships neither.
+            Assert.False(File.Exists(Path.Combine(Application.StartupPath, "Manual_EvviZa.pdf")));
+            Assert.False(File.Exists(Path.Combine(Application.StartupPath, "acessoremoto.exe")));
+            using (Principal principal = new Principal())
+            {
+                Ajuda(principal, "tmnuManual").PerformClick();
+                Ajuda(principal, "tmnuRemoteAccess").PerformClick();
+                Assert.Empty(principal.Messages);
+            }
+        }
+
+        [Fact]
+        public void Ajuda_Suporte_EntregaOEnderecoAoSistema()
+        {
+            using (Principal principal = new Principal())
+            {
+                Exception erro = Record.Exception(() => Ajuda(principal, "tmnuSuporte").PerformClick());
+                // with no browser on this machine Mono cannot start the address (the handler has no error handling)
+                Assert.True(erro == null || erro is System.ComponentModel.Win32Exception, erro?.ToString());
+            }
+        }
+
+        [Fact]
+        public void Sair_PerguntaAntesDeFechar()
+        {
+            using (Principal principal = new Principal())
+            {
+                principal.Programa.Resposta = DialogResult.Cancel;
+                principal.Form.Close();
+                Assert.True(principal.Form.Visible);
+
+                principal.Programa.Resposta = DialogResult.OK;
+                principal.Form.Close();
+                Assert.False(principal.Form.Visible);
+                Assert.Equal(2, principal.Messages.Count);
+                Assert.All(principal.Messages, m => Assert.EndsWith("Deseja fechar o aplicativo?", m));
+            }
+        }
     }
 }

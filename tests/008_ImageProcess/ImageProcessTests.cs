@@ -164,6 +164,61 @@ namespace Tests
             Assert.Equal(new RectangleF(4, 5, 10, 12), anotacao.GetBoundingBox());
         }
 
+        [Fact]
+        public void ExportarDicomGravaOsPixelsDaImagem()
+        {
+            Abrir();
+            string arquivo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".dcm");
+            Bitmap imagem = _form.ActiveViewer.Image.GetAsBitmap();
+            // answers the modal dialogs from inside their loop: the save dialog with the file and the DICOM type, then the message
+            Timer resposta = new Timer { Interval = 200 };
+            resposta.Tick += (s, e) =>
+            {
+                Form dialogo = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != _form && f.Visible);
+                if (dialogo == null) return;
+                var controles = Todos(dialogo).ToList();
+                ComboBox tipo = controles.OfType<ComboBox>().FirstOrDefault(c => c.Items.Count == 6);
+                if (tipo != null)
+                {
+                    tipo.SelectedIndex = 5;
+                    controles.OfType<ComboBox>().First(c => c != tipo && c.DropDownStyle == ComboBoxStyle.DropDown).Text = arquivo;
+                    controles.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                }
+                else
+                    dialogo.Close();
+            };
+            resposta.Start();
+            try
+            {
+                ImagemDados.Chamar(_form, "btnExport_Click", null, EventArgs.Empty);
+            }
+            finally { resposta.Dispose(); }
+
+            // PixelData is the last element: RGB rows, 3 bytes a pixel; the export passes the image through JPEG, hence a mean
+            byte[] dcm = System.IO.File.ReadAllBytes(arquivo);
+            System.IO.File.Delete(arquivo);
+            int inicio = dcm.Length - imagem.Width * imagem.Height * 3;
+            double diferenca = 0;
+            for (int y = 0; y < imagem.Height; y++)
+                for (int x = 0; x < imagem.Width; x++)
+                {
+                    Color c = imagem.GetPixel(x, y);
+                    int o = inicio + (y * imagem.Width + x) * 3;
+                    diferenca += Math.Abs(dcm[o] - c.R) + Math.Abs(dcm[o + 1] - c.G) + Math.Abs(dcm[o + 2] - c.B);
+                }
+            // (a copy shifted by the TIFF header's bytes is off by about 24)
+            Assert.True(diferenca / (imagem.Width * imagem.Height * 3) < 3, "diferença média " + diferenca / (imagem.Width * imagem.Height * 3));
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Todos(Control pai)
+        {
+            foreach (Control c in pai.Controls)
+            {
+                yield return c;
+                foreach (Control f in Todos(c)) yield return f;
+            }
+        }
+
         public void Dispose()
         {
             if (_form != null)

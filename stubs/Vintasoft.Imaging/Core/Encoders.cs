@@ -80,10 +80,14 @@ namespace Vintasoft.Imaging.Codecs.Encoders
 
             BinaryWriter bw = new BinaryWriter(stream, Encoding.ASCII);
             int entries = samples == 4 ? 12 : 11;
-            int ifd = 8;
-            int extra = ifd + 2 + entries * 12 + 4;          // after the IFD: bits-per-sample array, resolutions, pixels
-            int bpsOffset = extra, xres = bpsOffset + 8, yres = xres + 8, pixels = yres + 8;
+            // the strip comes right after the 8-byte header, then the IFD (on a word boundary) and its arrays
+            int pixels = 8;
+            int ifd = pixels + data.Length + (data.Length & 1);
+            int extra = ifd + 2 + entries * 12 + 4;          // after the IFD: bits-per-sample array, resolutions
+            int bpsOffset = extra, xres = bpsOffset + 8, yres = xres + 8;
             bw.Write((byte)'I'); bw.Write((byte)'I'); bw.Write((ushort)42); bw.Write(ifd);
+            bw.Write(data);
+            if ((data.Length & 1) != 0) bw.Write((byte)0);
             bw.Write((ushort)entries);
             Action<ushort, ushort, int, int> tag = (id, type, count, value) =>
             {
@@ -106,7 +110,6 @@ namespace Vintasoft.Imaging.Codecs.Encoders
             for (int i = 0; i < 4; i++) bw.Write((ushort)(i < samples ? 8 : 0));
             bw.Write((int)Math.Round(bitmap.HorizontalResolution * 100)); bw.Write(100);
             bw.Write((int)Math.Round(bitmap.VerticalResolution * 100)); bw.Write(100);
-            bw.Write(data);
             bw.Flush();
         }
     }

@@ -143,9 +143,14 @@ namespace Vintasoft.Imaging
 
     public partial class VintasoftImage
     {
+        /// <summary>The bitmap's resolution; an axis the bitmap reports as 0 dpi (JPEGs under Mono) answers 96 dpi.</summary>
         public Resolution Resolution
         {
-            get { return new Resolution(_bitmap.HorizontalResolution, _bitmap.VerticalResolution); }
+            get
+            {
+                return new Resolution(_bitmap.HorizontalResolution > 0 ? _bitmap.HorizontalResolution : 96,
+                                      _bitmap.VerticalResolution > 0 ? _bitmap.VerticalResolution : 96);
+            }
         }
     }
 }
