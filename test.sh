@@ -8,7 +8,9 @@ cd "$(dirname "$0")"
 export public="${public:-$PWD/run/public}" MONO_IOMAP=all
 
 if [ "${TEST_SH_INNER:-}" = 1 ]; then
-    run() { mono bin/xunit.console.exe bin/tests.dll -noshadow -parallel none "$@" 2>&1 | tee "$log"; }
+    # a runner that has printed its summary but does not exit (the Firebird client's pool timer can fail while Mono
+    # shuts down) is ended after five minutes; its summary counts
+    run() { timeout -k 10 300 mono bin/xunit.console.exe bin/tests.dll -noshadow -parallel none "$@" 2>&1 | tee "$log"; }
     log=$(mktemp)
     if [ $# -gt 0 ]; then
         set +e; run "$@"; rc=${PIPESTATUS[0]}; set -e
@@ -22,8 +24,8 @@ if [ "${TEST_SH_INNER:-}" = 1 ]; then
                 echo "test.sh: Tests.$class ended without its summary (exit $crc); running it once more"
             done
             t=$(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" | tail -1)
-            [ -n "$t" ] || { t="1 1 0 0"; crc=1; }
-            [ "$crc" = 0 ] || rc=1
+            [ -n "$t" ] || t="1 1 0 0"
+            echo "$t" | awk '{ exit ($2 + $3 > 0) }' || rc=1
             totals=$(echo "$totals $t" | awk '{ print $1+$5, $2+$6, $3+$7, $4+$8 }')
         done
     fi
