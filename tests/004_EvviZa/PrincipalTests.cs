@@ -40,6 +40,10 @@ namespace Tests
         [Fact]
         public void Principal_HospedaOCadastroDePacientes()
         {
+            // the register opens on the last patient saved in DMConfig: one that exists (other tests delete theirs)
+            using (CadastroDados dados = new CadastroDados())
+            {
+            new DMConfig(Environment.GetEnvironmentVariable("public")).dmApplication.LastCode = dados.NovoPaciente("Principal");
             using (Principal principal = new Principal())
             {
                 Cadastro.ucCadastroPaciente cadastro = principal.Form.Controls.Find("ucCadastroPaciente1", true).OfType<Cadastro.ucCadastroPaciente>().Single();
@@ -48,6 +52,7 @@ namespace Tests
                 Assert.True(cadastro.Visible);
                 Assert.Equal(clsGeneral.dmConfig.dmApplication.LastCode, cadastro.Id_Paciente);
                 Assert.Equal("EvviZa", principal.Form.Text);
+            }
             }
         }
 
