@@ -87,6 +87,32 @@ namespace Tests
         }
 
         [Fact]
+        public void DialogoDeOpcoesMostraAPreviaNoViewer()
+        {
+            Abrir();
+            Controle<CheckBox>("chkOptionsBasic").Checked = true;
+            VintasoftImage antes = _form.ActiveViewer.Image.Clone();
+            int mudados = 0;
+            Timer resposta = new Timer { Interval = 200 };
+            resposta.Tick += (s, e) =>
+            {
+                frmOptions opcoes = Application.OpenForms.OfType<frmOptions>().FirstOrDefault();
+                if (opcoes == null) return;
+                resposta.Stop();
+                mudados = ImagemDados.Diferencas(antes, _form.ActiveViewer.Image);
+                ((Button)opcoes.Controls.Find("btnOk", true)[0]).PerformClick();
+            };
+            resposta.Start();
+            Button relevo = Controle<FlowLayoutPanel>("flwBasic").Controls.Cast<Control>()
+                .First(b => ((CommandProperties)b.Tag).Type == typeof(Vintasoft.Imaging.ImageProcessing.Filters.EmbossCommand)) as Button;
+            try { ImagemDados.Chamar(_form, "btnCommand_Click", relevo, EventArgs.Empty); }
+            finally { resposta.Dispose(); }
+
+            Assert.True(mudados > 100, "prévia mudou " + mudados);
+            Assert.True(ImagemDados.Diferencas(antes, _form.ActiveViewer.Image) > 100);
+        }
+
+        [Fact]
         public void BotaoDeReceitaProcessaAImagem()
         {
             Abrir();

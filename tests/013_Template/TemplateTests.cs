@@ -74,6 +74,52 @@ namespace Tests
             Assert.Contains("CMD=90R/", _layout.GetComment(Celula(101).Image));
         }
 
+        [Fact]
+        public void EdicaoCopiaColaERecortaCelulas()
+        {
+            _layout.EditMode = true;
+            ImagemDados.Chamar(_layout, "AnnotationView_Click", Celula(101), null);
+            ImagemDados.Chamar(_layout, "tsmCopyAnnotation_Click", null, EventArgs.Empty);
+            ImagemDados.Chamar(_layout, "_Viewer_MouseMove", null, new MouseEventArgs(MouseButtons.None, 0, 200, 300, 0));
+
+            ImagemDados.Chamar(_layout, "tsmPasteAnnotation_Click", null, EventArgs.Empty);
+
+            Assert.Equal(3, _layout.Viewer.AnnotationDataCollection.Count);
+            RectangleF colada = _layout.Viewer.AnnotationDataCollection[2].GetBoundingBox();
+            Assert.Equal(new SizeF(300, 220), colada.Size);
+            Assert.NotEqual(Celula(101).GetBoundingBox().Location, colada.Location);
+
+            ImagemDados.Chamar(_layout, "AnnotationView_Click", Celula(102), null);
+            ImagemDados.Chamar(_layout, "tsmCutAnnotation_Click", null, EventArgs.Empty);
+            Assert.Equal(2, _layout.Viewer.AnnotationDataCollection.Count);
+            Assert.Equal(-1, _layout.getCellIndex(102));
+        }
+
+        [Fact]
+        public void TrazerParaFrenteEEnviarParaTras()
+        {
+            ImagemDados.Chamar(_layout, "AnnotationView_Click", Celula(101), null);
+
+            ImagemDados.Chamar(_layout, "trazerParaFrenteToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(1, _layout.getCellIndex(101));
+
+            ImagemDados.Chamar(_layout, "enviarParaTrasToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal(0, _layout.getCellIndex(101));
+        }
+
+        [Fact]
+        public void BordaEmolduraACelulaEGuardaOParametro()
+        {
+            _layout.SetImage(new Bitmap(1, 1), 101, _idImagem, _dados.ID_Paciente);
+            ImagemDados.Chamar(_layout, "AnnotationView_Click", Celula(101), null);
+
+            ImagemDados.Chamar(_layout, "borda1ToolStripMenuItem_Click", null, EventArgs.Empty);
+
+            using (Bitmap celula = Celula(101).Image.GetAsBitmap())
+                Assert.Equal(Color.Black.ToArgb(), celula.GetPixel(0, celula.Height / 2).ToArgb());
+            Assert.Contains("B=1", _layout.GetComment(Celula(101).Image));
+        }
+
         public void Dispose()
         {
             _form.Dispose();
