@@ -44,6 +44,16 @@ namespace EvviZa
             }
         }
 
+        /// <summary>
+        /// The COM class registered under progId. Where the runtime cannot activate COM (Mono), the class of the same
+        /// name in the WIA assembly beside the program.
+        /// </summary>
+        protected static Type ComType(string progId)
+        {
+            try { return Type.GetTypeFromProgID(progId); }
+            catch (NotImplementedException) { return Type.GetType(progId + ", WIA"); }
+        }
+
         private void imprimirSeleçãoToolStripMenuItem_Click(object sender, EventArgs e)
         {
             int countImage = 0;
@@ -57,14 +67,14 @@ namespace EvviZa
                 // returns null, CreateInstance throws, and the catch turns that into the print
                 // error. Because these objects are created first, that error comes before the
                 // large-selection prompt.
-                Type t = Type.GetTypeFromProgID("WIA.CommonDialog");
+                Type t = ComType("WIA.CommonDialog");
 
                 //Atribuo o objeto a uma varieval do tipo object,
                 object oWIA = Activator.CreateInstance(t);
 
                 //Outro objeto que guarda os endereços das imagens para imprimir
                 object oImagesCollection = Activator.CreateInstance
-                                            (Type.GetTypeFromProgID("WIA.Vector"));
+                                            (ComType("WIA.Vector"));
                 //Verifica se tem muita imagem para imprimir
                 if (countImage > 10)
                 {

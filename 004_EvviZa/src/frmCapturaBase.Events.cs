@@ -195,8 +195,8 @@ namespace EvviZa
 										// Temp exports ignore titles and the chosen format. Names
 										// run 0001.jpg, 0002.jpg, and so on, starting from i = 1.
 										imgPreview.Image.Save(strDirToUse + "\\" + i.ToString("0000") + ".jpg", new JpegEncoder());
-										i++;
 										strNameFiles.Add(strDirToUse + "\\" + i.ToString("0000") + ".jpg");
+										i++;
 									}
 								}
 							}

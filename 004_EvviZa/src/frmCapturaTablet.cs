@@ -714,9 +714,9 @@ namespace EvviZa
             try
             {
                 PageTotal = SelectedImages().Count;
-                Type typeCDlg = Type.GetTypeFromProgID("WIA.CommonDialog");
+                Type typeCDlg = ComType("WIA.CommonDialog");
                 object objWia = Activator.CreateInstance(typeCDlg);
-                object objFileNames = Activator.CreateInstance(Type.GetTypeFromProgID("WIA.Vector"));
+                object objFileNames = Activator.CreateInstance(ComType("WIA.Vector"));
                 // More than 10 images asks for confirmation first, with Yes as the default button.
                 if (PageTotal > 10)
                 {

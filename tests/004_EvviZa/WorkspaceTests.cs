@@ -138,6 +138,59 @@ namespace Tests
     
 
         [Fact]
+        public void ExportarPorEmail_GravaORascunhoComOAnexo()
+        {
+            paciente.Email = "paciente@example.com";
+            paciente.Alterar();
+            InserirImagem("Periapical");
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "exportar-" + Guid.NewGuid().ToString("N"));
+            string rascunhos = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageTemp");
+            System.IO.Directory.CreateDirectory(pasta);
+            using (frmCapturaBase captura = Abrir())
+            {
+                Miniaturas(captura)[0].isSelected = true;
+                programa.OnDialog = dialogo =>
+                {
+                    dialogo.Controls.Find("txtFolder", true)[0].Text = pasta;
+                    ((ComboBox)dialogo.Controls.Find("cmbExtension", true)[0]).SelectedIndex = 3;   // PNG (*.png)
+                    ((CheckBox)dialogo.Controls.Find("chkEmail", true)[0]).Checked = true;
+                    ((Button)dialogo.Controls.Find("btnOK", true)[0]).PerformClick();
+                };
+                Clicar(captura, "btnImportImage");
+                Esperar(captura);
+                captura.Close();
+            }
+            string rascunho = System.IO.File.ReadAllText(Assert.Single(System.IO.Directory.GetFiles(rascunhos, "Mail_*.eml")));
+            Assert.StartsWith("X-Unsent: 1", rascunho);
+            Assert.Contains("paciente@example.com", rascunho);
+            Assert.Contains(".png", rascunho);
+            System.IO.Directory.Delete(pasta, true);
+        }
+
+        [Fact]
+        public void ImprimirSelecao_EntregaAsImagensAoAssistenteDeImpressao()
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wia-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("WIA_PRINT_DIR", pasta);
+            using (frmCapturaBase captura = Abrir())
+            {
+                ucPhoto[] fotos = Miniaturas(captura);
+                ProgramaEvviZa.Menu(ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu"), fotos[0], "mnuSelectAll");
+
+                ProgramaEvviZa.Menu(ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu"), fotos[0], "imprimirSeleçãoToolStripMenuItem");
+
+                string[] impressas = System.IO.Directory.GetFiles(pasta, "*.jpg");
+                Assert.Equal(2, impressas.Length);
+                using (Image impressa = Image.FromFile(impressas[0])) Assert.Equal(new Size(300, 200), impressa.Size);
+                captura.Close();
+            }
+            Environment.SetEnvironmentVariable("WIA_PRINT_DIR", null);
+            System.IO.Directory.Delete(pasta, true);
+        }
+
+        [Fact]
         public void MenuDaImagem_SelecionaInverteEApaga()
         {
             InserirImagem("Periapical");

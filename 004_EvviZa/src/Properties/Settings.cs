@@ -29,7 +29,8 @@ namespace EvviZa.Properties
         [UserScopedSetting, DefaultSettingValue("True")]
         public bool ShowWarningSDK { get { return (bool)this["ShowWarningSDK"]; } set { this["ShowWarningSDK"] = value; } }
 
-        [UserScopedSetting, DefaultSettingValue("")]
+        // the sender SendEmail and frmExportImage fall back to when none is given: it must be an address
+        [UserScopedSetting, DefaultSettingValue("imagens@localhost")]
         public string EmailFrom { get { return (string)this["EmailFrom"]; } set { this["EmailFrom"] = value; } }
 
         [UserScopedSetting, DefaultSettingValue("Imagens")]
