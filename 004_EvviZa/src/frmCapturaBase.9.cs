@@ -490,7 +490,7 @@ namespace EvviZa
 
                 if (_ucFoto != null && _ucFoto.pcbImagem.Image != null)
                 {
-                    bool bManter = false;
+                    bool bManter = true;
                     // The search covers only the last myControls.Count() entries of the restored
                     // strip, clamped at index 0. For example, with 10 restored controls and 4
                     // captured ones, indices 9 down to 6 are checked.
@@ -515,8 +515,8 @@ namespace EvviZa
                         }
                     }
                     // A captured photo is added back only when the scan met a non-video entry
-                    // without finding its ID. If the restored strip is empty or the window holds
-                    // only videos, the loop leaves bManter false and the photo is not added.
+                    // without finding its ID, or when there was nothing to compare with (an empty
+                    // strip, or one holding only videos).
                     if (bManter)
                     {
                         // Tag and Name use the next index that does not count videos. For example,

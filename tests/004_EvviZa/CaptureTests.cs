@@ -25,6 +25,8 @@ namespace Tests
         readonly List<string> messages = new List<string>();
         readonly Timer timer = new Timer { Interval = 100 };
         Action<Form> onDialog;
+        /// <summary>The answer given to a message box, by its text.</summary>
+        Func<string, DialogResult> resposta = texto => DialogResult.OK;
         Exception falha;
         frmCapturaBase form;
 
@@ -45,7 +47,6 @@ namespace Tests
             clsGeneral.dmConfig.dmApplication.App_Version = (int)General.eVersion.eMonoUser;
             DataBase.DataBase.strConnection = clsGeneral.strConnection;
             AForge.Controls.Joystick.PressedButtons = 0;
-            ProgramaEvviZa.SemearLocalizacao();
 
             paciente = new DataBase.Paciente();
             paciente.Nome = "Paciente Captura " + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -67,6 +68,7 @@ namespace Tests
         {
             AForge.Controls.Joystick.PressedButtons = 0;
             onDialog = f => f.DialogResult = DialogResult.Yes;
+            resposta = texto => DialogResult.OK;
             form.Close();
             form.Dispose();
             timer.Dispose();
@@ -83,7 +85,7 @@ namespace Tests
                 if (f.GetType().Name == "MessageBoxForm")
                 {
                     messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
+                    f.DialogResult = resposta(messages.Last());
                 }
                 else if (onDialog != null)
                 {
@@ -105,6 +107,13 @@ namespace Tests
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
+        }
+
+        bool Ate(Func<bool> done, int ms)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < ms) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+            return done();
         }
 
         void Wait(int ms) { Stopwatch sw = Stopwatch.StartNew(); Until(() => sw.ElapsedMilliseconds >= ms, ms + 1000); }
@@ -156,6 +165,90 @@ namespace Tests
             Assert.Contains("Origem=Stand-in Camera", (string)Imagens[0]["info"]);
             Assert.Equal(Miniaturas[0].imagemBD.ID_Imagem, (int)Imagens[0]["id_imagem"]);
             Assert.NotNull(Miniaturas[0].pcbImagem.Image);
+        }
+
+        /// <summary>Automatic mode from the camera screen, the stand-in camera started on the sequence "Boca toda".</summary>
+        AForge.Controls.VideoSourcePlayer IniciaAutomatica()
+        {
+            Clica("btnCapturaCamera");
+            RadioButton automatico = Campo<RadioButton>("rdbAutomatico");
+            // a demonstration copy: the licence (bit dentalcam_premium) keeps the automatic mode off
+            Assert.False(automatico.Enabled);
+            // the test begins behind that check, where a copy licensed with the bit has the mode on
+            automatico.Checked = true;
+            Assert.Equal("Intra-oral", Campo<ComboBox>("cmbArea").Text);
+            Assert.Equal("Boca toda", Campo<ComboBox>("cmbSequencia").Text);
+            Campo<ComboBox>("cmbCamera").SelectedItem = "Stand-in Camera";
+            Clica("btnLoadMode");
+            AForge.Controls.VideoSourcePlayer player = Campo<AForge.Controls.VideoSourcePlayer>("videoSourcePlayer");
+            Until(() => player.IsRunning && player.GetCurrentVideoFrame() != null, 5000);
+            return player;
+        }
+
+        /// <summary>
+        /// Press to freeze, hold to save, until the slot count reaches the given number. The pedal's poll (the stand-in
+        /// joystick is always plugged in) can clear a press before a frame takes it: a press that did nothing is given
+        /// again, as a user would.
+        /// </summary>
+        void CapturaAte(int total)
+        {
+            Button b = Campo<ucTitleButton>("btnCapture").btnButton;
+            for (int vez = 0; Campo<int>("iFoto") < total; vez++)
+            {
+                Assert.True(vez < 5 * total, "captures not saved");
+                int antes = Campo<int>("iFoto");
+                DateTime congelada = Campo<DateTime>("dtNewFrameCapture");
+                Clica("btnCapture");
+                if (!Ate(() => Campo<DateTime>("dtNewFrameCapture") != congelada, 1500)) continue;
+                Raise(b, "OnMouseDown", MouseButtons.Left);
+                Ate(() => Campo<int>("iFoto") > antes, 2500);
+                Raise(b, "OnMouseUp", MouseButtons.Left);
+            }
+        }
+
+        [Fact]
+        public void Camera_automatica_preenche_a_sequencia_e_finaliza()
+        {
+            AForge.Controls.VideoSourcePlayer player = IniciaAutomatica();
+            // one slot a location of the sequence, the first one's name on the tooth chart
+            Assert.Equal(4, Campo<FlowLayoutPanel>("flwPictures").Controls.Count);
+            Assert.Equal("Superior direito", Campo<ucPictureView>("pcvView").strLocalizacaoAtual);
+            CapturaAte(4);
+            Until(() => messages.Contains("Clique no botão Finalizar para encerrar"), 3000);
+
+            resposta = texto => DialogResult.Yes;   // "Deseja abrir a tela de Layout"
+            Clica("btnLoadMode");
+
+            Assert.False(player.IsRunning);
+            DataRowView[] gravadas = Imagens.Cast<DataRowView>().OrderBy(r => (int)r["seq_controle_id"]).ToArray();
+            Assert.Equal(new[] { 1, 2, 3, 4 }, gravadas.Select(r => (int)r["seq_controle_id"]));
+            Assert.All(gravadas, r => Assert.Contains("Captura Automática - Intra-oral/Boca toda", (string)r["info"]));
+            Assert.Equal(gravadas.Select(r => (int)r["id_imagem"]).OrderBy(n => n), Miniaturas.Select(m => m.imagemBD.ID_Imagem).OrderBy(n => n));
+            // the sequence's layout, each image in the cell of its location (SEQ_CONTROLE.LAYOUT_ITEM_ID)
+            Assert.Contains("Deseja abrir a tela de Layout", messages);
+            object layout = Campo<Control>("Viewer").GetType().GetProperty("Viewer").GetValue(Campo<Control>("Viewer"));
+            var celulas = ((System.Collections.IEnumerable)layout.GetType().GetProperty("AnnotationDataCollection").GetValue(layout)).Cast<object>()
+                .ToDictionary(c => (int)c.GetType().GetProperty("Layout_Item_ID").GetValue(c), c => (int)c.GetType().GetProperty("ID_Imagem").GetValue(c));
+            Assert.Equal(gravadas.Select(r => (int)r["id_imagem"]), new[] { 1, 2, 3, 4 }.Select(item => celulas[item]));
+        }
+
+        [Fact]
+        public void Camera_automatica_interrompida_e_retomada_pelo_cache()
+        {
+            IniciaAutomatica();
+            CapturaAte(2);
+            // closing the workspace asks whether to go on now (no) and whether to delete the cache (cancel: it stays)
+            resposta = texto => texto.Contains("serão apagados") ? DialogResult.Cancel : DialogResult.No;
+            form.Close();
+            form.Dispose();
+
+            resposta = texto => DialogResult.Yes;   // "Deseja continuar com a captura?"
+            Abre();
+
+            Assert.Contains("Paciente possue processo de Captura interrompido.\r\nDeseja continuar com a captura?", messages);
+            Assert.True(Campo<RadioButton>("rdbAutomatico").Checked);
+            ucPhoto[] fotos = Campo<FlowLayoutPanel>("flwPictures").Controls.OfType<ucPhoto>().ToArray();
+            Assert.Equal(new[] { true, true, false, false }, fotos.Select(f => f.pcbImagem.Image != null));
         }
 
         [Fact]

@@ -63,25 +63,6 @@ namespace Tests
         }
 
         /// <summary>Runs the message loop until the condition holds (false after the time is up).</summary>
-        /// <summary>
-        /// The localization chain (area > sequence > control > location > image sequence) needs one row per level:
-        /// Mono's BindingSource cannot bind a relation below an empty parent list (frmCapturaBase.DBSetting), and the
-        /// schema ships no areas.
-        /// </summary>
-        public static void SemearLocalizacao()
-        {
-            using (FirebirdSql.Data.FirebirdClient.FbConnection c = new FirebirdSql.Data.FirebirdClient.FbConnection(clsGeneral.strConnection[0] + clsGeneral.strConnection[1] + clsGeneral.strConnection[2]))
-            {
-                c.Open();
-                foreach (string sql in new[] { "update or insert into area (id, descricao) values (9001, 'Arcada')",
-                    "update or insert into sequencia (id, descricao, area_id, total_imagem) values (9001, 'Periapical', 9001, 1)",
-                    "update or insert into seq_controle (id, sequencia_id, localizacao_id, seq_imagem, total) values (9001, 9001, 9001, 1, 1)",
-                    "update or insert into localizacao (id, descricao, imagem_seq_id, teeth) values (9001, 'Incisivos', 9001, 0)",
-                    "update or insert into imagem_seq (id, descricao) values (9001, 'Incisivos')" })
-                    using (FirebirdSql.Data.FirebirdClient.FbCommand cmd = new FirebirdSql.Data.FirebirdClient.FbCommand(sql, c)) cmd.ExecuteNonQuery();
-            }
-        }
-
         public static bool Esperar(Func<bool> condicao, int milissegundos = 30000)
         {
             DateTime fim = DateTime.Now.AddMilliseconds(milissegundos);

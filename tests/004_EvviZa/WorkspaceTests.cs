@@ -26,7 +26,6 @@ namespace Tests
             paciente.Handle = "";
             paciente.Nascimento = paciente.Inicio_Tratamento = paciente.Data_de_Retorno = DateTime.Today;
             paciente.Inserir();
-            ProgramaEvviZa.SemearLocalizacao();
         }
 
         public void Dispose()
@@ -473,11 +472,11 @@ namespace Tests
                 ToolStripMenuItem classificar = ProgramaEvviZa.Campo<ToolStripMenuItem>(captura, "mnuClassificar");
                 ((ToolStripMenuItem)classificar.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Radiologia")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Periapical").PerformClick();
                 ToolStripMenuItem localizar = ProgramaEvviZa.Campo<ToolStripMenuItem>(captura, "mnuLocalizacao");
-                ((ToolStripMenuItem)((ToolStripMenuItem)localizar.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Arcada")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Periapical")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Incisivos").PerformClick();
+                ((ToolStripMenuItem)((ToolStripMenuItem)localizar.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Intra-oral")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Boca toda")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Superior esquerdo").PerformClick();
 
                 DataRowView gravada = new ImagemBD().Selecionar(paciente.ID_Paciente, foto.imagemBD.ID_Imagem)[0];
                 Assert.Equal(9001, gravada["id_servico"]);
-                Assert.Equal(9001, gravada["seq_controle_id"]);
+                Assert.Equal(2, gravada["seq_controle_id"]);
                 captura.Close();
             }
         }
