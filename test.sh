@@ -37,6 +37,7 @@ fi
 
 mkdir -p "$public"
 bash 003_DataBase/start-db.sh
+bash 004_EvviZa/start-printer.sh
 flock /tmp/build.lock dotnet build tests/tests.csproj -nologo -v q   # tests.csproj references every part
 # the runner is started from bin/, beside the programs: the forms look for EvviZa.exe in Application.StartupPath
 cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/* bin/

@@ -269,7 +269,7 @@ namespace Tests
     
 
         [Fact]
-        public void ImprimirWindows_ComAsOpcoesDeSalvarGravaOArquivoDoLayout()
+        public void ImprimirWindows_ImprimeNaImpressoraEGravaOArquivoDoLayout()
         {
             InserirImagem("Periapical");
             Layout layout = new Layout { Descricao = "Impressao " + paciente.Nome };
@@ -291,7 +291,7 @@ namespace Tests
 
                     programa.OnDialog = dialogo =>
                     {
-                        ((ComboBox)dialogo.Controls.Find("cmbPrintSave", true)[0]).SelectedIndex = 1;   // save the file only
+                        ((ComboBox)dialogo.Controls.Find("cmbPrintSave", true)[0]).SelectedIndex = 2;   // print and save the file
                         dialogo.Controls.Find("txtSaveFolder", true)[0].Text = pasta;
                         ((CheckBox)dialogo.Controls.Find("chkSaveConfirm", true)[0]).Checked = false;
                         ((CheckBox)dialogo.Controls.Find("chkIDNomeFile", true)[0]).Checked = false;
@@ -299,10 +299,36 @@ namespace Tests
                         ((Button)dialogo.Controls.Find("btnOK", true)[0]).PerformClick();
                     };
                     ProgramaEvviZa.Chamar(captura, "btnConfigWindows_ButtonClicked");
-                    Assert.True(opcoes.SavePrintFile && !opcoes.PrintFile);
+                    Assert.True(opcoes.SavePrintFile && opcoes.PrintFile);
 
+                    // the printer dialog (the default printer: CUPS's PDF printer, 004_EvviZa/start-printer.sh), then the
+                    // preview with its page; Mono's preview has no working print button ("do print here"), so the document
+                    // is printed as the button does on Windows
+                    string pdfs = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+                    int antesPdf = System.IO.Directory.Exists(pdfs) ? System.IO.Directory.GetFiles(pdfs, "*.pdf").Length : 0;
+                    int paginas = 0;
+                    programa.OnDialog = impressora =>
+                    {
+                        programa.OnDialog = previa =>
+                        {
+                            PrintPreviewControl controle = ((PrintPreviewDialog)previa).PrintPreviewControl;
+                            ProgramaEvviZa.Esperar(() => ProgramaEvviZa.Campo<Array>(controle, "page_infos") != null, 5000);
+                            paginas = ProgramaEvviZa.Campo<Array>(controle, "page_infos").Length;
+                            ((PrintPreviewDialog)previa).Document.PrintController = new System.Drawing.Printing.StandardPrintController();
+                            ((PrintPreviewDialog)previa).Document.Print();
+                            previa.Close();
+                        };
+                        impressora.DialogResult = DialogResult.OK;
+                    };
                     ProgramaEvviZa.Chamar(captura, "btnWinPrint_ButtonClicked");
                     Assert.Equal("Arquivo salvo com sucesso", programa.Messages.Last());
+                    Assert.Equal(1, paginas);
+                    // one landscape page (btnWinPrint sets Landscape), as the PDF printer wrote it
+                    System.Text.RegularExpressions.Match pagina = null;
+                    Assert.True(ProgramaEvviZa.Esperar(() => System.IO.Directory.Exists(pdfs) && System.IO.Directory.GetFiles(pdfs, "*.pdf").Length > antesPdf
+                        && (pagina = System.Text.RegularExpressions.Regex.Match(System.IO.File.ReadAllText(System.IO.Directory.GetFiles(pdfs, "*.pdf").OrderBy(System.IO.File.GetLastWriteTime).Last(),
+                            System.Text.Encoding.GetEncoding(28591)), @"/MediaBox \[0 0 (\d+) (\d+)\]")).Success, 20000), "no PDF printed");
+                    Assert.True(int.Parse(pagina.Groups[1].Value) > int.Parse(pagina.Groups[2].Value));
                     string arquivo = System.IO.Directory.GetFiles(pasta, "*.jpg").Single();
                     Assert.StartsWith(layout.Descricao + "_", System.IO.Path.GetFileName(arquivo));
                     captura.Close();
