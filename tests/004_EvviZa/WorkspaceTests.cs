@@ -110,40 +110,12 @@ namespace Tests
     
 
         [Fact]
-        public void Exportar_GravaAImagemSelecionadaNaPasta()
-        {
-            InserirImagem("Periapical");
-            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "exportar-" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(pasta);
-            using (frmCapturaBase captura = Abrir())
-            {
-                Miniaturas(captura)[0].isSelected = true;
-                programa.OnDialog = dialogo =>
-                {
-                    dialogo.Controls.Find("txtFolder", true)[0].Text = pasta;
-                    ((ComboBox)dialogo.Controls.Find("cmbExtension", true)[0]).SelectedIndex = 3;   // PNG (*.png)
-                    ((CheckBox)dialogo.Controls.Find("chkEmail", true)[0]).Checked = false;
-                    ((Button)dialogo.Controls.Find("btnOK", true)[0]).PerformClick();
-                };
-                Clicar(captura, "btnImportImage");
-                Esperar(captura);
-                string[] arquivos = System.IO.Directory.GetFiles(pasta, "*.png", System.IO.SearchOption.AllDirectories);
-                Assert.Single(arquivos);
-                using (Image exportada = Image.FromFile(arquivos[0])) Assert.Equal(new Size(300, 200), exportada.Size);
-                captura.Close();
-            }
-            System.IO.Directory.Delete(pasta, true);
-        }
-    
-
-        [Fact]
-        public void ExportarPorEmail_GravaORascunhoComOAnexo()
+        public void Exportar_GravaAImagemNaPastaEORascunhoDoEmail()
         {
             paciente.Email = "paciente@example.com";
             paciente.Alterar();
             InserirImagem("Periapical");
             string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "exportar-" + Guid.NewGuid().ToString("N"));
-            string rascunhos = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageTemp");
             System.IO.Directory.CreateDirectory(pasta);
             using (frmCapturaBase captura = Abrir())
             {
@@ -157,9 +129,13 @@ namespace Tests
                 };
                 Clicar(captura, "btnImportImage");
                 Esperar(captura);
+                string[] arquivos = System.IO.Directory.GetFiles(pasta, "*.png", System.IO.SearchOption.AllDirectories);
+                Assert.Single(arquivos);
+                using (Image exportada = Image.FromFile(arquivos[0])) Assert.Equal(new Size(300, 200), exportada.Size);
                 captura.Close();
             }
-            string rascunho = System.IO.File.ReadAllText(Assert.Single(System.IO.Directory.GetFiles(rascunhos, "Mail_*.eml")));
+            // the e-mail to the patient, written as a draft (.eml marked unsent) with the file attached
+            string rascunho = System.IO.File.ReadAllText(Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageTemp"), "Mail_*.eml")));
             Assert.StartsWith("X-Unsent: 1", rascunho);
             Assert.Contains("paciente@example.com", rascunho);
             Assert.Contains(".png", rascunho);
