@@ -109,13 +109,6 @@ namespace Tests
             }
         }
 
-        bool Ate(Func<bool> done, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < ms) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
-            return done();
-        }
-
         void Wait(int ms) { Stopwatch sw = Stopwatch.StartNew(); Until(() => sw.ElapsedMilliseconds >= ms, ms + 1000); }
 
         T Campo<T>(string name) { return (T)typeof(frmCapturaBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form); }
@@ -199,9 +192,9 @@ namespace Tests
                 int antes = Campo<int>("iFoto");
                 DateTime congelada = Campo<DateTime>("dtNewFrameCapture");
                 Clica("btnCapture");
-                if (!Ate(() => Campo<DateTime>("dtNewFrameCapture") != congelada, 1500)) continue;
+                if (!ProgramaEvviZa.Esperar(() => Campo<DateTime>("dtNewFrameCapture") != congelada, 1500)) continue;
                 Raise(b, "OnMouseDown", MouseButtons.Left);
-                Ate(() => Campo<int>("iFoto") > antes, 2500);
+                ProgramaEvviZa.Esperar(() => Campo<int>("iFoto") > antes, 2500);
                 Raise(b, "OnMouseUp", MouseButtons.Left);
             }
         }
