@@ -574,6 +574,8 @@ namespace Cadastro
 
                 //a posição sofreu alteração, atualiza os dados do componente
                 this.BindingContext[dvDados].PositionChanged += new System.EventHandler(this.ucCadastroDentista_PositionChanged);
+                // Mono commits an edited name at once and its position does not follow the row when the sort moves it
+                dvDados.ListChanged += (s, e) => { if (e.ListChangedType == ListChangedType.ItemMoved && e.OldIndex == this.BindingContext[s].Position) this.BindingContext[s].Position = e.NewIndex; };
                 this.setDataBinding();
                 this.SetControls(true);
                 // Trecho inserido para não alterar a posição certa no caso de null.

@@ -924,6 +924,8 @@ namespace Cadastro
                 }
                 // Guarda qual evento usar ao trocar de registro
                 this.BindingContext[dvPaciente].PositionChanged += new EventHandler(ucCadastroPaciente_PositionChanged);
+                // Mono commits an edited name at once and its position does not follow the row when the sort moves it
+                dvPaciente.ListChanged += (s, e) => { if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemMoved && e.OldIndex == this.BindingContext[s].Position) this.BindingContext[s].Position = e.NewIndex; };
                 // Preenche os campos
                 setDataBinding();
                 // The fields are locked, the position is set, and then RefreshData runs so that

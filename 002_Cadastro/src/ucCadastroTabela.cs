@@ -170,7 +170,7 @@ namespace Cadastro
                 setDataBinding();
                 SetControls(true);
                 this.BindingContext[dvTabela].Position = initPosition;
-                RefreshData(true);
+                RefreshData(false);
             }
             else
             {

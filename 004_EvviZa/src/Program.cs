@@ -304,7 +304,8 @@ namespace EvviZa
                 using (System.Diagnostics.Process exeProcess = System.Diagnostics.Process.Start(startInfo))
                 {
                     exeProcess.WaitForExit();
-                    iRes = exeProcess.ExitCode;
+                    // Registro's -1 (abort) comes back as 255 where exit codes are one byte
+                    iRes = (sbyte)exeProcess.ExitCode;
                 }
 
             }

@@ -193,6 +193,11 @@ namespace EvviZa
 			if (DataBase.DataBase.access_control == -1)
 			{ return; }
 
+			// As in the TWAIN path, manual mode starts from the last photo thumbnail (a video recorded
+			// before leaves iFoto on the video's index); 0 while the strip holds no photo.
+			if (rdbManual.Checked && flwPictures.Controls.Count > 0)
+				iFoto = Math.Max(0, flwPictures.Controls.Count - 1 - getTotalVideos(flwPictures));
+
 		    if ((flwPictures.Controls["foto" + iFoto] is ucPhoto) || iFoto == 0) {		        
 				ucPhoto foto = new ucPhoto();
 

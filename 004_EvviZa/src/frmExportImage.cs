@@ -246,11 +246,11 @@ namespace EvviZa
             // These bindings keep the enabled state in step with the checkboxes. The whole e-mail
             // group follows chkEmail, and the sender, subject, body and reset button can be edited
             // only while chkEdit is ticked.
-            grbEmailData.DataBindings.Add(new Binding("enabled", chkEmail, "checked"));
-            txtEmailFrom.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
-            txtSubject.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
-            txtBody.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
-            btnDefault.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
+            grbEmailData.DataBindings.Add(new Binding("Enabled", chkEmail, "Checked"));
+            txtEmailFrom.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
+            txtSubject.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
+            txtBody.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
+            btnDefault.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
         }
 
         public frmExportImage(int imgCount)
@@ -272,11 +272,11 @@ namespace EvviZa
             txtEmailFrom.Text = Properties.Settings.Default.EmailFrom;
             txtSubject.Text = Properties.Settings.Default.EmailSubject;
 
-            grbEmailData.DataBindings.Add(new Binding("enabled", chkEmail, "checked"));
-            txtEmailFrom.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
-            txtSubject.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
-            txtBody.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
-            btnDefault.DataBindings.Add(new Binding("enabled", chkEdit, "checked"));
+            grbEmailData.DataBindings.Add(new Binding("Enabled", chkEmail, "Checked"));
+            txtEmailFrom.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
+            txtSubject.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
+            txtBody.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
+            btnDefault.DataBindings.Add(new Binding("Enabled", chkEdit, "Checked"));
         }
         #endregion
 

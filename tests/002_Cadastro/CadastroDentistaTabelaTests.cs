@@ -11,7 +11,7 @@ namespace Tests
     public class CadastroDentistaTests
     {
         /// <summary>As 004's btnCadastroDentista: built with the patient's dentist, SetLoad, then shown in a borderless form.</summary>
-        private static CadastroUi Abre(int idDentista, General.eVersion versao = General.eVersion.Licensed)
+        internal static CadastroUi Abre(int idDentista, General.eVersion versao = General.eVersion.Licensed)
         {
             ucCadastroDentista tela = new ucCadastroDentista(idDentista);
             tela.SetLoad(versao);
@@ -122,6 +122,33 @@ namespace Tests
                     CadastroUi.Click(tela, "btnDelete");
                     Assert.Null(Tabela("id_tabela", nova["id_tabela"]));
                     Assert.Equal(new[] { "Dados incluídos com sucesso", "Confirma a alteração dos dados", "Dados alterados com sucesso", "Deseja apagar o registro?" }, ui.Messages);
+                }
+            }
+        }
+
+        [Fact]
+        public void Abrir_MostraEGravaATabelaParticular()
+        {
+            using (CadastroDados dados = new CadastroDados())
+            {
+                // "0" sorts it first, where the dialog opens.
+                Tabela particular = new Tabela { Nome = "0" + dados.Prefixo, Indice = "R$", Valor = 1, Data_de_Pagamento = 1, Particular = true };
+                particular.Inserir();
+                try
+                {
+                    using (CadastroUi ui = Abre())
+                    {
+                        ucCadastroTabela tela = (ucCadastroTabela)ui.Control;
+                        Assert.Equal(particular.ID_Tabela, tela.ID_Tabela);
+                        Assert.True(CadastroUi.Get<CheckBox>(tela, "chkParticular").Checked);
+                        CadastroUi.Click(tela, "btnUpdate");
+                        CadastroUi.Click(tela, "btnSave");
+                        Assert.Equal("S", Tabela("id_tabela", particular.ID_Tabela)["particular"]);
+                    }
+                }
+                finally
+                {
+                    particular.Deletar();
                 }
             }
         }

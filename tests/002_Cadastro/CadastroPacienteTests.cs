@@ -92,21 +92,43 @@ namespace Tests
             }
         }
 
+        /// <summary>The new name sorts before "Ana": the edit still lands on the edited patient and dentist.</summary>
         [Fact]
-        public void Alterar_GravaONovoNome()
+        public void Alterar_GravaONovoNomeNoRegistroEditado()
         {
             using (CadastroDados dados = new CadastroDados())
             {
-                int a = dados.NovoPaciente("A");
+                int ana = dados.NovoPaciente("Ana"), a = dados.NovoPaciente("Bruno");
                 using (CadastroUi ui = Abre(a))
                 {
                     ucCadastroPaciente uc = (ucCadastroPaciente)ui.Control;
                     CadastroUi.Click(uc, "btnUpdate");
-                    CadastroUi.Type(uc, "txtNome", dados.Prefixo + "Alterado");
+                    CadastroUi.Type(uc, "txtNome", dados.Prefixo + "Aaa Bruno");
+                    CadastroUi.Type(uc, "txtRG", "123");
                     CadastroUi.Click(uc, "btnSave");
 
                     Assert.Equal(new[] { "Confirma a alteração dos dados?", "Dados Alterados com sucesso" }, ui.Messages);
-                    Assert.Equal(dados.Prefixo + "Alterado", Paciente("id_paciente", a)["nome"]);
+                    Assert.Equal(dados.Prefixo + "Aaa Bruno", Paciente("id_paciente", a)["nome"]);
+                    Assert.Equal("123", Paciente("id_paciente", a)["rg"]);
+                    Assert.NotEqual("123", Paciente("id_paciente", ana)["rg"]);
+                    Assert.Equal(a, uc.Id_Paciente);
+                }
+
+                dados.NovoDentista("Ana");
+                int d = dados.NovoDentista("Bruno");
+                using (CadastroUi ui = CadastroDentistaTests.Abre(d))
+                {
+                    ucCadastroDentista tela = (ucCadastroDentista)ui.Control;
+                    tela.ID_Dentista = d;
+                    CadastroUi.Click(tela, "btnUpdate");
+                    CadastroUi.Type(tela, "txtNome", dados.Prefixo + "Aaa Bruno");
+                    CadastroUi.Type(tela, "txtCRO", "123");
+                    CadastroUi.Click(tela, "btnSave");
+
+                    DataRowView dentista = CadastroDados.Linha(new Dentista().Selecionar(), "id_dentista", d);
+                    Assert.Equal(dados.Prefixo + "Aaa Bruno", dentista["nome"]);
+                    Assert.Equal("123", dentista["cro"]);
+                    Assert.Equal(d, tela.ID_Dentista);
                 }
             }
         }

@@ -271,8 +271,8 @@ namespace Tests
             Assert.Contains("Origem=Stand-in Sopro Camera", (string)Imagens[0]["info"]);
         }
 
-        [Fact]
-        public void Camera_video_gravado_pelo_btnCapture_vai_para_Video_fdb()
+        /// <summary>Records a two-second video with btnCapture: start, stop (freeze), store.</summary>
+        void GravaVideo()
         {
             Clica("btnCapturaCamera");
             Campo<RadioButton>("rdbVideo").Checked = true;
@@ -283,6 +283,12 @@ namespace Tests
             Wait(300);
             Clica("btnCapture");
             Until(() => Campo<FlowLayoutPanel>("flwPictures").Controls.OfType<ucVideo>().Any(v => v.video != null), 5000);
+        }
+
+        [Fact]
+        public void Camera_video_gravado_pelo_btnCapture_vai_para_Video_fdb()
+        {
+            GravaVideo();
 
             DataView videos = new DataBase.Video().Selecionar(paciente.ID_Paciente, 0);
             Assert.Single(videos.Cast<DataRowView>());
@@ -335,6 +341,14 @@ namespace Tests
                 DataBase.ImagemBD imagem = new DataBase.ImagemBD();
                 Bitmap processada = (Bitmap)imagem.GetImagemBD(paciente.ID_Paciente, new List<int> { (int)Imagens[0]["id_imagem"] }, DataBase.ImagemBD.eImage.imgProcessada)[0];
                 Assert.Equal(new Size(300, 200), processada.Size);
+
+                // an exposure after a video recorded in the same workspace is stored too
+                GravaVideo();
+                Clica("btnCapturaRaioX");
+                Environment.SetEnvironmentVariable("XRAY_SENSOR_IMAGE", Exposicao());
+                Clica("btnTwainCapture");
+                Until(() => Miniaturas.Count >= 2, 20000);
+                Assert.Equal(2, Imagens.Count);
             }
             finally
             {

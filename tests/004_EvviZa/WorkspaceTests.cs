@@ -117,6 +117,7 @@ namespace Tests
             InserirImagem("Periapical");
             string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "exportar-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(pasta);
+            bool editavel = false;
             using (frmCapturaBase captura = Abrir())
             {
                 Miniaturas(captura)[0].isSelected = true;
@@ -125,6 +126,9 @@ namespace Tests
                     dialogo.Controls.Find("txtFolder", true)[0].Text = pasta;
                     ((ComboBox)dialogo.Controls.Find("cmbExtension", true)[0]).SelectedIndex = 3;   // PNG (*.png)
                     ((CheckBox)dialogo.Controls.Find("chkEmail", true)[0]).Checked = true;
+                    // "Editar" opens the sender, subject, body and default button for writing
+                    ((CheckBox)dialogo.Controls.Find("chkEdit", true)[0]).Checked = true;
+                    editavel = new[] { "txtEmailFrom", "txtSubject", "txtBody", "btnDefault" }.All(c => dialogo.Controls.Find(c, true)[0].Enabled);
                     ((Button)dialogo.Controls.Find("btnOK", true)[0]).PerformClick();
                 };
                 Clicar(captura, "btnImportImage");
@@ -136,6 +140,7 @@ namespace Tests
             }
             // the e-mail to the patient, written as a draft (.eml marked unsent) with the file attached
             string rascunho = System.IO.File.ReadAllText(Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ImageTemp"), "Mail_*.eml")));
+            Assert.True(editavel);
             Assert.StartsWith("X-Unsent: 1", rascunho);
             Assert.Contains("paciente@example.com", rascunho);
             Assert.Contains(".png", rascunho);
