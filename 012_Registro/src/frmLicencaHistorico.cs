@@ -120,6 +120,8 @@ namespace Registro
             {
                 pnlNew.Dock = DockStyle.None;
                 pnlNew.Left = (this.Width - pnlNew.Width) / 2;
+                // Mono gives the panel back its own size without laying out its grid again
+                pnlNew.PerformLayout();
             }
             if (!pnlNew.Visible)
             {
