@@ -309,7 +309,7 @@ namespace EvviZa
 
         /// <summary>
         /// Grava o layout montado como template do paciente: um Template com a descrição digitada e
-        /// um Template_Item por célula com imagem (Layout_Item_ID, ID_Imagem e os comandos CMD= da célula).
+        /// um Template_Item por célula com imagem (Layout_Item_ID, ID_Imagem e os parâmetros B=, CMD= e EFFECT= da célula).
         /// </summary>
         private void btnSaveTemplate_ButtonClicked(object sender, EventArgs e)
         {
@@ -337,11 +337,7 @@ namespace EvviZa
                     MedicalPortable.DMAnnImageData cell = data as MedicalPortable.DMAnnImageData;
                     if (cell == null || cell.ID_Imagem <= 0)
                         continue;
-                    string param = "";
-                    if (cell.Image != null)
-                        foreach (string val in Viewer.GetComment(cell.Image).Split(';'))
-                            if (val.ToUpper().StartsWith("CMD="))
-                                param = val.Substring(4);
+                    string param = cell.Image != null ? Viewer.GetComment(cell.Image) : "";
                     Template_Item item = new Template_Item();
                     item.Template_ID = template.ID;
                     item.Layout_Item_ID = cell.Layout_Item_ID;
@@ -567,11 +563,12 @@ namespace EvviZa
                         marginBounds.Width = (int) ((((double) image.Width) / ((double) image.Height)) * marginBounds.Height);
                     }
                     
-                    // The box is centred on the whole page, not inside the margins. On a 1100x850
-                    // page, the 1000x500 box lands at X = (1100-1000)/2 = 50 and Y = (850-500)/2 =
-                    // 175.
-                    marginBounds.X = (e.PageBounds.Width - marginBounds.Width) / 2;
-                    marginBounds.Y = (e.PageBounds.Height - marginBounds.Height) / 2;
+                    // The box is centred inside the margins, which are the same on each side, so it
+                    // is centred on the page too (Mono reports the PageBounds of a landscape page
+                    // unturned). With 50 margins on a 1100x850 page, the 1000x500 box lands at
+                    // X = 50 + (1000-1000)/2 = 50 and Y = 50 + (750-500)/2 = 175.
+                    marginBounds.X += (e.MarginBounds.Width - marginBounds.Width) / 2;
+                    marginBounds.Y += (e.MarginBounds.Height - marginBounds.Height) / 2;
                     e.Graphics.DrawImage(image, marginBounds);
                 }
                 catch (Exception)

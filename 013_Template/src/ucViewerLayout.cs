@@ -1108,10 +1108,7 @@ namespace Template
 
             if ((_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image != null)
             {
-                String Param = GetComment((_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image);
                 AddBorderEvent((VintasoftImage)(_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image.Clone(), 1);
-                SetValueParameter("b", 1.ToString(), ref Param);
-                SetComment(Param, (_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image, true);
             }
         }
         /// <summary>
@@ -1224,10 +1221,7 @@ namespace Template
         {
             if ((_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image != null)
             {
-                String Param = GetComment((_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image);
                 AddBorderEvent((VintasoftImage)(_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image.Clone(), 3);
-                SetValueParameter("b", 3.ToString(), ref Param);
-                SetComment(Param, (_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image, true);
             }
         }
 
@@ -1235,10 +1229,7 @@ namespace Template
         {
             if ((_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image != null)
             {
-                String Param = GetComment((_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image);
                 AddBorderEvent((VintasoftImage)(_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image.Clone(), 4);
-                SetValueParameter("b", 4.ToString(), ref Param);
-                SetComment(Param, (_Viewer.SelectedAnnotations[0].Data as EmbeddedImageAnnotationData).Image, true);
             }
         }
 
@@ -1679,12 +1670,13 @@ namespace Template
         /// tokens match none of the suffixes. An R token rotates by its number. A V or H token
         /// toggles the mirror once whatever its count, and Invert also runs once. Colorize,
         /// HighContrast and Light run count times. The border and mirror steps act on the first
-        /// selected annotation, not on idxAux. Each replayed step records itself again through the
-        /// same methods that wrote the text.
+        /// selected annotation, so cell idxAux is selected first. Each replayed step records itself
+        /// again through the same methods that wrote the text.
         /// </summary>
         private void ApplyParamImg(int idxAux, String Param)
         {
             DMAnnImageData DMAnnData = (this._Viewer.AnnotationDataCollection[idxAux] as DMAnnImageData);
+            AnnotationView_Click(DMAnnData, null);
 
             int value = 0;
             if (Param != "")

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DataBase;
 using EvviZa;
@@ -38,7 +39,10 @@ namespace Tests
         {
             Bitmap bitmap = new Bitmap(300, 200);
             using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.DimGray);
                 g.FillRectangle(Brushes.White, 100, 50, 100, 100);
+            }
             ImagemBD imagem = new ImagemBD { ID_Paciente = paciente.ID_Paciente, Data = DateTime.Now, Descricao = descricao, Formato = "png", Imagem = bitmap };
             Assert.Equal(1, imagem.Inserir());
         }
@@ -50,6 +54,37 @@ namespace Tests
             captura.Show();
             Esperar(captura);
             return captura;
+        }
+
+        /// <summary>Two images and a layout of two cells, 300x240 at (20,60) and (330,60).</summary>
+        private Layout NovoLayout(string descricao)
+        {
+            InserirImagem("Periapical");
+            InserirImagem("Interproximal");
+            Layout layout = new Layout { Descricao = descricao + " " + paciente.Nome };
+            layout.Inserir();
+            new Layout_Item(0, layout.ID, 20, 60, 300, 240).Inserir();
+            new Layout_Item(0, layout.ID, 330, 60, 300, 240).Inserir();
+            return layout;
+        }
+
+        /// <summary>Loads the layout with every image selected, so that each cell shows one.</summary>
+        private void Carregar(frmCapturaBase captura, Layout layout)
+        {
+            ProgramaEvviZa.Menu(ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu"), Miniaturas(captura)[0], "mnuSelectAll");
+            ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
+            ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
+            ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");
+            Assert.Equal("Layout carregado com sucesso", programa.Messages.Last());
+        }
+
+        /// <summary>A printed layout of NovoLayout shows both images: each cell holds pixels far from the page's background colour.</summary>
+        private static void NasDuasCelulas(Bitmap pagina)
+        {
+            Color fundo = pagina.GetPixel(0, 0);
+            foreach (int x in new[] { 20, 330 })
+                Assert.Contains(Enumerable.Range(0, 300 * 240).Select(i => pagina.GetPixel(x + i % 300, 60 + i / 300)),
+                    c => Math.Abs(c.R - fundo.R) + Math.Abs(c.G - fundo.G) + Math.Abs(c.B - fundo.B) > 90);
         }
 
         private static void Esperar(frmCapturaBase captura)
@@ -252,10 +287,7 @@ namespace Tests
         [Fact]
         public void ImprimirWindows_ImprimeNaImpressoraEGravaOArquivoDoLayout()
         {
-            InserirImagem("Periapical");
-            Layout layout = new Layout { Descricao = "Impressao " + paciente.Nome };
-            layout.Inserir();
-            new Layout_Item(0, layout.ID, 100, 100, 400, 300).Inserir();
+            Layout layout = NovoLayout("Impressao");
             string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "imprimir-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(pasta);
             DMWinPrint opcoes = clsGeneral.dmConfig.dmWinPrint;
@@ -265,10 +297,7 @@ namespace Tests
             {
                 using (frmCapturaBase captura = Abrir())
                 {
-                    ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
-                    ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
-                    ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");
-                    Assert.Equal("Layout carregado com sucesso", programa.Messages.Last());
+                    Carregar(captura, layout);
 
                     programa.OnDialog = dialogo =>
                     {
@@ -310,8 +339,21 @@ namespace Tests
                         && (pagina = System.Text.RegularExpressions.Regex.Match(System.IO.File.ReadAllText(System.IO.Directory.GetFiles(pdfs, "*.pdf").OrderBy(System.IO.File.GetLastWriteTime).Last(),
                             System.Text.Encoding.GetEncoding(28591)), @"/MediaBox \[0 0 (\d+) (\d+)\]")).Success, 20000), "no PDF printed");
                     Assert.True(int.Parse(pagina.Groups[1].Value) > int.Parse(pagina.Groups[2].Value));
+                    // the 640x480 layout image lies whole on the page (placed by the page's content stream, under its scale)
+                    byte[] pdf = System.IO.File.ReadAllBytes(System.IO.Directory.GetFiles(pdfs, "*.pdf").OrderBy(System.IO.File.GetLastWriteTime).Last());
+                    string texto = System.Text.Encoding.GetEncoding(28591).GetString(pdf);
+                    Assert.Matches(@"/Width 640\s*/Height 480", texto);
+                    Match fluxo = Regex.Match(texto, @"/Filter /FlateDecode>>\s*stream\r?\n");
+                    using (System.IO.StreamReader conteudo = new System.IO.StreamReader(new System.IO.Compression.DeflateStream(new System.IO.MemoryStream(pdf, fluxo.Index + fluxo.Length + 2,
+                        pdf.Length - fluxo.Index - fluxo.Length - 2), System.IO.Compression.CompressionMode.Decompress)))
+                    {
+                        float[] m = Regex.Match(conteudo.ReadToEnd(), @"^q ([\d.]+) .*?\bq ([\d.]+) 0 0 ([\d.]+) (-?[\d.]+) (-?[\d.]+) cm\s*/\w+ Do", RegexOptions.Singleline)
+                            .Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                        Assert.True(m[3] >= 0 && m[4] >= 0 && (m[3] + m[1]) * m[0] <= int.Parse(pagina.Groups[1].Value) && (m[4] + m[2]) * m[0] <= int.Parse(pagina.Groups[2].Value), string.Join(" ", m));
+                    }
                     string arquivo = System.IO.Directory.GetFiles(pasta, "*.jpg").Single();
                     Assert.StartsWith(layout.Descricao + "_", System.IO.Path.GetFileName(arquivo));
+                    using (Bitmap salvo = new Bitmap(arquivo)) NasDuasCelulas(salvo);
                     captura.Close();
                 }
             }
@@ -329,10 +371,7 @@ namespace Tests
         [Fact]
         public void ImprimirDicom_EnviaOLayoutAImpressora()
         {
-            InserirImagem("Periapical");
-            Layout layout = new Layout { Descricao = "Dicom " + paciente.Nome };
-            layout.Inserir();
-            new Layout_Item(0, layout.ID, 100, 100, 400, 300).Inserir();
+            Layout layout = NovoLayout("Dicom");
             string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dicom-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("DICOM_PRINT_DIR", pasta);
             clsGeneral.isDICOMPrint = true;   // a licence with DICOM printing
@@ -341,9 +380,7 @@ namespace Tests
             {
                 using (frmCapturaBase captura = Abrir())
                 {
-                    ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
-                    ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
-                    ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");
+                    Carregar(captura, layout);
                     Assert.True(ProgramaEvviZa.Campo<ucTitleButton>(captura, "btnDicomPrint").Enabled);
                     programa.OnDialog = dialogo =>
                     {
@@ -354,7 +391,7 @@ namespace Tests
                     ProgramaEvviZa.Chamar(captura, "btnConfigDICOM_ButtonClicked");
                     ProgramaEvviZa.Chamar(captura, "btnDicomPrint_ButtonClicked");
                     Assert.Equal("Layout carregado com sucesso", programa.Messages.Last());
-                    Assert.Single(System.IO.Directory.GetFiles(pasta, "PRINTSCP_*.png"));
+                    using (Bitmap filme = new Bitmap(Assert.Single(System.IO.Directory.GetFiles(pasta, "PRINTSCP_*.png")))) NasDuasCelulas(filme);
                     captura.Close();
                 }
             }
@@ -492,20 +529,20 @@ namespace Tests
         [Fact]
         public void Template_PreencheOLayoutSalvaECarrega()
         {
-            InserirImagem("Periapical");
-            InserirImagem("Interproximal");
-            Layout layout = new Layout { Descricao = "Template " + paciente.Nome };
-            layout.Inserir();
-            new Layout_Item(0, layout.ID, 50, 50, 300, 300).Inserir();
-            new Layout_Item(0, layout.ID, 350, 50, 600, 300).Inserir();
+            Layout layout = NovoLayout("Template");
             try
             {
                 using (frmCapturaBase captura = Abrir())
                 {
-                    ProgramaEvviZa.Menu(ProgramaEvviZa.Campo<ContextMenuStrip>(captura, "cmnuImageMenu"), Miniaturas(captura)[0], "mnuSelectAll");
-                    ProgramaEvviZa.Chamar(captura, "btnLayoutTemplate_Click");
-                    ProgramaEvviZa.Campo<ComboBox>(captura, "cmbLayout").SelectedValue = layout.ID;
-                    ProgramaEvviZa.Chamar(captura, "btnLayoutLoad_ButtonClicked");   // the selected images fill the cells
+                    Carregar(captura, layout);   // the selected images fill the cells
+                    // the first cell rotated, inverted and framed from its menu
+                    object visor = ProgramaEvviZa.Campo<object>(captura, "Viewer");
+                    Vintasoft.Imaging.Annotation.UI.AnnotationViewer anotacoes = ProgramaEvviZa.Campo<Vintasoft.Imaging.Annotation.UI.AnnotationViewer>(visor, "_Viewer");
+                    visor.GetType().GetMethod("AnnotationView_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(visor, new object[] { anotacoes.AnnotationDataCollection[0], null });
+                    foreach (string item in new[] { "toolStripMenuItem1_Click", "inversãoToolStripMenuItem_Click", "borda1ToolStripMenuItem_Click" })
+                        ProgramaEvviZa.Chamar(visor, item);
+                    string efeitos = (string)((Vintasoft.Imaging.Annotation.ImageAnnotationData)anotacoes.AnnotationDataCollection[0]).Image.Tag;
+                    Assert.Equal("CMD=90R/;EFFECT=1INVERT/;B=1;", efeitos);
                     programa.OnDialog = caixa =>
                     {
                         caixa.Controls.OfType<TextBox>().Single().Text = "Template " + paciente.Nome;
@@ -516,11 +553,23 @@ namespace Tests
                     ComboBox templates = ProgramaEvviZa.Campo<ComboBox>(captura, "cmbTemplate");
                     Assert.Equal(1, templates.Items.Count);
                     int idTemplate = (int)((DataView)templates.DataSource)[0]["id"];
-                    Assert.Equal(2, new Template_Item().SelecionarTemplate(idTemplate).Count);
+                    // each cell's parameters as ApplyParamImg reads them
+                    Assert.Equal(new[] { "", efeitos }, new Template_Item().SelecionarTemplate(idTemplate).Cast<DataRowView>().Select(r => r["Param"].ToString()).OrderBy(p => p));
 
                     templates.SelectedIndex = 0;
                     ProgramaEvviZa.Chamar(captura, "btnLoadTemplate_Click");
                     Assert.Equal("Template carregado com sucesso", programa.Messages.Last());
+                    // the effects come back on the first cell only: turned, inverted (the white square black) and framed (black edge)
+                    Vintasoft.Imaging.Annotation.ImageAnnotationData[] celulas = anotacoes.AnnotationDataCollection.Cast<Vintasoft.Imaging.Annotation.ImageAnnotationData>().ToArray();
+                    Assert.Equal(new float[] { 90, 0 }, celulas.Select(c => c.Rotation));
+                    Assert.Equal(efeitos, celulas[0].Image.Tag);
+                    using (Bitmap primeira = celulas[0].Image.GetAsBitmap())
+                    using (Bitmap segunda = celulas[1].Image.GetAsBitmap())
+                    {
+                        Assert.True(primeira.GetPixel(150, 100).GetBrightness() < 0.25 && segunda.GetPixel(150, 100).GetBrightness() > 0.75);
+                        Assert.Equal(Color.Black.ToArgb(), primeira.GetPixel(0, 100).ToArgb());
+                        Assert.NotEqual(Color.Black.ToArgb(), segunda.GetPixel(0, 100).ToArgb());
+                    }
                     captura.Close();
                     new Template_Item().DeletarTemplate(idTemplate);
                     new Template { ID = idTemplate }.Deletar();

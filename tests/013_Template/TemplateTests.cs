@@ -14,7 +14,7 @@ namespace Tests
     /// (Template.dll is referenced under an alias: its namespace Template would hide DataBase.Template from the
     /// other tests.)
     /// The layout view's jobs as 004 drives them: cells made by CreateLayout, filled by SetImage with an image stored
-    /// in the database, the effects text replayed by ApplyParamImg, and a cell's rotation from its menu.
+    /// in the database, the effects text replayed by ApplyParamImg, and a cell's rotation from the menu its right click opens.
     /// </summary>
     public class TemplateTests : IDisposable
     {
@@ -66,12 +66,20 @@ namespace Tests
         public void MenuGiraACelulaEGuardaOComando()
         {
             _layout.SetImage(new Bitmap(1, 1), 101, _idImagem, _dados.ID_Paciente);
-            ImagemDados.Chamar(_layout, "AnnotationView_Click", Celula(101), null);
+            // a right click on the cell (the viewer shows the image at its own scale and place) selects it and opens its menu
+            ImagemDados.Chamar(_layout.Viewer, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0));
+            ContextMenuStrip menu = ImagemDados.Campo<ContextMenuStrip>(_layout, "cmsAnnotationImage");
+            Assert.True(menu.Visible);
+            Assert.Same(Celula(101), _layout.Viewer.FocusedAnnotationData);
+            bool redesenhada = false;
+            _layout.Viewer.Invalidated += (s, e) => redesenhada = true;
 
-            ImagemDados.Chamar(_layout, "toolStripMenuItem1_Click", null, EventArgs.Empty);
+            ((ToolStripMenuItem)menu.Items["tsmRotacao"]).DropDownItems["toolStripMenuItem1"].PerformClick();
 
             Assert.Equal(90, Celula(101).Rotation);
             Assert.Contains("CMD=90R/", _layout.GetComment(Celula(101).Image));
+            Assert.True(redesenhada);
+            menu.Close();
         }
 
         [Fact]

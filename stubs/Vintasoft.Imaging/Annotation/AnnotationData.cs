@@ -188,7 +188,12 @@ namespace Vintasoft.Imaging.Annotation
         /// <summary>A name the caller gives the annotation (templates find their parts by it).</summary>
         public string Name { get; set; }
         public bool CanResize { get; set; }
-        public float Rotation { get; set; }
+        float _rotation;
+        public float Rotation
+        {
+            get { return _rotation; }
+            set { float old = _rotation; _rotation = value; if (old != value) OnPropertyChanged("Rotation", old, value); }
+        }
         public Vintasoft.Imaging.ImageProcessing.BlendingMode BlendingMode { get; set; }
 
         public virtual RectangleF GetBoundingBox()
@@ -304,7 +309,12 @@ namespace Vintasoft.Imaging.Annotation
     /// <summary>An annotation that shows an image inside its rectangle.</summary>
     public partial class ImageAnnotationData : AnnotationData
     {
-        public VintasoftImage Image { get; set; }
+        VintasoftImage _image;
+        public VintasoftImage Image
+        {
+            get { return _image; }
+            set { VintasoftImage old = _image; _image = value; if (old != value) OnPropertyChanged("Image", old, value); }
+        }
         public bool MaintainAspectRatio { get; set; }
 
         internal override void Draw(Graphics g)
@@ -358,8 +368,17 @@ namespace Vintasoft.Imaging.Annotation
 
     public partial class EmbeddedImageAnnotationData : ImageAnnotationData
     {
-        public bool HorizontalMirrored { get; set; }
-        public bool VerticalMirrored { get; set; }
+        bool _horizontalMirrored, _verticalMirrored;
+        public bool HorizontalMirrored
+        {
+            get { return _horizontalMirrored; }
+            set { bool old = _horizontalMirrored; _horizontalMirrored = value; if (old != value) OnPropertyChanged("HorizontalMirrored", old, value); }
+        }
+        public bool VerticalMirrored
+        {
+            get { return _verticalMirrored; }
+            set { bool old = _verticalMirrored; _verticalMirrored = value; if (old != value) OnPropertyChanged("VerticalMirrored", old, value); }
+        }
     }
 
     /// <summary>Annotations defined by a list of absolute points.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for Vintasoft Imaging (annotation viewer, views and their tools), which no package registry serves.
 // The viewer shows its image with the annotations of that image drawn on it; annotations are built by dragging the
-// mouse, selected by clicking, burnt onto the image, rotated with it, cut/copied/pasted and deleted.
+// mouse, selected by clicking, burnt onto the image, rotated with it, cut/copied/pasted and deleted; a right click opens
+// the annotation's context menu, and a change of an annotation (or of its image) redraws the viewer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -454,6 +455,7 @@ namespace Vintasoft.Imaging.Annotation.UI
                 if (_watched != null) _watched.Changed -= Collection_Changed;
                 _watched = current;
                 _watched.Changed += Collection_Changed;
+                foreach (AnnotationData d in _watched) Watch(d);
                 _selected.Clear();
                 FocusedAnnotationView = null;
             }
@@ -465,8 +467,18 @@ namespace Vintasoft.Imaging.Annotation.UI
             _selected.Retain(v => c.Contains(v.Data));
             if (_focused != null && !c.Contains(_focused.Data)) FocusedAnnotationView = null;
             if (_building != null && !c.Contains(_building.Data)) _building = null;
+            if (e.NewValue != null) Watch(e.NewValue);
             Invalidate();
         }
+
+        /// <summary>Redraws when a property of the annotation (its image, rotation, mirroring, place) changes.</summary>
+        void Watch(AnnotationData d)
+        {
+            d.PropertyChanged -= Data_PropertyChanged;
+            d.PropertyChanged += Data_PropertyChanged;
+        }
+
+        void Data_PropertyChanged(object sender, ObjectPropertyChangedEventArgs e) { Invalidate(); }
 
         public AnnotationView FocusedAnnotationView
         {
@@ -608,6 +620,13 @@ namespace Vintasoft.Imaging.Annotation.UI
 
         internal void AnnotationMouseUp(MouseEventArgs e)
         {
+            // a right click selects the annotation under the mouse (its Click) and opens its context menu
+            AnnotationView hit = Image == null || e.Button != MouseButtons.Right ? null : ViewAt(PointToImageF(e.Location));
+            if (hit != null)
+            {
+                hit.OnClick(e);
+                if (hit.ContextMenuStrip != null) hit.ContextMenuStrip.Show(this, e.Location);
+            }
             if (_moving != null) { _moving.FocusedInteractionArea = null; _moving = null; }
             if (_building == null || _dragStart == null || e.Button != MouseButtons.Left) return;
             PointBasedAnnotationData pb = _building.Data as PointBasedAnnotationData;
@@ -619,6 +638,14 @@ namespace Vintasoft.Imaging.Annotation.UI
                 return;
             }
             FinishAnnotationBuilding();
+        }
+
+        /// <summary>Over an annotation with a menu of its own, that menu is shown (AnnotationMouseUp) instead of the viewer's, as a child control's.</summary>
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_CONTEXTMENU = 0x7B;
+            AnnotationView v = m.Msg == WM_CONTEXTMENU && Image != null ? ViewAt(PointToImageF(PointToClient(Cursor.Position))) : null;
+            if (v == null || v.ContextMenuStrip == null) base.WndProc(ref m);
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
