@@ -451,9 +451,9 @@ namespace EvviZa
             this.videoSourcePlayer.AutoSizeControl = false;
             this.splitContainer2.Panel1.Controls.Add(this.videoSourcePlayer);
             this.videoSourcePlayer.Location = new System.Drawing.Point(59, 11);
-            // With no anchor, the 640x480 player keeps its size on resize instead of stretching.
-            // It starts hidden.
-            this.videoSourcePlayer.Anchor = AnchorStyles.None;
+            // Anchored top-left, the 640x480 player keeps its size on resize instead of stretching
+            // (Mono moves an unanchored control by half the parent's Padding). It starts hidden.
+            this.videoSourcePlayer.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.videoSourcePlayer.Size = new System.Drawing.Size(640, 480);
             this.videoSourcePlayer.NewFrame += new AForge.Controls.VideoSourcePlayer.NewFrameHandler(videoSourcePlayer_NewFrame);
             this.videoSourcePlayer.Visible = false;

@@ -20,7 +20,7 @@ namespace AForge.Controls
 
         public VideoSourcePlayer()
         {
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);   // Mono's double buffer left the shown player black until a resize
         }
 
         /// <summary>When set, the control takes the size of the frames.</summary>

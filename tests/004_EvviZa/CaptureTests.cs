@@ -141,6 +141,7 @@ namespace Tests
             Clica("btnConnect");
             AForge.Controls.VideoSourcePlayer player = Campo<AForge.Controls.VideoSourcePlayer>("videoSourcePlayer");
             Until(() => player.IsRunning && player.GetCurrentVideoFrame() != null, 5000);
+            Assert.True(player.Left >= 0 && player.Top >= 0, "player cut off at " + player.Location);   // Mono shifted it by half the Padding
         }
 
         [Fact]
