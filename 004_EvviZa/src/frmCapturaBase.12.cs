@@ -724,6 +724,7 @@ namespace EvviZa
             // The layout is built before the template's images are placed, because SetImage
             // targets layout items by Layout_Item_ID.
             LoadLayout((int)((System.Data.DataView)cmbTemplate.DataSource)[cmbTemplate.SelectedIndex]["layout_id"]);
+            Viewer.EditMode = false;
             cmbLayout.SelectedValue = (int)((System.Data.DataView)cmbTemplate.DataSource)[cmbTemplate.SelectedIndex]["layout_id"];
             Template_Item tmp = new Template_Item();
             System.Data.DataView dv = tmp.SelecionarTemplate((int)((System.Data.DataView)cmbTemplate.DataSource)[cmbTemplate.SelectedIndex]["id"]);

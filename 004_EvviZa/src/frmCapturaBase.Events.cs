@@ -382,9 +382,10 @@ namespace EvviZa
 			
 			ImgPreview2.Visible = false;
 			// Only the control for the configured sensor is kept; the others are disposed. It is
-			// added disabled and centered, and AnchorStyles.None keeps its relative position when
-			// the panel resizes. For a sensor value not listed, no control is created, but the
-			// Tags below are still set.
+			// added disabled and centered, anchored top-left so that it stays where it was placed
+			// (Mono moves an unanchored control by half the panel's Padding each time the preview is
+			// added again). For a sensor value not listed, no control is created, but the Tags
+			// below are still set.
 			switch (clsGeneral.dmConfig.dmCaptura.XRaySensor)
 			{
 				case DMConfigBase.eXRaySensor.Evolution:
@@ -397,7 +398,7 @@ namespace EvviZa
 					this.splitContainer2.Panel1.Controls.Add(XrayEvo);
 					XrayEvo.Left = (splitContainer2.Panel1.Width - XrayEvo.Width) / 2;
 					XrayEvo.Top = (splitContainer2.Panel1.Height - XrayEvo.Height) / 2;
-					XrayEvo.Anchor = AnchorStyles.None;
+					XrayEvo.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 					btnSDK.Enabled = false;
 					XrayEvo.Enabled = false;
 					break;
@@ -412,7 +413,7 @@ namespace EvviZa
 					this.splitContainer2.Panel1.Controls.Add(XrayFit);
 					XrayFit.Left = (splitContainer2.Panel1.Width - XrayFit.Width) / 2;
 					XrayFit.Top = (splitContainer2.Panel1.Height - XrayFit.Height) / 2;
-					XrayFit.Anchor = AnchorStyles.None;
+					XrayFit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 					btnSDK.Enabled = false;
 					XrayFit.Enabled = false;
 					break;

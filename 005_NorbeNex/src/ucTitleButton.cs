@@ -258,12 +258,21 @@ namespace NorbeNex
 
 
         public event EventHandler ButtonClicked;
+        /// <summary>The mouse button held on the inner button, from its press to its release.</summary>
+        private MouseButtons pressedButton = MouseButtons.None;
         /// <summary>
         /// Subscribers receive this control as sender, not the inner button. Their exceptions are
-        /// caught and shown in a message box.
+        /// caught and shown in a message box. A click of the mouse reaches them with its
+        /// MouseEventArgs, as .NET raises it: Mono raises it with EventArgs.Empty, so the held
+        /// button is handed on in its place.
         /// </summary>
         private void btnButton_Click(object sender, EventArgs e)
         {            
+            if (!(e is MouseEventArgs) && pressedButton != MouseButtons.None)
+            {
+                Point p = btnButton.PointToClient(Control.MousePosition);
+                e = new MouseEventArgs(pressedButton, 1, p.X, p.Y, 0);
+            }
             try
             {
                 if (ButtonClicked != null)
@@ -284,6 +293,7 @@ namespace NorbeNex
         /// </summary>
         private void btnButton_MouseDown(object sender, MouseEventArgs e)
         {
+            pressedButton = e.Button;
             try
             {
                 if (ButtonMouseDown != null)
@@ -300,6 +310,7 @@ namespace NorbeNex
         public event MouseEventHandler ButtonMouseUp;
         private void btnButton_MouseUp(object sender, MouseEventArgs e)
         {
+            pressedButton = MouseButtons.None;
             try
             {
                 if (ButtonMouseUp != null)

@@ -44,7 +44,7 @@ namespace HamaComm
         protected ucXRayBase()
         {
             pcbLastImage = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.Black };
-            lblStatus = new Label { Dock = DockStyle.Bottom, Height = 22, TextAlign = ContentAlignment.MiddleCenter };
+            lblStatus = new Label { Dock = DockStyle.Bottom, Height = 22, TextAlign = ContentAlignment.MiddleCenter, ForeColor = SystemColors.ControlText };
             Controls.Add(pcbLastImage);
             Controls.Add(lblStatus);
             Size = new Size(320, 280);

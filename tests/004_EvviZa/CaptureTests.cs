@@ -113,18 +113,19 @@ namespace Tests
 
         T Campo<T>(string name) { return (T)typeof(frmCapturaBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form); }
 
-        /// <summary>A click on the title button's button, as the mouse gives it (Click with MouseEventArgs).</summary>
-        void Clica(string botao, MouseButtons mb = MouseButtons.Left)
+        /// <summary>A left click on the title button's button as Mono delivers it: the press and release messages, from which
+        /// the button raises its Click (with EventArgs.Empty under Mono).</summary>
+        void Clica(string botao)
         {
             Button b = Campo<ucTitleButton>(botao).btnButton;
-            Raise(b, "OnMouseDown", mb);
-            Raise(b, "OnClick", mb);
-            Raise(b, "OnMouseUp", mb);
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x201, (IntPtr)1, (IntPtr)(5 << 16 | 5)) });   // WM_LBUTTONDOWN
+            wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x202, IntPtr.Zero, (IntPtr)(5 << 16 | 5)) });   // WM_LBUTTONUP
         }
 
         static void Raise(Control c, string metodo, MouseButtons mb)
         {
-            MethodInfo m = typeof(Control).GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { metodo == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
+            MethodInfo m = typeof(Control).GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null);
             m.Invoke(c, new object[] { new MouseEventArgs(mb, 1, 5, 5, 0) });
         }
 

@@ -530,6 +530,7 @@ namespace Tests
         public void Template_PreencheOLayoutSalvaECarrega()
         {
             Layout layout = NovoLayout("Template");
+            new Layout_Item(0, layout.ID, 20, 310, 300, 150).Inserir();   // a third cell, which no image fills
             try
             {
                 using (frmCapturaBase captura = Abrir())
@@ -561,7 +562,10 @@ namespace Tests
                     Assert.Equal("Template carregado com sucesso", programa.Messages.Last());
                     // the effects come back on the first cell only: turned, inverted (the white square black) and framed (black edge)
                     Vintasoft.Imaging.Annotation.ImageAnnotationData[] celulas = anotacoes.AnnotationDataCollection.Cast<Vintasoft.Imaging.Annotation.ImageAnnotationData>().ToArray();
-                    Assert.Equal(new float[] { 90, 0 }, celulas.Select(c => c.Rotation));
+                    Assert.Equal(new float[] { 90, 0, 0 }, celulas.Select(c => c.Rotation));
+                    // the empty cell is left out of edit mode's red fill: the page shows through it
+                    Assert.Null(celulas[2].Image);
+                    Assert.Equal(0, ((Vintasoft.Imaging.Annotation.AnnotationSolidBrush)celulas[2].FillBrush).Color.A);
                     Assert.Equal(efeitos, celulas[0].Image.Tag);
                     using (Bitmap primeira = celulas[0].Image.GetAsBitmap())
                     using (Bitmap segunda = celulas[1].Image.GetAsBitmap())
