@@ -50,7 +50,10 @@ namespace SplashScreen
             Controls.Add(lblVersion);
             Click += (s, e) => Close();
 
-            timerClose.Interval = 6000;
+            // Closed before frmPrincipal's five-second wait ends, so that this thread's message loop has stopped when the
+            // main window takes the focus: Mono's WinForms crashes natively when one thread creates an input context
+            // (XCreateIC) while another filters X events.
+            timerClose.Interval = 4000;
             timerClose.Tick += (s, e) => { timerClose.Stop(); Close(); };
             timerClose.Start();
         }
