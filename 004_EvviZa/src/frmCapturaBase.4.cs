@@ -721,6 +721,7 @@ namespace EvviZa
                     // A press and release only unfreezes the view, and nothing is stored.
                     pcbFreeze.Visible = false;
                     pcbFreeze.BackgroundImage = null;
+                    dtNewFrameCapture = new DateTime(1, 1, 1);
                     videoSourcePlayer.Visible = true;
                     cameraButton = 0;
                     return;
@@ -730,6 +731,7 @@ namespace EvviZa
                     lblVideoInfo.Text = "";
                     pcbFreeze.Visible = false;
                     pcbFreeze.BackgroundImage = null;
+                    dtNewFrameCapture = new DateTime(1, 1, 1);
                     videoSourcePlayer.Visible = true;
                     cameraButton = 0;
                 }

@@ -502,6 +502,7 @@ namespace EvviZa
                 else
                 {
                     e.Cancel = true;
+                    return;
                 }
             }
             else

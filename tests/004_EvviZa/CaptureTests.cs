@@ -123,6 +123,26 @@ namespace Tests
             wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x202, IntPtr.Zero, (IntPtr)(5 << 16 | 5)) });   // WM_LBUTTONUP
         }
 
+        /// <summary>Gives a press again, as a user would, while it did nothing: the pedal's poll (the stand-in joystick is
+        /// always plugged in) can clear a press before a frame takes it.</summary>
+        static void Repete(Action pressiona, Func<bool> feito)
+        {
+            for (int vez = 0; !feito(); vez++)
+            {
+                Assert.True(vez < 5, "the press did nothing");
+                pressiona();
+                ProgramaEvviZa.Esperar(feito, 2000);
+            }
+        }
+
+        /// <summary>Presses the button and holds it until done (or 2.5 s), then lets go.</summary>
+        static void Segura(Button b, Func<bool> feito)
+        {
+            Raise(b, "OnMouseDown", MouseButtons.Left);
+            ProgramaEvviZa.Esperar(feito, 2500);
+            Raise(b, "OnMouseUp", MouseButtons.Left);
+        }
+
         static void Raise(Control c, string metodo, MouseButtons mb)
         {
             MethodInfo m = typeof(Control).GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null);
@@ -149,17 +169,23 @@ namespace Tests
         public void Camera_btnCapture_congela_e_segurado_grava_a_imagem_com_miniatura()
         {
             Conecta("Stand-in Camera");
-            Clica("btnCapture");
-            Until(() => Campo<DateTime>("dtNewFrameCapture") != new DateTime(1, 1, 1), 3000);
             Button b = Campo<ucTitleButton>("btnCapture").btnButton;
-            Raise(b, "OnMouseDown", MouseButtons.Left);
-            Until(() => Miniaturas.Count == 1, 5000);
-            Raise(b, "OnMouseUp", MouseButtons.Left);
+            PictureBox congelada = Campo<PictureBox>("pcbFreeze");
+            Func<bool> gravada = () => Miniaturas.Count == 1;
+            Repete(() => { Clica("btnCapture"); ProgramaEvviZa.Esperar(() => congelada.Visible, 1500); Segura(b, gravada); }, gravada);
 
             Assert.Single(Imagens.Cast<DataRowView>());
             Assert.Contains("Origem=Stand-in Camera", (string)Imagens[0]["info"]);
             Assert.Equal(Miniaturas[0].imagemBD.ID_Imagem, (int)Imagens[0]["id_imagem"]);
             Assert.NotNull(Miniaturas[0].pcbImagem.Image);
+
+            // click, click (freeze, unfreeze), then a hold more than five seconds later freezes the live frame
+            Repete(() => Clica("btnCapture"), () => congelada.Visible);
+            Repete(() => Clica("btnCapture"), () => !congelada.Visible);
+            Wait(5300);
+            Func<bool> pede = () => Campo<Label>("lblVideoInfo").Text == "Pressione outra vez para continuar...";
+            Repete(() => Segura(b, pede), pede);
+            Assert.True(Campo<AForge.Controls.VideoSourcePlayer>("videoSourcePlayer").IsRunning);
         }
 
         /// <summary>Automatic mode from the camera screen, the stand-in camera started on the sequence "Boca toda".</summary>
@@ -297,6 +323,17 @@ namespace Tests
             byte[] filme = (byte[])videos[0]["filme"];
             Assert.Equal("AFVS", System.Text.Encoding.ASCII.GetString(filme, 0, 4));
             Assert.True(filme.Length > 10000);
+
+            // closing during a recording asks; No keeps the window, and the next close asks again
+            Clica("btnCapture");
+            Until(() => Campo<Label>("lblVideoInfo").Text.StartsWith("Gravando"), 3000);
+            resposta = texto => DialogResult.No;
+            form.Close();
+            Assert.True(form.Visible);
+            resposta = texto => DialogResult.Yes;
+            form.Close();
+            Assert.Equal(2, messages.Count(m => m.StartsWith("Video não salvo")));
+            Assert.False(Campo<AForge.Controls.VideoSourcePlayer>("videoSourcePlayer").IsRunning);
         }
 
         static object Settings { get { return typeof(frmCapturaBase).Assembly.GetType("EvviZa.Properties.Settings").GetProperty("Default").GetValue(null); } }
