@@ -221,9 +221,7 @@ namespace Tests
                 DateTime congelada = Campo<DateTime>("dtNewFrameCapture");
                 Clica("btnCapture");
                 if (!ProgramaEvviZa.Esperar(() => Campo<DateTime>("dtNewFrameCapture") != congelada, 1500)) continue;
-                Raise(b, "OnMouseDown", MouseButtons.Left);
-                ProgramaEvviZa.Esperar(() => Campo<int>("iFoto") > antes, 2500);
-                Raise(b, "OnMouseUp", MouseButtons.Left);
+                Segura(b, () => Campo<int>("iFoto") > antes);
             }
         }
 
