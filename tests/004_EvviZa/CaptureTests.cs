@@ -233,7 +233,8 @@ namespace Tests
             Assert.Equal(4, Campo<FlowLayoutPanel>("flwPictures").Controls.Count);
             Assert.Equal("Superior direito", Campo<ucPictureView>("pcvView").strLocalizacaoAtual);
             CapturaAte(4);
-            Until(() => messages.Contains("Clique no botão Finalizar para encerrar"), 3000);
+            // the closing message of either path that stores the last picture (with or without the period)
+            Until(() => messages.Any(m => m.TrimEnd('.') == "Clique no botão Finalizar para encerrar"), 3000);
 
             resposta = texto => DialogResult.Yes;   // "Deseja abrir a tela de Layout"
             Clica("btnLoadMode");
