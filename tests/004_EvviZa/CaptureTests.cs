@@ -124,14 +124,15 @@ namespace Tests
         }
 
         /// <summary>Gives a press again, as a user would, while it did nothing: the pedal's poll (the stand-in joystick is
-        /// always plugged in) can clear a press before a frame takes it.</summary>
+        /// always plugged in) can clear a press before a frame takes it. The wait is no multiple of the poll's 250 ms, so the
+        /// next press does not fall at the same point of the poll.</summary>
         static void Repete(Action pressiona, Func<bool> feito)
         {
             for (int vez = 0; !feito(); vez++)
             {
                 Assert.True(vez < 5, "the press did nothing");
                 pressiona();
-                ProgramaEvviZa.Esperar(feito, 2000);
+                ProgramaEvviZa.Esperar(feito, 2100);
             }
         }
 
@@ -209,7 +210,7 @@ namespace Tests
         /// <summary>
         /// Press to freeze, hold to save, until the slot count reaches the given number. The pedal's poll (the stand-in
         /// joystick is always plugged in) can clear a press before a frame takes it: a press that did nothing is given
-        /// again, as a user would.
+        /// again, as a user would, 1.6 s later (no multiple of the poll's 250 ms).
         /// </summary>
         void CapturaAte(int total)
         {
@@ -220,7 +221,7 @@ namespace Tests
                 int antes = Campo<int>("iFoto");
                 DateTime congelada = Campo<DateTime>("dtNewFrameCapture");
                 Clica("btnCapture");
-                if (!ProgramaEvviZa.Esperar(() => Campo<DateTime>("dtNewFrameCapture") != congelada, 1500)) continue;
+                if (!ProgramaEvviZa.Esperar(() => Campo<DateTime>("dtNewFrameCapture") != congelada, 1600)) continue;
                 Segura(b, () => Campo<int>("iFoto") > antes);
             }
         }
