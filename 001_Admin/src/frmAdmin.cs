@@ -328,7 +328,7 @@ namespace Admin
 
                     System.Data.DataView dv = oImg.Selecionar();
 
-                    if (dv[0]["ID_Config"] != System.DBNull.Value && (int)dv[0]["ID_Config"] > 0)
+                    if (dv.Count > 0 && dv[0]["ID_Config"] != System.DBNull.Value && (int)dv[0]["ID_Config"] > 0)
                     {
                         try
                         {
