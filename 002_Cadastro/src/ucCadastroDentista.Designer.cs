@@ -722,7 +722,7 @@ namespace Cadastro
                 btnUpdate.Enabled = false;
             }
 
-            Load += new System.EventHandler(ucCadastroDentista_Load);
+            Load -= new System.EventHandler(ucCadastroDentista_Load);
             ucCadastroDentista_Load(this, null);
         }
 
