@@ -84,8 +84,8 @@ namespace Cadastro
         public void SetLoad(bool isLicenced, NorbeNex.General.eVersion App_Version)
         {
             // The Load handler is also called directly here, so the Dentista, Paciente, Telefone
-            // and Tabela objects exist before carregar is called. When Load later fires, they are
-            // created again and the buttons are reset to browse mode.
+            // and Tabela objects exist before carregar is called. When Load later fires, the
+            // existing objects are kept and the buttons are reset to browse mode.
             this.Load += new EventHandler(ucCadastroPaciente_Load);
             ucCadastroPaciente_Load(this, null);
             this.isLicenced = isLicenced;
@@ -207,10 +207,10 @@ namespace Cadastro
 
         private void ucCadastroPaciente_Load(object sender, EventArgs e)
         {
-            dentista = new Dentista();
-            paciente = new Paciente();
-            telefone = new Telefone();
-            tabela = new Tabela();
+            dentista = dentista ?? new Dentista();
+            paciente = paciente ?? new Paciente();
+            telefone = telefone ?? new Telefone();
+            tabela = tabela ?? new Tabela();
 
             SetButtons(true);
         }
@@ -1080,6 +1080,12 @@ namespace Cadastro
                         Id_Paciente = iAuxId;
                         return;
                     }
+                }
+                else
+                {
+                    this.BindingContext[dvPaciente].CancelCurrentEdit();
+                    paciente.Handle = strAux;
+                    paciente.Nome = strAux2;
                 }
                 SetControls(true);
             }
