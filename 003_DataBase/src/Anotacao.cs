@@ -61,7 +61,7 @@ namespace DataBase
         public int Deletar(string strIds, int ID_Paciente)
         {
 
-            if (strIds.IndexOf(" ID_Paciente= " + this.ID_Paciente.ToString()) > 0)
+            if (strIds.IndexOf(" ID_Paciente= " + ID_Paciente.ToString()) > 0)
             {
                 return ExecNonQuery("Delete from anotacao  where " + strIds, false, null);
             }
@@ -108,7 +108,7 @@ namespace DataBase
 
                 this.ID_Paciente = (int)dv[0]["ID_Paciente"];
 
-                Anotacao_File = new MemoryStream((byte[])dv[0]["anotacao_file"]);
+                Anotacao_File = dv[0]["anotacao_file"] == DBNull.Value ? null : new MemoryStream((byte[])dv[0]["anotacao_file"]);
 
                 _ret = true;
             }
@@ -162,6 +162,7 @@ namespace DataBase
                     using (MemoryStream ms = new MemoryStream())
                     {
                         ms.SetLength(Anotacao_File.Length);
+                        Anotacao_File.Position = 0;
                         Anotacao_File.Read(ms.GetBuffer(), 0, (int)Anotacao_File.Length);
 
                         fbParam[fbParam.Count - 1].Value = ms.ToArray();
