@@ -352,9 +352,9 @@ namespace DataBase
                 int iValue = this.ExecNonQuery("ALTER TABLE config ADD Backup_Set integer");
                 if (iValue == -1)
                 {
-                    // Sets the new column to 0 on the first row's config, which assumes at least
-                    // one config row exists. Without one, this indexer throws.
-                    this.AlterarBackup_Set((int)dvDados[0]["ID_Config"], 0);
+                    // Sets the new column to 0 on the first row's config, when there is one.
+                    if (dvDados.Count > 0)
+                        this.AlterarBackup_Set((int)dvDados[0]["ID_Config"], 0);
                     // Re-reads the table so the returned view includes the new column.
                     dvDados = this.GetDataView(strSQL);
                 }
@@ -465,8 +465,10 @@ namespace DataBase
                 Saturacao_Intra = (Int32)CheckDBNull(dvDados[0]["Saturacao_Intra"], 0);
             }
 
-            // This check reads row 0 even when the view is empty, so an empty config table throws
-            // here.
+            // The checks below read row 0, so an empty config table is returned as it is.
+            if (dvDados.Count == 0)
+                return dvDados;
+
             if (dvDados.Table.Columns.Contains("access_control") == false ||
                 dvDados[0]["Access_Control"] == DBNull.Value)
             {
@@ -475,11 +477,10 @@ namespace DataBase
                     int iValue = ExecNonQuery("ALTER TABLE config ADD access_control integer default 0");
                     if (iValue == -1)
                     {
-                        // The value is set to 0 before Alterar so the update writes 0 to the new
-                        // column. After the re-read it is set again, because GetDataView does not
-                        // refresh the properties.
+                        // Only the new column is written with 0 here. After the re-read the value
+                        // is set again, because GetDataView does not refresh the properties.
                         Access_Control = 0;
-                        Alterar();
+                        ExecNonQuery("Update Config set access_control = 0 where id_config = @id_config", false, new List<FbParameter> { new FbParameter("@id_config", ID_Config) });
                         dvDados = this.GetDataView(strSQL);
                         Access_Control = 0;
                     }
