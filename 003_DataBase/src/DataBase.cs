@@ -49,7 +49,7 @@ namespace DataBase
         {
             // The built-in local connection string is used only when both the static connection
             // string and the first configuration slot are empty.
-            if (stringConnection == "" && strConnection[0] == "")
+            if (stringConnection == "" && string.IsNullOrEmpty(strConnection[0]))
             {
                 // Carrega a conexao de padrao
                 _StringConn = "User ID=sysdba;" +
@@ -432,7 +432,7 @@ namespace DataBase
                 // With CloseConnection, closing the reader also closes the connection.
                 FbDataReader DR = fbCmd.ExecuteReader(CommandBehavior.CloseConnection);
 
-                if (fbConn.State == ConnectionState.Open && !bKeepConnected)
+                if (fbConn.State == ConnectionState.Open && !bKeepConnected && DR.IsClosed)
                     fbConn.Close();
 
                 return DR;
