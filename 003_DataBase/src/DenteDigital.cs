@@ -27,14 +27,15 @@ namespace DataBase
         }
 
         /// <summary>
-        /// The anotacao_file argument is never assigned here, so Anotacao_File stays null after
-        /// this constructor and any write built from it stores a null annotation.
+        /// The anotacao_file argument is assigned to Anotacao_File, so writes built from this
+        /// object store that annotation.
         /// </summary>
         public Template(int id, DateTime data, int id_paciente, System.IO.Stream anotacao_file, int layout_id, string descricao)
         {
             this.ID = id;
             this.Data = data;
             this.ID_Paciente = id_paciente;
+            this.Anotacao_File = anotacao_file;
             this.Layout_ID = layout_id;
             this.Descricao = descricao;
         }
@@ -317,10 +318,11 @@ namespace DataBase
                 using (MemoryStream data = new MemoryStream())
                 {
                     data.SetLength(Anotacao_File.Length);
-                    // Reads from the stream's current position into a buffer sized to its full
-                    // length; a stream not at position 0, or one returning fewer bytes in a single
-                    // Read, leaves trailing zero bytes. Streams of 2 GB or more overflow
+                    // Reads from the start of the stream into a buffer sized to its full
+                    // length; a stream returning fewer bytes in a single
+                    // Read leaves trailing zero bytes. Streams of 2 GB or more overflow
                     // Convert.ToInt32.
+                    Anotacao_File.Position = 0;
                     Anotacao_File.Read(data.GetBuffer(), 0, Convert.ToInt32(Anotacao_File.Length));
                     fbParam[fbParam.Count - 1].Value = data.ToArray();
                 }
