@@ -176,13 +176,13 @@ namespace DataBase
                 Porcentagem = (double)dvDados[0]["porcentagem"];
                 Valor_Fixo = (decimal)dvDados[0]["valor_fixo"];
                 ID_TP_Usuario = (int)dvDados[0]["id_tp_usuario"];
-                Endereco = (string)dvDados[0]["endereco"];
-                Cidade = (string)dvDados[0]["cidade"];
-                Estado = (string)dvDados[0]["estado"];
-                Cep = (string)dvDados[0]["cep"];
-                Telefones = (string)dvDados[0]["telefones"];
-                CPF = (string)dvDados[0]["cpf"];
-                CRO = (string)dvDados[0]["cro"];
+                Endereco = dvDados[0]["endereco"] as string;
+                Cidade = dvDados[0]["cidade"] as string;
+                Estado = dvDados[0]["estado"] as string;
+                Cep = dvDados[0]["cep"] as string;
+                Telefones = dvDados[0]["telefones"] as string;
+                CPF = dvDados[0]["cpf"] as string;
+                CRO = dvDados[0]["cro"] as string;
             }
             LastFirstNameColumnsAdd(dvDados);
             return dvDados;
@@ -205,13 +205,13 @@ namespace DataBase
                 Porcentagem = (double)dvDados[0]["porcentagem"];
                 Valor_Fixo = (decimal)dvDados[0]["valor_fixo"];
                 ID_TP_Usuario = (int)dvDados[0]["id_tp_usuario"];
-                Endereco = (string)dvDados[0]["endereco"];
-                Cidade = (string)dvDados[0]["cidade"];
-                Estado = (string)dvDados[0]["estado"];
-                Cep = (string)dvDados[0]["cep"];
-                Telefones = (string)dvDados[0]["telefones"];
-                CPF = (string)dvDados[0]["cpf"];
-                CRO = (string)dvDados[0]["cro"];
+                Endereco = dvDados[0]["endereco"] as string;
+                Cidade = dvDados[0]["cidade"] as string;
+                Estado = dvDados[0]["estado"] as string;
+                Cep = dvDados[0]["cep"] as string;
+                Telefones = dvDados[0]["telefones"] as string;
+                CPF = dvDados[0]["cpf"] as string;
+                CRO = dvDados[0]["cro"] as string;
             }
             LastFirstNameColumnsAdd(dvDados);
             return dvDados;
