@@ -162,9 +162,8 @@ namespace DataBase
             fbParam.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@descricao", FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
             fbParam[fbParam.Count - 1].Value = this.Descricao;
             fbParam.Add(new FirebirdSql.Data.FirebirdClient.FbParameter("@anotacao_file", FirebirdSql.Data.FirebirdClient.FbDbType.Binary));
-            // A null stream is stored as NULL. Otherwise the bytes are read from the stream's
-            // current position, so the position must be at the start to capture the whole
-            // template.
+            // A null stream is stored as NULL. Otherwise the stream is rewound and the bytes
+            // are read from the start, so the whole template is captured.
             if (this.Anotacao_File != null)
             {
                 using (MemoryStream stream = new MemoryStream())
@@ -172,6 +171,7 @@ namespace DataBase
                     // Sizes the buffer to the stream length before reading straight into it.
                     // ToArray then returns exactly that many bytes.
                     stream.SetLength(Anotacao_File.Length);
+                    Anotacao_File.Position = 0;
                     Anotacao_File.Read(stream.GetBuffer(), 0, (int)Anotacao_File.Length);
                     fbParam[fbParam.Count - 1].Value = stream.ToArray();
                 }
