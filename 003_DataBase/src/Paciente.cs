@@ -4,6 +4,7 @@ using System.Linq;
 using FirebirdSql.Data.FirebirdClient;
 using System.Data;
 using System.Drawing;
+using System.IO;
 
 namespace DataBase
 {
@@ -482,8 +483,8 @@ namespace DataBase
 
             string sqlInserir = "";
             int retorno = -1;
-            // A positive id is inserted explicitly. Otherwise the id column is left for the
-            // database to fill.
+            // A positive id is inserted explicitly. Otherwise a new id is first taken from the
+            // generator and then inserted explicitly as well.
             if (ID_Paciente > 0)
             {
                 sqlInserir = "Insert into paciente (id_paciente, " +
@@ -583,7 +584,15 @@ namespace DataBase
             }
             else
             {
-                sqlInserir = "Insert into paciente (" +
+                // gen_id with step 1 advances the generator and reserves a new id before the
+                // insert, so no other connection can be given the same id.
+                using (DataView dv = GetDataView("select gen_id(id_paciente_gen, 1) from rdb$database", false, null))
+                {
+                    if (dv.Count > 0)
+                        ID_Paciente = Convert.ToInt32(dv[0]["gen_id"]);
+                }
+                PrepareParams(ref fbParam);
+                sqlInserir = "Insert into paciente (id_paciente, " +
                    @"ativo, " +
                    @"bairro, " +
                    @"bairro_comercial, " +
@@ -629,7 +638,7 @@ namespace DataBase
                    @"tem_filhos, " +
                    @"titular, " +
                    @"relacionamento) " +
-                   @" values (" +
+                   @" values (@id_paciente, " +
                     @"@ativo, " +
                     @"@bairro, " +
                     @"@bairro_comercial, " +
@@ -677,15 +686,6 @@ namespace DataBase
                     @"@relacionamento)";
 
                 retorno = ExecNonQuery(sqlInserir, false, fbParam);
-
-                // gen_id with step 0 reads the generator's current value without advancing it, and
-                // the result is taken to be the id just assigned. If another connection inserts in
-                // between, the value read may belong to that other row.
-                using (DataView dv = GetDataView("select gen_id(id_paciente_gen, 0) from rdb$database", false, null))
-                {
-                    if (dv.Count > 0)
-                        ID_Paciente = Convert.ToInt32(dv[0]["gen_id"]);
-                }
             }
             // With no code given, the new id becomes the code, for example id 57 gives code "57".
             // It is saved through Alterar only if no other patient already has that code.
@@ -898,6 +898,10 @@ namespace DataBase
                 this.Estado_Resp = (string)SetValueDefault(dvDados[0]["estado_resp"], "");
                 this.Cep_Resp = (string)SetValueDefault(dvDados[0]["cep_resp"], "");
                 this.Relacionamento = (string)SetValueDefault(dvDados[0]["relacionamento"], "");
+                this.Telefone1 = (string)SetValueDefault(dvDados[0]["telefone1"], "");
+                this.Telefone2 = (string)SetValueDefault(dvDados[0]["telefone2"], "");
+                this.HD_Archive = (int)SetValueDefault(dvDados[0]["hd_archive"], 0);
+                this.Foto = (dvDados[0]["foto"] is byte[]) ? Image.FromStream(new MemoryStream((byte[])dvDados[0]["foto"])) : null;
             }
         }
 
@@ -1004,8 +1008,8 @@ namespace DataBase
         {
             fbParam.Clear();
             fbParam.Add(new FbParameter("@id_Paciente", FbDbType.Integer));
-            // With ID_Paciente 0 this parameter is null. That is why Inserir only lists
-            // id_paciente in the insert when the id is greater than zero.
+            // With ID_Paciente 0 this parameter is null. That is why Inserir takes an id from the
+            // generator before it inserts a new patient.
             fbParam[fbParam.Count - 1].Value = SetValueParam(ID_Paciente, fbParam[fbParam.Count - 1].Value, 0);
             fbParam.Add(new FbParameter("@nome", FbDbType.VarChar));
             fbParam[fbParam.Count - 1].Value = SetValueParam(Nome, fbParam[fbParam.Count - 1].Value, "");
@@ -1065,10 +1069,10 @@ namespace DataBase
             fbParam[fbParam.Count - 1].Value = SetValueParam(Observacoes, fbParam[fbParam.Count - 1].Value, "");
             fbParam.Add(new FbParameter("@handle", FbDbType.VarChar));
             fbParam[fbParam.Count - 1].Value = SetValueParam(Handle, fbParam[fbParam.Count - 1].Value, "");
-            // The image is assigned as is, without going through SetValueParam, so a null Foto is
-            // passed straight through.
+            // The image goes as its encoded bytes, without going through SetValueParam, so a null
+            // Foto is passed straight through.
             fbParam.Add(new FbParameter("@foto", FbDbType.Binary));
-            fbParam[fbParam.Count - 1].Value = Foto;
+            fbParam[fbParam.Count - 1].Value = Foto == null ? null : new ImageConverter().ConvertTo(Foto, typeof(byte[]));
             fbParam.Add(new FbParameter("@id_dentista", FbDbType.Integer));
             fbParam[fbParam.Count - 1].Value = SetValueParam(ID_Dentista, fbParam[fbParam.Count - 1].Value, 0);
             fbParam.Add(new FbParameter("@hd_archive", FbDbType.Integer));
