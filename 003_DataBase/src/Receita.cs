@@ -168,7 +168,11 @@ namespace DataBase
                 using (MemoryStream memory = new MemoryStream())
                 {
                     memory.SetLength(Receita_File.Length);
-                    Receita_File.Read(memory.GetBuffer(), 0, (int)Receita_File.Length);
+                    Receita_File.Position = 0;
+                    int lido = 0, n;
+                    while (lido < memory.Length && (n = Receita_File.Read(memory.GetBuffer(), lido, (int)memory.Length - lido)) > 0)
+                        lido += n;
+                    memory.SetLength(lido);
 
                     fbParam[fbParam.Count - 1].Value = memory.ToArray();
                 }
