@@ -186,6 +186,7 @@ namespace DataBase
             List<FbParameter> fbParam = new List<FbParameter>();
             string strSQL = "select id_paciente, id_imagem, id_video, amostra, data, formato, descricao, info "+
                 " from video " +
+                " where ID_Paciente = @ID_Paciente " +
                 " order by ID_Paciente, data, id_video";
 
             fbParam.Add(new FbParameter("@ID_Paciente", FbDbType.Integer));
