@@ -81,18 +81,19 @@ namespace EvviZa {
             this.myListBox.Items.Add(sender);
 
             // The items panel is built only when the first item is added. Every cell then takes
-            // its size from that item, which must be a ucPhotoWPF.
+            // its size from that item's photo control (a ucPhotoWPF, or the one a ucVideoWPF holds).
             if (myListBox.Items.Count == 1) {
+                ucPhotoWPF firstPhoto = sender as ucPhotoWPF ?? (sender as ucVideoWPF).ucPhotoWPF1;
 
                 WrapPanel wp = new WrapPanel();
-                wp.ItemHeight = (sender as ucPhotoWPF).Height + 2;
+                wp.ItemHeight = firstPhoto.Height + 2;
 
                 FrameworkElementFactory fw = new FrameworkElementFactory(typeof(WrapPanel));
                 fw.SetValue(WrapPanel.OrientationProperty, Orientation.Horizontal);
                 // Each cell is the thumbnail plus 4 pixels. For example, a 100x80 thumbnail gets a
                 // 104x84 cell.
-                fw.SetValue(WrapPanel.ItemHeightProperty, (sender as ucPhotoWPF).Height + 4);
-                fw.SetValue(WrapPanel.ItemWidthProperty, (sender as ucPhotoWPF).Width + 4);
+                fw.SetValue(WrapPanel.ItemHeightProperty, firstPhoto.Height + 4);
+                fw.SetValue(WrapPanel.ItemWidthProperty, firstPhoto.Width + 4);
                 fw.SetValue(WrapPanel.IsItemsHostProperty, true);
                 // Binding MaxWidth to the list box width makes the panel wrap to a new row instead
                 // of growing sideways.
