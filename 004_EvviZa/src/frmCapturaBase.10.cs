@@ -465,7 +465,7 @@ namespace EvviZa
 					}
 				}
 
-				if (iFoto < flwPictures.Controls.Count) {
+				if (iFoto < flwPictures.Controls.Count - getTotalVideos(flwPictures)) {
 					if (_area != null)
 						ChangeImage(flwPictures.Controls["foto" + iFoto] as ucPhoto);
 					(flwPictures.Controls["foto" + iFoto] as ucPhoto).isSelected = true;
