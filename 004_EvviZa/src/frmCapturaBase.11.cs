@@ -304,6 +304,8 @@ namespace EvviZa
             }
             catch (Exception e)
             {
+                this.Enabled = true;
+
                 // ../ Mensagem de Erro
                 MessageBox.Show(ml.ml_string(245, "Error: ") + e.Message);
             }
@@ -327,8 +329,8 @@ namespace EvviZa
                 pcvView.pcbView.Paint -= new PaintEventHandler(pictureBox1_Paint2);
                 pcvView.pcbView.Paint += new PaintEventHandler(pictureBox1_Paint2);
 
-                // The date pickers' handlers stay detached for the whole capture. Only the
-                // end-of-sequence path below reattaches them.
+                // The date pickers' handlers stay detached for the whole capture. The
+                // end-of-sequence and cancel paths below reattach them.
                 dtpDtIni.ValueChanged -= new EventHandler(dtpDtIni_Fim_ValueChanged);
                 dtpDtFim.ValueChanged -= new EventHandler(dtpDtIni_Fim_ValueChanged);
 
@@ -450,8 +452,11 @@ namespace EvviZa
 
                 else
                 {
-                    // On cancel the date picker handlers stay detached.
+                    // On cancel the date picker handlers are reattached.
                     pcvView.pcbView.Paint -= new PaintEventHandler(pictureBox1_Paint2);
+
+                    dtpDtIni.ValueChanged += new EventHandler(dtpDtIni_Fim_ValueChanged);
+                    dtpDtFim.ValueChanged += new EventHandler(dtpDtIni_Fim_ValueChanged);
 
                     // ../ Atualiza o LoadMode()
                     LoadMode(sender, e, isCamera);
