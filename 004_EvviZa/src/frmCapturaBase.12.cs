@@ -845,13 +845,15 @@ namespace EvviZa
                                 if (positionOld >= 0)
                                 {
                                     bsSeq_Controle.Position = positionOld;
-                                    // A null or non-positive Layout_Item_ID maps to 0. The same
-                                    // number then indexes AnnotationViewCollection for the
-                                    // tooltip.
+                                    // A null or non-positive Layout_Item_ID maps to 0. The
+                                    // tooltip goes to the annotation at that item's position in
+                                    // the layout.
                                     Layout_Item_ID = (bsSeq_Controle.Current as System.Data.DataRowView)["Layout_Item_ID"] != DBNull.Value && (int)(bsSeq_Controle.Current as System.Data.DataRowView)["Layout_Item_ID"] > 0 ? (int)(bsSeq_Controle.Current as System.Data.DataRowView)["Layout_Item_ID"] : 0;
                                     item.pcbImagem.Image.Tag = item.imagemBD.ID_Imagem;
                                     Viewer.SetImage(item.pcbImagem.Image, Layout_Item_ID, item.imagemBD.ID_Imagem, item.imagemBD.ID_Paciente);
-                                    (Viewer.Viewer.AnnotationViewCollection[Layout_Item_ID] as Vintasoft.Imaging.Annotation.UI.AnnotationView).ToolTip = tbcImages.SelectedTab.Text;
+                                    int itemIndex = Viewer.getCellIndex(Layout_Item_ID);
+                                    if (itemIndex >= 0)
+                                        (Viewer.Viewer.AnnotationViewCollection[itemIndex] as Vintasoft.Imaging.Annotation.UI.AnnotationView).ToolTip = tbcImages.SelectedTab.Text;
                                 }
                             }
                         }
