@@ -179,7 +179,10 @@ namespace EvviZa
                                 layout.ID = (int) view[0]["id"];
                                 // The stored annotation file is carried over from the existing
                                 // row, so an update keeps it.
-                                layout.Anotacao_File = new MemoryStream((byte[]) view[0]["anotacao_file"]);
+                                if (view[0]["anotacao_file"] != DBNull.Value)
+                                {
+                                    layout.Anotacao_File = new MemoryStream((byte[]) view[0]["anotacao_file"]);
+                                }
 
                                 if (layout.Alterar() < 0)
                                 {
@@ -257,18 +260,24 @@ namespace EvviZa
                     LoadLayout((int) cmbLayout.SelectedValue);
                 }
             }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+                return;
+            }
             finally
             {
 
-                // The finally block always records the layout id in cmbTemplate.Tag and shows the
-                // success message, even if loading threw.
+                // The finally block always records the layout id in cmbTemplate.Tag, even if
+                // loading threw.
                 cmbTemplate.Tag = cmbLayout.SelectedValue;
                 Cursor = Cursors.Default;
                 // The layout button leaves the viewer editable, while the template button sets
                 // EditMode to false.
                 Viewer.EditMode = true;
-                MessageBox.Show(ml.ml_string(0x21d, "Layout carregado com sucesso"));
             }
+
+            MessageBox.Show(ml.ml_string(0x21d, "Layout carregado com sucesso"));
         }
 
         private void btnTemplate_LoadLayout_ButtonClicked(object sender, EventArgs e)
@@ -419,7 +428,10 @@ namespace EvviZa
                         if (layout.Deletar() > 0)
                         {
                             LoadLayout();
-                            Viewer.CanSave = false;
+                            if (Viewer != null)
+                            {
+                                Viewer.CanSave = false;
+                            }
                             MessageBox.Show(ml.ml_string(0x229, "Layout apagado com sucesso"));
                         }
                         else
