@@ -156,9 +156,9 @@ namespace EvviZa
             else
                 foreach (Vintasoft.Imaging.Annotation.AnnotationData itemAnnotation in annViewControl.DataController[0])
                 {
-                    // When the header is off, unnamed annotations are hidden, while named ones
-                    // keep their template state.
-                    if (itemAnnotation.Name == null || itemAnnotation.Name == "")
+                    // When the header is off, named template annotations are hidden, while
+                    // unnamed ones keep their state.
+                    if (!(itemAnnotation.Name == null || itemAnnotation.Name == ""))
                     {
                         itemAnnotation.IsVisible = false;
                     }
@@ -278,52 +278,75 @@ namespace EvviZa
 
         protected void DicomFileSave(Vintasoft.Imaging.VintasoftImage Image, string strFileName)
         {
-            //converte imagem para tiff sem compressão
-            Vintasoft.Imaging.Codecs.Encoders.TiffEncoder encTiff = new Vintasoft.Imaging.Codecs.Encoders.TiffEncoder();
-            // No compression is used, so the pixel bytes in the TIFF stream can be copied raw into
-            // PixelData.
-            encTiff.Settings.Compression = Vintasoft.Imaging.Codecs.ImageFiles.Tiff.TiffCompression.None;
-            encTiff.Settings.JpegQuality = 100;
-            using (MemoryStream imgTempMS = new MemoryStream())
+            ClearCanvas.Dicom.DicomFile newDicom = new ClearCanvas.Dicom.DicomFile();
+
+            // The SOP class is written to both the file meta header and the dataset so the two
+            // agree.
+            newDicom.MediaStorageSopClassUid = ClearCanvas.Dicom.SopClass.DigitalXRayImageStorageForPresentation.Uid;
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.SopClassUid].SetStringValue(ClearCanvas.Dicom.SopClass.DigitalXRayImageStorageForPresentation.Uid);
+            newDicom.TransferSyntax = ClearCanvas.Dicom.TransferSyntax.ExplicitVrLittleEndian;
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.ImageType].SetStringValue(@"ORIGINAL\PRIMARY");
+            // The patient name is taken from the text box, not from the database.
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PatientsName].SetStringValue(txtPaciente.Text);
+
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.Columns].SetInt32(0, Image.Width);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.Rows].SetInt32(0, Image.Height);
+            // Each sample is 8 bits, so HighBit is 7.
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.BitsStored].SetInt16(0, 8);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.BitsAllocated].SetInt16(0, 8);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.HighBit].SetInt16(0, 7);
+
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PhotometricInterpretation].SetStringValue("RGB");
+
+            // There are 3 samples per pixel, and PlanarConfiguration 0 means interleaved
+            // RGBRGB. This matches the Width * Height * 3 buffer below.
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.SamplesPerPixel].SetUInt16(0, 3);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.LargestImagePixelValue].SetUInt16(0, 255);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PixelRepresentation].SetUInt16(0, 0);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PlanarConfiguration].SetUInt16(0, 0);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.SmallestImagePixelValue].SetUInt16(0, 0);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.WindowCenter].SetUInt16(0, 255);
+
+            // The pixels are read from the image as interleaved 24-bit RGB, whatever its
+            // source pixel format. A 1000x800 image gives 2,400,000 bytes.
+            byte[] bufPixels = GetRgbPixels(Image);
+            newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PixelData].Values = bufPixels;
+            newDicom.Save(strFileName);
+        }
+
+        private static byte[] GetRgbPixels(Vintasoft.Imaging.VintasoftImage image)
+        {
+            int width = image.Width;
+            int height = image.Height;
+            byte[] buf = new byte[width * height * 3];
+            using (Bitmap src = image.GetAsBitmap())
+            using (Bitmap bmp = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
             {
-                Image.Save(imgTempMS, encTiff);
-                ClearCanvas.Dicom.DicomFile newDicom = new ClearCanvas.Dicom.DicomFile();
-
-                // The SOP class is written to both the file meta header and the dataset so the two
-                // agree.
-                newDicom.MediaStorageSopClassUid = ClearCanvas.Dicom.SopClass.DigitalXRayImageStorageForPresentation.Uid;
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.SopClassUid].SetStringValue(ClearCanvas.Dicom.SopClass.DigitalXRayImageStorageForPresentation.Uid);
-                newDicom.TransferSyntax = ClearCanvas.Dicom.TransferSyntax.ExplicitVrLittleEndian;
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.ImageType].SetStringValue(@"ORIGINAL\PRIMARY");
-                // The patient name is taken from the text box, not from the database.
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PatientsName].SetStringValue(txtPaciente.Text);
-
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.Columns].SetInt32(0, Image.Width);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.Rows].SetInt32(0, Image.Height);
-                // Each sample is 8 bits, so HighBit is 7.
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.BitsStored].SetInt16(0, 8);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.BitsAllocated].SetInt16(0, 8);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.HighBit].SetInt16(0, 7);
-
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PhotometricInterpretation].SetStringValue("RGB");
-
-                // There are 3 samples per pixel, and PlanarConfiguration 0 means interleaved
-                // RGBRGB. This matches the Width * Height * 3 buffer below.
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.SamplesPerPixel].SetUInt16(0, 3);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.LargestImagePixelValue].SetUInt16(0, 255);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PixelRepresentation].SetUInt16(0, 0);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PlanarConfiguration].SetUInt16(0, 0);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.SmallestImagePixelValue].SetUInt16(0, 0);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.WindowCenter].SetUInt16(0, 255);
-
-                byte[] bufPixels = new byte[Image.Width * Image.Height * 3];
-                // The first 8 bytes are skipped because that is the TIFF file header. This relies
-                // on the uncompressed encoder writing 24-bit RGB pixels straight after it. A
-                // 1000x800 image copies 2,400,000 bytes.
-                Buffer.BlockCopy(imgTempMS.ToArray(), 8, bufPixels, 0, bufPixels.Length);
-                newDicom.DataSet[ClearCanvas.Dicom.DicomTags.PixelData].Values = bufPixels;
-                newDicom.Save(strFileName);
+                using (Graphics g = Graphics.FromImage(bmp))
+                    g.DrawImage(src, new Rectangle(0, 0, width, height));
+                System.Drawing.Imaging.BitmapData data = bmp.LockBits(new Rectangle(0, 0, width, height),
+                    System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                try
+                {
+                    byte[] row = new byte[width * 3];
+                    for (int y = 0; y < height; y++)
+                    {
+                        System.Runtime.InteropServices.Marshal.Copy(new IntPtr(data.Scan0.ToInt64() + (long)y * data.Stride), row, 0, row.Length);
+                        for (int x = 0; x < width; x++)
+                        {
+                            int o = (y * width + x) * 3;
+                            buf[o] = row[x * 3 + 2];
+                            buf[o + 1] = row[x * 3 + 1];
+                            buf[o + 2] = row[x * 3];
+                        }
+                    }
+                }
+                finally
+                {
+                    bmp.UnlockBits(data);
+                }
             }
+            return buf;
         }
 
         #region Windows Form Designer generated code
