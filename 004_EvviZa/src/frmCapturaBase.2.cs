@@ -296,10 +296,10 @@ namespace EvviZa
                 }
 
                 fl.ScrollControlIntoView(fl.Controls["foto" + iFoto]);
-                if (flwPictures.Controls["foto" + (flwPictures.Controls.Count - iTotalPict - 1).ToString()] is ucVideo && flwPictures.Controls.Count > iTotalPict)
+                if (fl.Controls["foto" + (fl.Controls.Count - iTotalPict - 1).ToString()] is ucVideo && fl.Controls.Count > iTotalPict)
                 {
-                    (flwPictures.Controls["foto" + (flwPictures.Controls.Count - iTotalPict - 1).ToString()] as ucVideo).btnPlay.Enabled = false;
-                    (flwPictures.Controls["foto" + (flwPictures.Controls.Count - iTotalPict - 1).ToString()] as ucVideo).isSelected = false;
+                    (fl.Controls["foto" + (fl.Controls.Count - iTotalPict - 1).ToString()] as ucVideo).btnPlay.Enabled = false;
+                    (fl.Controls["foto" + (fl.Controls.Count - iTotalPict - 1).ToString()] as ucVideo).isSelected = false;
                 }
             }
         }
