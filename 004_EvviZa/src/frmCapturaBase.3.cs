@@ -74,6 +74,10 @@ namespace EvviZa
                                 }
                             }
                         }
+                        else
+                        {
+                            return;
+                        }
 
                         // The sample image is read only to size the pop-up window. When it is
                         // missing, the window uses the fixed 800x700 below.
@@ -103,6 +107,10 @@ namespace EvviZa
                                     mVideo.CopyTo(fs);
                                 }
                             }
+                        }
+                        else
+                        {
+                            return;
                         }
 
                         if (dtvVideo[0]["amostra"] != DBNull.Value)
