@@ -385,7 +385,10 @@ namespace EvviZa
 
                 if (flwPictures.Controls["video" + iFoto] is ucVideo)
                 {
-                    (flwPictures.Controls["video" + iFoto] as ucVideo).pcbImagem.Image = Image.FromStream(sender as MemoryStream);//  Normal Mode
+                    using (Image imgThumb = Image.FromStream(sender as MemoryStream))
+                    {
+                        (flwPictures.Controls["video" + iFoto] as ucVideo).pcbImagem.Image = new Bitmap(imgThumb);//  Normal Mode
+                    }
                     SalvarVideoBD((flwPictures.Controls["video" + iFoto] as ucVideo));
                     dtpDtFim.Value = System.DateTime.Now;
                 }
@@ -566,7 +569,7 @@ namespace EvviZa
                     // start. For example, with 5 slots, iFoto 3 and slots 1 and 4 empty, slot 4
                     // comes first. Only when no slot is empty does the button switch to Finalizar
                     // and the cache get cleared.
-                    for (int i = iFoto; i < flwPictures.Controls.Count; i++)
+                    for (int i = iFoto; i < (flwPictures.Controls.Count - getTotalVideos(flwPictures)); i++)
                     {
                         if ((flwPictures.Controls["foto" + i] as ucPhoto).pcbImagem.Image == null)
                         {
@@ -807,7 +810,7 @@ namespace EvviZa
                 /// usado para fechar a captura quando selecionado a opção automática e ter cliclado no botão FINALIZAR
                 if (rdbAutomatico.Checked == true)
                 {
-                    for (int i = iFoto; i < flwPictures.Controls.Count; i++)
+                    for (int i = iFoto; i < (flwPictures.Controls.Count - getTotalVideos(flwPictures)); i++)
                     {
                         if ((flwPictures.Controls["foto" + i] as ucPhoto).pcbImagem.Image == null)
                         {
