@@ -356,7 +356,7 @@ namespace EvviZa
             {
                 if ((cntrl as Control).Name.ToLower() != "btnmultiview")
                 {
-                    (cntrl as Control).Enabled = false;
+                    (cntrl as Control).Enabled = bCondition;
                 }
             }
         }
