@@ -354,7 +354,8 @@ namespace EvviZa
             }
 
             // The category checks are rebuilt from the service stored on the photo.
-            SelecionaMenuCategoria((flwPictures.Controls["foto" + iFoto] as ucPhoto).imagemBD.ID_Servico);
+            if (flwPictures.Controls["foto" + iFoto] is ucPhoto)
+                SelecionaMenuCategoria((flwPictures.Controls["foto" + iFoto] as ucPhoto).imagemBD.ID_Servico);
         }
 
         private void ClearBackgroundWorker1_DoWork()
