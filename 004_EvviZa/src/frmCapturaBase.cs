@@ -692,7 +692,10 @@ namespace EvviZa
                             // thumbnail.
                             using (System.IO.MemoryStream ms = new MemoryStream((byte[])dv[0]["amostra"]))
                             {
-                                ((ucPhoto)(flwTmp.Controls["foto" + pictures_ID[i]])).pcbImagem.Image = Image.FromStream(ms);
+                                using (Image tmpImg = Image.FromStream(ms))
+                                {
+                                    ((ucPhoto)(flwTmp.Controls["foto" + pictures_ID[i]])).pcbImagem.Image = new Bitmap(tmpImg);
+                                }
                             }
                         }
                     }
