@@ -437,7 +437,7 @@ namespace EvviZa
                 catch
                 {
                     iFoto = ((tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox.Items.Count - getTotalVideos(tbcImages.SelectedTab.Controls[0]));
-                    createPicturesFlow((object)(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel), 1);
+                    createPicturesFlow((object)(tbcImages.SelectedTab.Controls[0] as ElementHostWrapPanel).myListBox, 1);
                     System.Drawing.Image pictureBox = null;
                     try
                     {
@@ -3067,7 +3067,7 @@ namespace EvviZa
                     if (FindImage("foto" + iFoto) > -1)
                     {
                         iFoto = ehwImages.myListBox.Items.Count;
-                        while (ehwImages.myListBox.Items[FindImage("foto" + iFoto)] != null)
+                        while (FindImage("foto" + iFoto) > -1)
                             iFoto++;
                     }
                     createPicturesFlow(1);
