@@ -557,7 +557,7 @@ namespace EvviZa
             {
                 apagarToolStripMenuItem.Enabled = false;
             }
-            apagarToolStripMenuItem.Enabled = lsvImages.SelectedItems.Count > 0;
+            apagarToolStripMenuItem.Enabled = lsvImages.SelectedItems.Count > 0 && DataBase.DataBase.access_control != -1;
             // Enabled while some item is unselected. Example: 5 items with 2 selected enables it,
             // and an empty list disables it.
             selecionarTodasToolStripMenuItem.Enabled = (lsvImages.SelectedItems.Count == 0 && lsvImages.Items.Count > 0) ||
@@ -579,7 +579,7 @@ namespace EvviZa
             {
                 apagarToolStripMenuItem.Enabled = false;
             }
-            apagarToolStripMenuItem.Enabled = lsvImages.SelectedItems.Count > 0;
+            apagarToolStripMenuItem.Enabled = lsvImages.SelectedItems.Count > 0 && DataBase.DataBase.access_control != -1;
             selecionarTodasToolStripMenuItem.Enabled = (lsvImages.SelectedItems.Count == 0 && lsvImages.Items.Count > 0) ||
                                                        (lsvImages.SelectedItems.Count < lsvImages.Items.Count);
             if (((int)clsGeneral.App_NewVersion & 8) == 8)
