@@ -44,10 +44,9 @@ namespace EvviZa {
                 chkMarker.Checked = clsGeneral.dmConfig.dmWinPrint.Marker;
             }
 
-            // Setting SelectedIndex here fires cmbPrintSave_SelectedIndexChanged, which writes the
-            // flags back through SetaPrintSaveFile. A stored state with both PrintFile and
-            // SavePrintFile false lands on index 1 and comes back as save-only (PrintFile false,
-            // SavePrintFile true).
+            // Setting SelectedIndex here fires cmbPrintSave_SelectedIndexChanged, which only updates
+            // the controls. A stored state with both PrintFile and SavePrintFile false lands on
+            // index 1 and is saved as save-only (PrintFile false, SavePrintFile true) on OK.
             if (clsGeneral.dmConfig.dmWinPrint.PrintFile && clsGeneral.dmConfig.dmWinPrint.SavePrintFile) {
                 cmbPrintSave.SelectedIndex = 2;
             } else if (clsGeneral.dmConfig.dmWinPrint.PrintFile) {
@@ -118,8 +117,7 @@ namespace EvviZa {
                 clsGeneral.dmConfig.dmWinPrint.Marker = chkMarker.Checked;
             }
 
-            // The flags were already written when the selection changed; this applies the current
-            // index once more.
+            // Writes the flags from the current index.
             SetaPrintSaveFile();
             if (chkSaveConfirm.Checked != clsGeneral.dmConfig.dmWinPrint.ConfirmSaveFile) {
                 clsGeneral.dmConfig.dmWinPrint.ConfirmSaveFile = chkSaveConfirm.Checked;
@@ -161,15 +159,14 @@ namespace EvviZa {
         /// Evento para verificar se irá imprimir ou salvar arquivo.
         /// </summary>
         private void cmbPrintSave_SelectedIndexChanged(object sender, EventArgs e) {
-            // This writes PrintFile and SavePrintFile to the shared configuration as soon as the
-            // selection changes, before OK is pressed.
-            SetaPrintSaveFile();
-            chkSaveConfirm.Enabled = clsGeneral.dmConfig.dmWinPrint.SavePrintFile;
-            txtSaveFolder.Enabled = clsGeneral.dmConfig.dmWinPrint.SavePrintFile;
+            // PrintFile and SavePrintFile are written to the shared configuration only on OK.
+            bool salvar = cmbPrintSave.SelectedIndex != 0;
+            chkSaveConfirm.Enabled = salvar;
+            txtSaveFolder.Enabled = salvar;
             // Reloads the stored folder, so a folder typed into the box but not yet confirmed with
             // OK is replaced.
             txtSaveFolder.Text = clsGeneral.dmConfig.dmWinPrint.SaveFolder;
-            chkIDNomeFile.Enabled = clsGeneral.dmConfig.dmWinPrint.SavePrintFile;
+            chkIDNomeFile.Enabled = salvar;
         }
         /// <summary>
         /// Método para setar se irá imprimir ou salvar arquivo.
