@@ -640,6 +640,7 @@ namespace EvviZa
         private void trbPreEqualize_ValueChanged(object sender, EventArgs e)
         {
             Image imgEF = (Image)bmpBuff.Clone();
+            Image imgSrc = imgEF;
             // The sensor is read from the saved configuration, not from the radio buttons, so the
             // preview follows the stored sensor until OK is pressed. FIT and EVOs both use the
             // dmFitComm values. Any other sensor applies nothing.
@@ -668,13 +669,26 @@ namespace EvviZa
                 }
             else
                 imgEF = (Image)bmpBuff.Clone();
+            if (!ReferenceEquals(imgSrc, imgEF))
+                imgSrc.Dispose();
             // Tag holds the image after the SDK stage only, before this dialog's own filters.
+            Image oldTag = pnlSample.Tag as Image;
             pnlSample.Tag = (Image)imgEF.Clone();
+            if (oldTag != null)
+                oldTag.Dispose();
 
             if (chbFilterEnable.Checked)
+            {
+                imgSrc = imgEF;
                 imgEF = ApplyFilters(imgEF);
+                if (!ReferenceEquals(imgSrc, imgEF))
+                    imgSrc.Dispose();
+            }
 
+            Image oldBack = pnlSample.BackgroundImage;
             pnlSample.BackgroundImage = (Image)imgEF.Clone();
+            if (oldBack != null)
+                oldBack.Dispose();
             pnlSample.Refresh();
             // The panel holds its own clones, so the working copy can be released here.
             imgEF.Dispose();
