@@ -185,7 +185,7 @@ namespace EvviZa
             switch (newBorder)
             {
                 case imBorder.imFilm:
-                    pnlGeral.BackgroundImage = Image.FromFile(@"C:\Desenvolvimento\DevUser\Projects\StudioImg\Desenvolvimento\DorvoVio\Captura\Captura\Imagem\film6.jpg");
+                    pnlGeral.BackgroundImage = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, @"Imagem\film6.jpg"));
                     pnlGeral.BackColor = Color.Black;
                     break;
                 case imBorder.imRed:
