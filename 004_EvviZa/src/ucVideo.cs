@@ -16,6 +16,7 @@ namespace EvviZa
 
         public ucVideo(string strName, PictureBoxSizeMode mySizeMode, object myTag)
         {
+            InitializeComponent();
             btnPlay.Visible = true;
             this.Name = strName;
             this.pcbImagem.SizeMode = mySizeMode;
