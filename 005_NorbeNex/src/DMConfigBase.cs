@@ -215,10 +215,11 @@ namespace NorbeNex
             {
                 if (!strPoint.Equals(""))
                 {
-                    if (strPoint.Split(',', '=', '{', '}')[1].Trim().Equals("X") && strPoint.Split(',', '=', '{', '}')[3].Trim().Equals("Y"))
+                    string[] _parts = strPoint.Split(new[] { "{", "=", ", ", "}" }, StringSplitOptions.None);
+                    if (_parts[1].Trim().Equals("X") && _parts[3].Trim().Equals("Y"))
                     {
-                        _retorno.X = (float)Convert.ToDecimal(strPoint.Split(',', '=', '{', '}')[2]);
-                        _retorno.Y = (float)Convert.ToDecimal(strPoint.Split(',', '=', '{', '}')[4]);
+                        _retorno.X = (float)Convert.ToDecimal(_parts[2]);
+                        _retorno.Y = (float)Convert.ToDecimal(_parts[4]);
                     }
                 }
                 else
