@@ -286,12 +286,12 @@ namespace NorbeNex
 
         /// <summary>
         /// Example: Width 100 with a 40-wide button gives a label width of 99 and a button left
-        /// margin of 80. Positions are recomputed afterwards.
+        /// margin of 30. Positions are recomputed afterwards.
         /// </summary>
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             lblTitle.Width = this.Width - 1;
-            btnButton.Margin = new Thickness(this.Width - btnButton.Width / 2, btnButton.Margin.Top, btnButton.Margin.Right, btnButton.Margin.Bottom);
+            btnButton.Margin = new Thickness((this.Width - btnButton.Width) / 2, btnButton.Margin.Top, btnButton.Margin.Right, btnButton.Margin.Bottom);
 
             setTitleBtnPosition();
         }
