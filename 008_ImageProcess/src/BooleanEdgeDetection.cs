@@ -64,7 +64,7 @@ namespace ImageProcess
             // Returns false whenever the filter throws.
             try
             {
-                image = new VintasoftImage(DMFilters.BooleanEdgeDetection(image.GetAsBitmap(),(byte)Threshold,ExtBitmap.BooleanFilterType.Threshold), true).Clone();
+                image.SetImage(new VintasoftImage(DMFilters.BooleanEdgeDetection(image.GetAsBitmap(),(byte)Threshold,ExtBitmap.BooleanFilterType.Threshold), true).Clone());
             }
             catch { return false; }
 
