@@ -62,7 +62,7 @@ namespace ImageProcess
             // Returns false whenever the filter throws.
             try
             {
-                image = new VintasoftImage(DMFilters.UnSharp(image.GetAsBitmap(), Intensity, uMatrix), true).Clone();
+                image.SetImage(new VintasoftImage(DMFilters.UnSharp(image.GetAsBitmap(), Intensity, uMatrix), true).Clone());
             }
             catch { return false; }
 
