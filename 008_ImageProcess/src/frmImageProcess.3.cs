@@ -27,6 +27,12 @@ namespace ImageProcess
             if (chkOptionsBasic.Checked == false && HasDialog != false && LastCommand != null && LastCommand.GetType() == command.GetType())
             {
                 command = LastCommand;
+                if (command is Vintasoft.Imaging.ImageProcessing.Transforms.RotateCommand)
+                {
+                    ActiveViewer.AnnotationDataController.RotateImageWithAnnotations(ActiveViewer.Image,
+                        (float)(command as Vintasoft.Imaging.ImageProcessing.Transforms.RotateCommand).Angle,
+                        BorderColorType.AutoColor);
+                }
             }
             else if (command is Vintasoft.Imaging.ImageProcessing.Fft.Filters.ImageSharpeningCommand)
             {
@@ -462,7 +468,7 @@ namespace ImageProcess
                         {
                             CreateTrackValue(options, list[i].cmdParams[j].ParamName, list[i].cmdParams[j].ParamName, 5, I);
                             I += SEPARETE_GROUP_POS;
-                            SetTrackBar(options, "trb_" + list[i].cmdParams[j].ParamName, list[i].cmdParams[j].ParamText, list[i].cmdParams[j].ParamMax, list[i].cmdParams[j].ParamMin, (int)list[i].cmdParams[j].ParamValue);
+                            SetTrackBar(options, "trb_" + list[i].cmdParams[j].ParamName, list[i].cmdParams[j].ParamText, list[i].cmdParams[j].ParamMax, list[i].cmdParams[j].ParamMin, (int)Convert.ToSingle(list[i].cmdParams[j].ParamValue));
                         }
                     }
                 }
