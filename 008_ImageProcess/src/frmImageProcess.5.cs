@@ -92,6 +92,7 @@ namespace ImageProcess
                             using (MemoryStream ms = new MemoryStream())
                             {
                                 this.ActiveViewer.Images[1].Save(ms, new PngEncoder());
+                                ms.Position = 0;
 
                                 Image img = Image.FromStream(ms);
 
