@@ -33,7 +33,7 @@ namespace ImageProcess
         private bool _autoApply;
         bool bMonting = true;
         Size sizeOriginal = new Size();
-        double scaleTmp;
+        double scaleTmp = 100;
         MemoryStream mStrAnnotationDC;
         #endregion
 
