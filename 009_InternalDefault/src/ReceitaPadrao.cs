@@ -242,8 +242,8 @@ namespace InternalDefault
                     cmd = new ChangeGammaCommand()
                     {
                         Blue = Convert.ToDouble(lstTagCommandValue[lstTagCommandName.IndexOf("Blue")]),
-                        Green = Convert.ToDouble(lstTagCommandValue[lstTagCommandName.IndexOf("Blue")]),
-                        Red = Convert.ToDouble(lstTagCommandValue[lstTagCommandName.IndexOf("Blue")])
+                        Green = Convert.ToDouble(lstTagCommandValue[lstTagCommandName.IndexOf("Green")]),
+                        Red = Convert.ToDouble(lstTagCommandValue[lstTagCommandName.IndexOf("Red")])
                     };
                 }
                 // If the type name is not recognised, cmd still holds the previous command and is
