@@ -110,7 +110,7 @@ namespace IO_XRayUSB_RP_CSharp
         public delegate void CallbackDelegate( ref XRay_CALLBACK CallBackInfo, int nCallBackCount);
 
         // Device callback function
-        public delegate void CallbackDeviceDelegate(int nEventId, Byte[] pCallbackData, UInt32 unSize);
+        public delegate void CallbackDeviceDelegate(int nEventId, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] Byte[] pCallbackData, UInt32 unSize);
 
         // Auto-test xml types
         public const Int32 X_FILTER_DETECTION_ADDRESS = 1;
