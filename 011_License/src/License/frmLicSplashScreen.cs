@@ -24,14 +24,14 @@ namespace License
         }
 
         /// <summary>
-        /// Elapsed runs on a thread-pool thread. Any exception from changing Opacity there is
-        /// swallowed so the timer keeps ticking.
+        /// Elapsed runs on a thread-pool thread, so the Opacity change is posted to the UI thread.
+        /// Any exception from posting it there is swallowed so the timer keeps ticking.
         /// </summary>
         void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             try
             {
-                SetOpacity(sender, null);
+                BeginInvoke(new Action(() => SetOpacity(sender, null)));
             }
             catch { }
         }
