@@ -163,7 +163,9 @@ namespace Registro
             {
                 // This keeps both grids on the same property label so old and new values line up.
                 // The label is looked up among the siblings of the item selected in prgNew.
-                prgNew.SelectedGridItem.Parent.GridItems[prgOld.SelectedGridItem.Label].Select();
+                GridItem item = prgNew.SelectedGridItem.Parent.GridItems[prgOld.SelectedGridItem.Label];
+                if (item != null)
+                    item.Select();
             }
         }
 
@@ -171,7 +173,9 @@ namespace Registro
         {
             if (prgNew.SelectedGridItem != null && prgOld.SelectedGridItem != null)
             {
-                prgOld.SelectedGridItem.Parent.GridItems[prgNew.SelectedGridItem.Label].Select();
+                GridItem item = prgOld.SelectedGridItem.Parent.GridItems[prgNew.SelectedGridItem.Label];
+                if (item != null)
+                    item.Select();
             }
         }
     }
