@@ -81,14 +81,15 @@ namespace Registro
                 // is selected. Otherwise the whole text runs.
                 string sql = ((chkSelected.Checked && txtSQL.SelectedText.Length > 0) ? txtSQL.SelectedText : txtSQL.Text);
 
-                // Matching is by substring on the upper-cased text, so any of these words followed
-                // by a space, even inside a literal or a SELECT, sends the whole text to
-                // ExecNonQuery after confirmation. When the word is followed by a line break
-                // instead, the text goes to GetDataView.
-                bool hasModification = sql.ToUpper().Contains("INSERT ") ||
-                     sql.ToUpper().Contains("DELETE ") ||
-                     sql.ToUpper().Contains("UPDATE ") ||
-                     sql.ToUpper().Contains("ALTER ");
+                // Matching is by substring on the upper-cased text, with line breaks and tabs read
+                // as spaces, so any of these words followed by whitespace, even inside a literal or
+                // a SELECT, sends the whole text to ExecNonQuery after confirmation.
+                string sqlUpper = sql.ToUpper().Replace('\r', ' ').Replace('\n', ' ').Replace('\t', ' ');
+                bool hasModification = sqlUpper.Contains("INSERT ") ||
+                     sqlUpper.Contains("DELETE ") ||
+                     sqlUpper.Contains("UPDATE ") ||
+                     sqlUpper.Contains("ALTER ") ||
+                     sqlUpper.Contains("DROP ");
 
                 int affectedRows = 0;
                 try
