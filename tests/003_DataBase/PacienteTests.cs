@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using DataBase;
 using Xunit;
 
@@ -62,6 +65,43 @@ namespace Tests
                 outro.Nome = paciente.Nome.ToUpper();
                 outro.Handle = "";
                 Assert.Throws<Exception>(() => outro.Inserir());
+            }
+            finally
+            {
+                paciente.Deletar();
+            }
+        }
+
+        [Fact]
+        public void An_update_keeps_the_phones_archive_and_photo_of_the_patient_read_by_id()
+        {
+            Paciente paciente = new Paciente();
+            paciente.Nome = "Paciente Foto " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            paciente.Handle = "";
+            paciente.Telefone1 = "1111-2222";
+            paciente.HD_Archive = 7;
+            Assert.Equal(1, paciente.Inserir());
+            try
+            {
+                byte[] png;
+                using (Bitmap foto = new Bitmap(4, 4))
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    foto.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                    png = ms.ToArray();
+                }
+                paciente.ExecNonQuery("update paciente set foto = @foto where id_paciente = @id", false,
+                    new List<FirebirdSql.Data.FirebirdClient.FbParameter> { new FirebirdSql.Data.FirebirdClient.FbParameter("@foto", png), new FirebirdSql.Data.FirebirdClient.FbParameter("@id", paciente.ID_Paciente) });
+
+                Paciente lido = new Paciente();
+                lido.Selecionar(paciente.ID_Paciente);
+                lido.Nome += " Alterado";
+                Assert.Equal(1, lido.Alterar());
+
+                DataRowView linha = new Paciente().Selecionar(paciente.ID_Paciente)[0];
+                Assert.Equal("1111-2222", linha["telefone1"]);
+                Assert.Equal(7, linha["hd_archive"]);
+                Assert.IsType<byte[]>(linha["foto"]);
             }
             finally
             {
