@@ -85,6 +85,33 @@ namespace Tests
         }
 
         [Fact]
+        public void Annotation_files_are_stored_whole_when_the_same_object_is_written_twice()
+        {
+            ImagemBD imagem = InserirImagem();
+            Anotacao anotacao = new Anotacao(0, imagem.ID_Imagem, paciente.ID_Paciente, new MemoryStream(new byte[] { 1, 2, 3 }));
+            Assert.Equal(1, anotacao.Inserir());
+            Assert.Equal(1, anotacao.Alterar());
+            Anotacao lida = new Anotacao();
+            lida.SelecionarImagem(paciente.ID_Paciente, imagem.ID_Imagem);
+            Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream)lida.Anotacao_File).ToArray());
+
+            Layout layout = new Layout();
+            layout.Descricao = "Layout duas vezes " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal(1, layout.Inserir());
+            Assert.Equal(1, layout.Alterar());
+            Assert.Equal(((MemoryStream)layout.Anotacao_File).ToArray(), (byte[])new Layout().Selecionar(layout.ID)[0]["anotacao_file"]);
+
+            // the stream given to the template's constructor is the one stored
+            Template template = new Template(0, DateTime.Now, paciente.ID_Paciente, new MemoryStream(new byte[] { 5, 6 }), layout.ID, "Template duas vezes");
+            Assert.Equal(1, template.Inserir());
+            Assert.Equal(1, template.Alterar());
+            Assert.Equal(new byte[] { 5, 6 }, (byte[])new Template().Selecionar(template.ID)[0]["anotacao_file"]);
+
+            template.Deletar();
+            layout.Deletar();
+        }
+
+        [Fact]
         public void A_template_over_a_layout_holds_the_patients_images()
         {
             Layout layout = new Layout();
