@@ -31,6 +31,14 @@ namespace Tests
             Assert.Equal(-5, brilho.Brightness);
             Assert.Equal(0.75, Assert.IsType<ChangeGammaCommand>(contraste[1].command).Red);
 
+            // a gamma stored with a value of its own for each channel comes back with those values
+            DataRow receita = dados.Tables["Receita"].Rows.Find(4);
+            string xml = System.Text.Encoding.UTF8.GetString((byte[])receita["receita_file"]);
+            double tres = 0.75, meio = 0.5, quarto = 0.25;
+            receita["receita_file"] = System.Text.Encoding.UTF8.GetBytes(xml.Replace("<Green>" + tres + "</Green>", "<Green>" + meio + "</Green>").Replace("<Red>" + tres + "</Red>", "<Red>" + quarto + "</Red>"));
+            ChangeGammaCommand gama = Assert.IsType<ChangeGammaCommand>(receitas.PrepararReceita(dados, 4)[1].command);
+            Assert.Equal(new[] { 0.75, 0.5, 0.25 }, new[] { gama.Blue, gama.Green, gama.Red });
+
             Assert.Empty(receitas.PrepararReceita(dados, 99));
         }
     }
