@@ -80,7 +80,7 @@ namespace EvviZa
         protected double fatorX = 1d;
         protected double fatorY = 1d;
         // Recorte automático, rotação e edição do paciente, que access_control -1 desabilita
-        // (frmCapturaBase.9.cs): esta tela não os mostra.
+        // (frmCapturaBase.ModesAndTabs.cs): esta tela não os mostra.
         private Button btnRecorteAutomatico = new Button(), btnRotate = new Button(), btnPacienteEditar = new Button();
         #endregion
         private IContainer components;
