@@ -23,23 +23,23 @@ namespace EvviZa
         private void Teste()
         {
             Form form = new Form();
-            ucViewerLayout item = new ucViewerLayout {
+            ucViewerLayout viewer = new ucViewerLayout {
                 Name = "ucViewer"
             };
-            form.Controls.Add(item);
+            form.Controls.Add(viewer);
             ContextMenu context = new ContextMenu();
-            MenuItem item2 = new MenuItem {
+            MenuItem menuItem = new MenuItem {
                 Text = "primeiro"
             };
-            context.MenuItems.Add(item2);
-            item2 = new MenuItem {
+            context.MenuItems.Add(menuItem);
+            menuItem = new MenuItem {
                 Text = "segundo"
             };
-            context.MenuItems.Add(item2);
-            item2 = new MenuItem {
+            context.MenuItems.Add(menuItem);
+            menuItem = new MenuItem {
                 Text = "terceiro"
             };
-            context.MenuItems.Add(item2);
+            context.MenuItems.Add(menuItem);
             context.MenuItems[0].Click += new EventHandler(MenuItem_click);
             context.MenuItems[1].Click += new EventHandler(MenuItem_click);
             context.MenuItems[2].Click += new EventHandler(MenuItem_click);
@@ -50,27 +50,27 @@ namespace EvviZa
             
             try
             {
-                if (item == null)
+                if (viewer == null)
                 {
-                    item = new ucViewerLayout();
+                    viewer = new ucViewerLayout();
                 }
 
-                item.Tag = null;
-                item.BorderStyle = BorderStyle.None;
-                item.Visible = false;
-                item.Location = new Point(0, 0);
-                item.Anchor = AnchorStyles.None;
-                item.BorderStyle = BorderStyle.FixedSingle;
+                viewer.Tag = null;
+                viewer.BorderStyle = BorderStyle.None;
+                viewer.Visible = false;
+                viewer.Location = new Point(0, 0);
+                viewer.Anchor = AnchorStyles.None;
+                viewer.BorderStyle = BorderStyle.FixedSingle;
             }  finally {
-                item.BorderStyle = BorderStyle.FixedSingle;
-                item.Visible = true;
+                viewer.BorderStyle = BorderStyle.FixedSingle;
+                viewer.Visible = true;
             }
-            item.Viewer.AnnotationDataCollection.ClearAndDisposeItems();
-            item.BorderStyle = BorderStyle.None;
+            viewer.Viewer.AnnotationDataCollection.ClearAndDisposeItems();
+            viewer.BorderStyle = BorderStyle.None;
 
-            if (item == null)
+            if (viewer == null)
             {
-                item = new ucViewerLayout();
+                viewer = new ucViewerLayout();
             }
 
             List<float> item4 = new List<float>();
@@ -83,16 +83,16 @@ namespace EvviZa
             list3.Add(0.6f);
             list4.Add(0.4f);
             list5.Add(0);
-            item.EditMode = true;
-            item.CanSave = false;
+            viewer.EditMode = true;
+            viewer.CanSave = false;
             // The new position is a quarter of the image's size on each side, using integer
             // division before the cast. An 801x600 image gives 200x150.
-            item.CreateNewPosition(new SizeF((float) (item.Viewer.Image.Width / 4), (float) (item.Viewer.Image.Height / 4)));
+            viewer.CreateNewPosition(new SizeF((float) (viewer.Viewer.Image.Width / 4), (float) (viewer.Viewer.Image.Height / 4)));
             // Centres the first annotation on the image. With an 800x600 image and a 200x150 box,
             // the location is (300, 225).
-            item.Viewer.AnnotationDataCollection[0].Location = new PointF((item.Viewer.Image.Width - item.Viewer.AnnotationDataCollection[0].Size.Width) / 2f, (item.Viewer.Image.Height - item.Viewer.AnnotationDataCollection[0].Size.Height) / 2f);
-            item.BorderStyle = BorderStyle.FixedSingle;
-            item.EditMode = true;
+            viewer.Viewer.AnnotationDataCollection[0].Location = new PointF((viewer.Viewer.Image.Width - viewer.Viewer.AnnotationDataCollection[0].Size.Width) / 2f, (viewer.Viewer.Image.Height - viewer.Viewer.AnnotationDataCollection[0].Size.Height) / 2f);
+            viewer.BorderStyle = BorderStyle.FixedSingle;
+            viewer.EditMode = true;
 
             form.ShowDialog();
         }
