@@ -255,6 +255,13 @@ namespace Tests
                 ui.Answer = text => DialogResult.Yes;
                 ui.Click("btnExecSQL");
                 Assert.Equal(new[] { "Confirmação de execução de SQL", "Operação cancelada", "Confirmação de execução de SQL", "SQL executada com sucesso." }, ui.Messages);
+
+                // a line break after the keyword still asks first
+                ui.Messages.Clear();
+                txtSQL.Text = "update\r\nlayout set descricao = 'outro' where id = 50";
+                ui.Answer = text => DialogResult.No;
+                ui.Click("btnExecSQL");
+                Assert.Equal(new[] { "Confirmação de execução de SQL", "Operação cancelada" }, ui.Messages);
             }
         }
 
