@@ -259,7 +259,7 @@ namespace EvviZa
 
 				// After the increment iFoto can point past the last thumbnail, so it is checked
 				// before indexing.
-				if (iFoto < flwPictures.Controls.Count) {
+				if (iFoto < flwPictures.Controls.Count - getTotalVideos(flwPictures)) {
 					if (_area != null)
 						ChangeImage(flwPictures.Controls["foto" + iFoto] as ucPhoto);
 					(flwPictures.Controls["foto" + iFoto] as ucPhoto).isSelected = true;
@@ -274,7 +274,7 @@ namespace EvviZa
 				// second loop picks foto1. When no slot is empty the sequence is complete and the
 				// button turns into Finalizar.
 				if (rdbAutomatico.Checked) {
-					for (int z = iFoto; z < flwPictures.Controls.Count; z++) {
+					for (int z = iFoto; z < flwPictures.Controls.Count - getTotalVideos(flwPictures); z++) {
 						if ((flwPictures.Controls["foto" + z] as ucPhoto).pcbImagem.Image == null) {
 							ucPhotoPosition(flwPictures.Controls["foto" + z] as ucPhoto);
 							dtpDtFim.Value = DateTime.Now;
@@ -476,7 +476,7 @@ namespace EvviZa
 				}
 
 				if (rdbAutomatico.Checked) {
-					for (int z = iFoto; z < flwPictures.Controls.Count; z++) {
+					for (int z = iFoto; z < flwPictures.Controls.Count - getTotalVideos(flwPictures); z++) {
 						if ((flwPictures.Controls["foto" + z] as ucPhoto).pcbImagem.Image == null) {
 							ucPhotoPosition(flwPictures.Controls["foto" + z] as ucPhoto);
 							dtpDtFim.Value = DateTime.Now;
