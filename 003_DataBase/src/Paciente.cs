@@ -485,104 +485,7 @@ namespace DataBase
             int retorno = -1;
             // A positive id is inserted explicitly. Otherwise a new id is first taken from the
             // generator and then inserted explicitly as well.
-            if (ID_Paciente > 0)
-            {
-                sqlInserir = "Insert into paciente (id_paciente, " +
-                   @"ativo, " +
-                   @"bairro, " +
-                   @"bairro_comercial, " +
-                   @"bairro_resp, " +
-                   @"carteira_convenio, " +
-                   @"cep,  " +
-                   @"cep_comercial, " +
-                   @"cep_resp, " +
-                   @"cidade, " +
-                   @"cidade_comercial, " +
-                   @"cidade_resp, " +
-                   @"cpf,  " +
-                   @"cpf_resp, " +
-                   @"data_de_retorno, " +
-                   @"email, " +
-                   @"empresa, " +
-                   @"endereco, " +
-                   @"endereco_comercial,  " +
-                   @"endereco_resp, " +
-                   @"estado, " +
-                   @"estado_comercial, " +
-                   @"estado_resp, " +
-                   @"estcivil, " +
-                   @"foto,  " +
-                   @"handle, " +
-                   @"hd_archive, " +
-                   @"id_dentista, " +
-                   @"id_tabela, " +
-                   @"indicacao,  " +
-                   @"inicio_tratamento, " +
-                   @"mae, " +
-                   @"masculino, " +
-                   @"nascimento, " +
-                   @"nome, " +
-                   @"observacoes, " +
-                   @"pai,  " +
-                   @"profissao, " +
-                   @"responsavel, " +
-                   @"rg, " +
-                   @"rg_resp, " +
-                   @"telefone1, " +
-                   @"telefone2, " +
-                   @"tem_filhos, " +
-                   @"titular, " +
-                   @"relacionamento) " +
-                   @" values (@id_paciente, " +
-                    @"@ativo, " +
-                    @"@bairro, " +
-                    @"@bairro_comercial, " +
-                    @"@bairro_resp, " +
-                    @"@carteira_convenio,  " +
-                    @"@cep, " +
-                    @"@cep_comercial, " +
-                    @"@cep_resp, " +
-                    @"@cidade, " +
-                    @"@cidade_comercial, " +
-                    @"@cidade_resp,  " +
-                    @"@cpf, " +
-                    @"@cpf_resp, " +
-                    @"@data_de_retorno, " +
-                    @"@email, " +
-                    @"@empresa, " +
-                    @"@endereco, " +
-                    @"@endereco_comercial,  " +
-                    @"@endereco_resp, " +
-                    @"@estado, " +
-                    @"@estado_comercial, " +
-                    @"@estado_resp, " +
-                    @"@estcivil,  " +
-                    @"@foto, " +
-                    @"@handle, " +
-                    @"@hd_archive, " +
-                    @"@id_dentista, " +
-                    @"@id_tabela,  " +
-                    @"@indicacao, " +
-                    @"@inicio_tratamento, " +
-                    @"@mae, " +
-                    @"@masculino, " +
-                    @"@nascimento, " +
-                    @"@nome,  " +
-                    @"@observacoes, " +
-                    @"@pai, " +
-                    @"@profissao, " +
-                    @"@responsavel, " +
-                    @"@rg, " +
-                    @"@rg_resp, " +
-                    @"@telefone1,  " +
-                    @"@telefone2, " +
-                    @"@tem_filhos, " +
-                    @"@titular, " +
-                    @"@relacionamento)";
-
-                retorno = ExecNonQuery(sqlInserir, false, fbParam);
-            }
-            else
+            if (ID_Paciente <= 0)
             {
                 // gen_id with step 1 advances the generator and reserves a new id before the
                 // insert, so no other connection can be given the same id.
@@ -592,101 +495,101 @@ namespace DataBase
                         ID_Paciente = Convert.ToInt32(dv[0]["gen_id"]);
                 }
                 PrepareParams(ref fbParam);
-                sqlInserir = "Insert into paciente (id_paciente, " +
-                   @"ativo, " +
-                   @"bairro, " +
-                   @"bairro_comercial, " +
-                   @"bairro_resp, " +
-                   @"carteira_convenio, " +
-                   @"cep,  " +
-                   @"cep_comercial, " +
-                   @"cep_resp, " +
-                   @"cidade, " +
-                   @"cidade_comercial, " +
-                   @"cidade_resp, " +
-                   @"cpf,  " +
-                   @"cpf_resp, " +
-                   @"data_de_retorno, " +
-                   @"email, " +
-                   @"empresa, " +
-                   @"endereco, " +
-                   @"endereco_comercial,  " +
-                   @"endereco_resp, " +
-                   @"estado, " +
-                   @"estado_comercial, " +
-                   @"estado_resp, " +
-                   @"estcivil, " +
-                   @"foto,  " +
-                   @"handle, " +
-                   @"hd_archive, " +
-                   @"id_dentista, " +
-                   @"id_tabela, " +
-                   @"indicacao,  " +
-                   @"inicio_tratamento, " +
-                   @"mae, " +
-                   @"masculino, " +
-                   @"nascimento, " +
-                   @"nome, " +
-                   @"observacoes, " +
-                   @"pai,  " +
-                   @"profissao, " +
-                   @"responsavel, " +
-                   @"rg, " +
-                   @"rg_resp, " +
-                   @"telefone1, " +
-                   @"telefone2, " +
-                   @"tem_filhos, " +
-                   @"titular, " +
-                   @"relacionamento) " +
-                   @" values (@id_paciente, " +
-                    @"@ativo, " +
-                    @"@bairro, " +
-                    @"@bairro_comercial, " +
-                    @"@bairro_resp, " +
-                    @"@carteira_convenio,  " +
-                    @"@cep, " +
-                    @"@cep_comercial, " +
-                    @"@cep_resp, " +
-                    @"@cidade, " +
-                    @"@cidade_comercial, " +
-                    @"@cidade_resp,  " +
-                    @"@cpf, " +
-                    @"@cpf_resp, " +
-                    @"@data_de_retorno, " +
-                    @"@email, " +
-                    @"@empresa, " +
-                    @"@endereco, " +
-                    @"@endereco_comercial,  " +
-                    @"@endereco_resp, " +
-                    @"@estado, " +
-                    @"@estado_comercial, " +
-                    @"@estado_resp, " +
-                    @"@estcivil,  " +
-                    @"@foto, " +
-                    @"@handle, " +
-                    @"@hd_archive, " +
-                    @"@id_dentista, " +
-                    @"@id_tabela,  " +
-                    @"@indicacao, " +
-                    @"@inicio_tratamento, " +
-                    @"@mae, " +
-                    @"@masculino, " +
-                    @"@nascimento, " +
-                    @"@nome,  " +
-                    @"@observacoes, " +
-                    @"@pai, " +
-                    @"@profissao, " +
-                    @"@responsavel, " +
-                    @"@rg, " +
-                    @"@rg_resp, " +
-                    @"@telefone1,  " +
-                    @"@telefone2, " +
-                    @"@tem_filhos, " +
-                    @"@titular, " +
-                    @"@relacionamento)";
-
-                retorno = ExecNonQuery(sqlInserir, false, fbParam);
             }
+            sqlInserir = "Insert into paciente (id_paciente, " +
+               @"ativo, " +
+               @"bairro, " +
+               @"bairro_comercial, " +
+               @"bairro_resp, " +
+               @"carteira_convenio, " +
+               @"cep,  " +
+               @"cep_comercial, " +
+               @"cep_resp, " +
+               @"cidade, " +
+               @"cidade_comercial, " +
+               @"cidade_resp, " +
+               @"cpf,  " +
+               @"cpf_resp, " +
+               @"data_de_retorno, " +
+               @"email, " +
+               @"empresa, " +
+               @"endereco, " +
+               @"endereco_comercial,  " +
+               @"endereco_resp, " +
+               @"estado, " +
+               @"estado_comercial, " +
+               @"estado_resp, " +
+               @"estcivil, " +
+               @"foto,  " +
+               @"handle, " +
+               @"hd_archive, " +
+               @"id_dentista, " +
+               @"id_tabela, " +
+               @"indicacao,  " +
+               @"inicio_tratamento, " +
+               @"mae, " +
+               @"masculino, " +
+               @"nascimento, " +
+               @"nome, " +
+               @"observacoes, " +
+               @"pai,  " +
+               @"profissao, " +
+               @"responsavel, " +
+               @"rg, " +
+               @"rg_resp, " +
+               @"telefone1, " +
+               @"telefone2, " +
+               @"tem_filhos, " +
+               @"titular, " +
+               @"relacionamento) " +
+               @" values (@id_paciente, " +
+                @"@ativo, " +
+                @"@bairro, " +
+                @"@bairro_comercial, " +
+                @"@bairro_resp, " +
+                @"@carteira_convenio,  " +
+                @"@cep, " +
+                @"@cep_comercial, " +
+                @"@cep_resp, " +
+                @"@cidade, " +
+                @"@cidade_comercial, " +
+                @"@cidade_resp,  " +
+                @"@cpf, " +
+                @"@cpf_resp, " +
+                @"@data_de_retorno, " +
+                @"@email, " +
+                @"@empresa, " +
+                @"@endereco, " +
+                @"@endereco_comercial,  " +
+                @"@endereco_resp, " +
+                @"@estado, " +
+                @"@estado_comercial, " +
+                @"@estado_resp, " +
+                @"@estcivil,  " +
+                @"@foto, " +
+                @"@handle, " +
+                @"@hd_archive, " +
+                @"@id_dentista, " +
+                @"@id_tabela,  " +
+                @"@indicacao, " +
+                @"@inicio_tratamento, " +
+                @"@mae, " +
+                @"@masculino, " +
+                @"@nascimento, " +
+                @"@nome,  " +
+                @"@observacoes, " +
+                @"@pai, " +
+                @"@profissao, " +
+                @"@responsavel, " +
+                @"@rg, " +
+                @"@rg_resp, " +
+                @"@telefone1,  " +
+                @"@telefone2, " +
+                @"@tem_filhos, " +
+                @"@titular, " +
+                @"@relacionamento)";
+
+            retorno = ExecNonQuery(sqlInserir, false, fbParam);
             // With no code given, the new id becomes the code, for example id 57 gives code "57".
             // It is saved through Alterar only if no other patient already has that code.
             // Otherwise the code is reset to empty and the row keeps no code.
