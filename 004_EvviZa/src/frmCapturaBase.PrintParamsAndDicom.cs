@@ -316,35 +316,15 @@ namespace EvviZa
 
         private static byte[] GetRgbPixels(Vintasoft.Imaging.VintasoftImage image)
         {
-            int width = image.Width;
-            int height = image.Height;
-            byte[] buf = new byte[width * height * 3];
+            byte[] buf;
             using (Bitmap src = image.GetAsBitmap())
-            using (Bitmap bmp = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                buf = InternalDefault.ExtBitmap.ReadBgr(src);
+            // ReadBgr gives blue, green, red; DICOM RGB wants red first.
+            for (int o = 0; o < buf.Length; o += 3)
             {
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.DrawImage(src, new Rectangle(0, 0, width, height));
-                System.Drawing.Imaging.BitmapData data = bmp.LockBits(new Rectangle(0, 0, width, height),
-                    System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                try
-                {
-                    byte[] row = new byte[width * 3];
-                    for (int y = 0; y < height; y++)
-                    {
-                        System.Runtime.InteropServices.Marshal.Copy(new IntPtr(data.Scan0.ToInt64() + (long)y * data.Stride), row, 0, row.Length);
-                        for (int x = 0; x < width; x++)
-                        {
-                            int o = (y * width + x) * 3;
-                            buf[o] = row[x * 3 + 2];
-                            buf[o + 1] = row[x * 3 + 1];
-                            buf[o + 2] = row[x * 3];
-                        }
-                    }
-                }
-                finally
-                {
-                    bmp.UnlockBits(data);
-                }
+                byte blue = buf[o];
+                buf[o] = buf[o + 2];
+                buf[o + 2] = blue;
             }
             return buf;
         }

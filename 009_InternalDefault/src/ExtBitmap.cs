@@ -135,7 +135,7 @@ namespace InternalDefault
         }
 
         /// <summary>The pixels as blue, green, red bytes, top row first, without row padding.</summary>
-        private static byte[] ReadBgr(Bitmap sourceBitmap)
+        public static byte[] ReadBgr(Bitmap sourceBitmap)
         {
             int w = sourceBitmap.Width, h = sourceBitmap.Height;
             byte[] bgr = new byte[w * h * 3];
