@@ -477,9 +477,8 @@ namespace DataBase
                     int iValue = ExecNonQuery("ALTER TABLE config ADD access_control integer default 0");
                     if (iValue == -1)
                     {
-                        // Only the new column is written with 0 here. After the re-read the value
-                        // is set again, because GetDataView does not refresh the properties.
-                        Access_Control = 0;
+                        // Only the new column is written with 0 here. The property is set after the
+                        // re-read, because GetDataView does not refresh the properties.
                         ExecNonQuery("Update Config set access_control = 0 where id_config = @id_config", false, new List<FbParameter> { new FbParameter("@id_config", ID_Config) });
                         dvDados = this.GetDataView(strSQL);
                         Access_Control = 0;

@@ -553,10 +553,6 @@ namespace EvviZa
 
         private void cmnuImagem_Layout(object sender, LayoutEventArgs e)
         {
-            if (DataBase.DataBase.access_control == -1)
-            {
-                apagarToolStripMenuItem.Enabled = false;
-            }
             apagarToolStripMenuItem.Enabled = lsvImages.SelectedItems.Count > 0 && DataBase.DataBase.access_control != -1;
             // Enabled while some item is unselected. Example: 5 items with 2 selected enables it,
             // and an empty list disables it.
@@ -575,10 +571,6 @@ namespace EvviZa
 
         private void cmnuImagem_Opening(object sender, CancelEventArgs e)
         {
-            if (DataBase.DataBase.access_control == -1)
-            {
-                apagarToolStripMenuItem.Enabled = false;
-            }
             apagarToolStripMenuItem.Enabled = lsvImages.SelectedItems.Count > 0 && DataBase.DataBase.access_control != -1;
             selecionarTodasToolStripMenuItem.Enabled = (lsvImages.SelectedItems.Count == 0 && lsvImages.Items.Count > 0) ||
                                                        (lsvImages.SelectedItems.Count < lsvImages.Items.Count);
