@@ -78,9 +78,9 @@ namespace InternalDefault
                 norm = EqualizeHistogram(norm, histogram, 65535, fib.Width, fib.Height);
                 byte[] newByte = new byte[norm.Length * 2];
                 Buffer.BlockCopy(norm, 0, newByte, 0, norm.Length * 2);
-                // The result keeps the source stride and resolution, so it lines up with the
-                // source image.
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Stride, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
+                // The result is read as packed rows of Width * 2 bytes, as the buffer was filled,
+                // and keeps the source resolution.
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Width * 2, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
                 result.SetResolution(fib.HorizontalResolution, fib.VerticalResolution);
                 return result;
             }
@@ -120,7 +120,7 @@ namespace InternalDefault
 
                 // The negative stride tells FreeImage the buffer is top-down, matching the
                 // reversed read order above.
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, (fib.Stride) * -1,fib.ColorDepth, fib.ImageType, bgr);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, (fib.Width * 3) * -1,fib.ColorDepth, fib.ImageType, bgr);
                 result.SetResolution(fib.HorizontalResolution, fib.VerticalResolution);
                 return result;
             }
@@ -220,7 +220,7 @@ namespace InternalDefault
                 
                 byte[] newByte = new byte[buffer.Length * 2];
                 Buffer.BlockCopy(buffer, 0, newByte, 0, buffer.Length * 2);
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Stride, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Width * 2, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
                 return result;
             }
             return fib;
@@ -537,7 +537,7 @@ namespace InternalDefault
 
                 byte[] newByte = new byte[buffer.Length * 2];
                 Buffer.BlockCopy(buffer, 0, newByte, 0, buffer.Length * 2);
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Stride, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Width * 2, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
                 return result;
             }
 
@@ -625,7 +625,7 @@ namespace InternalDefault
                 buffer = DMFilters.applyTable(table, buffer, fib.Width, fib.Height);
                 byte[] newByte = new byte[buffer.Length * 2];
                 Buffer.BlockCopy(buffer, 0, newByte, 0, buffer.Length * 2);
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Stride, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Width * 2, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
                 
                 return result;
             }
@@ -656,7 +656,7 @@ namespace InternalDefault
                 byte[] newByte = DMFilters.applyTable(table, buffer, fib.Width, fib.Height);
 
 
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Stride, fib.ColorDepth, fib.ImageType, newByte);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Width * 3, fib.ColorDepth, fib.ImageType, newByte);
 
                 return result;
             }
@@ -733,7 +733,7 @@ namespace InternalDefault
                 
                 byte[] newByte = new byte[buffer.Length * 2];
                 Buffer.BlockCopy(buffer, 0, newByte, 0, buffer.Length * 2);
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width,fib.Height,fib.Stride,fib.ColorDepth,FREE_IMAGE_TYPE.FIT_UINT16,newByte);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width,fib.Height,fib.Width * 2,fib.ColorDepth,FREE_IMAGE_TYPE.FIT_UINT16,newByte);
                 
                 return result;
             }
@@ -825,7 +825,7 @@ namespace InternalDefault
                 
                 byte[] newByte = new byte[buffer.Length * 2];
                 Buffer.BlockCopy(buffer, 0, newByte, 0, buffer.Length * 2);
-                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Stride, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
+                FreeImageBitmap result = new FreeImageBitmap(fib.Width, fib.Height, fib.Width * 2, fib.ColorDepth, FREE_IMAGE_TYPE.FIT_UINT16, newByte);
             
                 return result;
             }

@@ -78,6 +78,29 @@ namespace Tests
         }
 
         [Fact]
+        public void EqualizeEGamma_MantemAsLinhasDeUmaLarguraQueNaoEnchePalavras()
+        {
+            // 16 bits, three samples a row: the filters' packed rows are shorter than the image's padded stride
+            ushort[] raw = { 16384, 16384, 16384, 65535, 65535, 65535 };
+            Assert.Equal(new ushort[] { 32767, 32767, 32767, 65535, 65535, 65535 }, Samples(DMFilters.GammaCorrection(Grey16(3, raw), 0.5)));
+            ushort[] equalized = Samples(DMFilters.Equalize(Grey16(3, raw)));
+            Assert.True(equalized.Take(3).Distinct().Count() == 1 && equalized.Skip(3).Distinct().Count() == 1 && equalized[0] < equalized[3], string.Join(",", equalized));
+
+            // 24 bits, five pixels a row (15 bytes, padded to 16): each row has one colour, and keeps one
+            using (Bitmap rows = new Bitmap(5, 2, PixelFormat.Format24bppRgb))
+            {
+                for (int x = 0; x < 5; x++) { rows.SetPixel(x, 0, Color.FromArgb(40, 120, 200)); rows.SetPixel(x, 1, Color.FromArgb(200, 120, 40)); }
+                foreach (FreeImageBitmap filtered in new[] { DMFilters.GammaCorrection(new FreeImageBitmap(rows), 0.5), DMFilters.Equalize(new FreeImageBitmap(rows)) })
+                    using (Bitmap result = filtered.ToBitmap())
+                        for (int x = 1; x < 5; x++)
+                        {
+                            Assert.Equal(result.GetPixel(0, 0), result.GetPixel(x, 0));
+                            Assert.Equal(result.GetPixel(0, 1), result.GetPixel(x, 1));
+                        }
+            }
+        }
+
+        [Fact]
         public void ContrastEBrightness_MudamOs16BitsEOs24Bits()
         {
             // 16 bits: 50% scales the distance from mid-grey by 2.25
