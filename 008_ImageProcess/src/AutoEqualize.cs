@@ -67,7 +67,7 @@ namespace ImageProcess
 
 
 
-                image = new VintasoftImage(DMFilters.FreeBmpToStream(DMFilters.Colorize(_bb, clsLUT.eTypesLUT.Fire)), true).Clone();
+                image.SetImage(new VintasoftImage(DMFilters.FreeBmpToStream(DMFilters.Equalize(_bb)), true).Clone());
 
             }
             catch { return false; }
@@ -102,7 +102,7 @@ namespace ImageProcess
                 }
 
                 // If DMFilters.Equalize throws, AForge HistogramEqualization runs on a Bitmap copy
-                // held in img.
+                // held in img, and its result is the one returned.
                 try
                 {                   
                     
@@ -116,6 +116,7 @@ namespace ImageProcess
                     // AForge accepts only 8-bit grayscale or 24- and 32-bit colour here. Other
                     // formats throw into the outer catch.
                     filter.ApplyInPlace(img as System.Drawing.Bitmap);
+                    _bb = new FreeImageBitmap(img as System.Drawing.Bitmap);
                 }
                 image = new VintasoftImage(DMFilters.FreeBmpToStream(_bb), true).Clone();
                 #endregion

@@ -69,7 +69,7 @@ namespace ImageProcess
 
 
                 // This path always uses the HOT table.
-                image = new VintasoftImage(DMFilters.FreeBmpToStream(DMFilters.Colorize(_bb, clsLUT.eTypesLUT.Fire)), true).Clone();
+                image.SetImage(new VintasoftImage(DMFilters.FreeBmpToStream(DMFilters.Colorize(_bb, clsLUT.eTypesLUT.Fire)), true).Clone());
 
             }
             catch { return false; }

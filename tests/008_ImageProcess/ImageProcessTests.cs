@@ -7,6 +7,7 @@ using ImageProcess;
 using Vintasoft.Imaging;
 using Vintasoft.Imaging.Annotation;
 using Vintasoft.Imaging.ImageProcessing.Color;
+using Vintasoft.Imaging.UI.VisualTools;
 using Xunit;
 
 namespace Tests
@@ -188,6 +189,30 @@ namespace Tests
             Abrir();
             AnnotationData anotacao = Assert.Single(_form.ActiveViewer.AnnotationDataCollection);
             Assert.Equal(new RectangleF(4, 5, 10, 12), anotacao.GetBoundingBox());
+        }
+
+        [Fact]
+        public void LupaColoridaEEqualizacaoAutomaticaProcessamAImagem()
+        {
+            Abrir();
+            Controle<RadioButton>("rbtMagGlassColorize").Checked = true;
+            // the magnifier runs its command on a copy of the region under the mouse
+            MagnifierTool lupa = ((CompositeVisualTool)_form.ActiveViewer.VisualTool).OfType<MagnifierTool>().Single();
+            using (VintasoftImage regiao = lupa.ProcessingCommand.Execute(_form.ActiveViewer.Image))
+            using (Bitmap colorida = regiao.GetAsBitmap())
+            {
+                Color cinza = colorida.GetPixel(1, 1);
+                Assert.NotEqual(cinza.R, cinza.B);
+            }
+
+            // auto equalize, in place, lifts the image's crowded dark grey (50) and keeps it grey
+            VintasoftImage imagem = _form.ActiveViewer.Image.Clone();
+            new AutoEqualize().ExecuteInPlace(imagem);
+            using (Bitmap equalizada = imagem.GetAsBitmap())
+            {
+                Color escuro = equalizada.GetPixel(1, 1);
+                Assert.True(escuro.R > 100 && escuro.R == escuro.B, escuro.ToString());
+            }
         }
 
         [Fact]
