@@ -39,6 +39,7 @@ namespace DataBase
             ID_Imagem = id_imagem;
             Imagem = imagem;
             Amostra = amostra;
+            Data = data;
             ID_Ordem_Imagem = id_ordem_imagem;
             ID_Servico = id_servico;
             Descricao = descricao;
@@ -53,6 +54,7 @@ namespace DataBase
             ID_Imagem = id_imagem;
             Imagem = imagem;
             Amostra = amostra;
+            Data = data;
             ID_Ordem_Imagem = id_ordem_imagem;
             ID_Servico = id_servico;
             Descricao = descricao;

@@ -59,6 +59,12 @@ namespace Tests
 
             Assert.Equal(1, lida.Deletar());
             Assert.Empty(new ImagemBD().Selecionar(paciente.ID_Paciente, 0));
+
+            // a record built with its date keeps that date
+            ImagemBD datada = new ImagemBD(paciente.ID_Paciente, 0, new Bitmap(4, 4), null, new DateTime(2026, 3, 9), 0, 0, "Datada", "png", 0, null, "");
+            Assert.Equal(1, datada.Inserir());
+            Assert.Equal(new DateTime(2026, 3, 9), ((DateTime)new ImagemBD().Selecionar(paciente.ID_Paciente, datada.ID_Imagem)[0]["data"]).Date);
+            Assert.Equal(1, datada.Deletar());
         }
 
         [Fact]
