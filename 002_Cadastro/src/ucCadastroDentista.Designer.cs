@@ -842,6 +842,11 @@ namespace Cadastro
                     }
 
                 }
+                else
+                {
+                    // No keeps the stored values: the pending edit is reverted.
+                    this.BindingContext[dvDados].CancelCurrentEdit();
+                }
 
                 SetControls(true);
             }

@@ -398,6 +398,12 @@ namespace Cadastro
                         return;
                     }
                 }
+                else
+                {
+                    // No keeps the stored values: the pending edit is reverted and shown again.
+                    this.BindingContext[dvTabela].CancelCurrentEdit();
+                    RefreshData(false);
+                }
                 SetControls(true);
             }
 

@@ -30,6 +30,14 @@ namespace Tests
             using (CadastroUi ui = Abre(1))
             {
                 ucCadastroDentista tela = (ucCadastroDentista)ui.Control;
+                // an edit answered No is dropped from the screen
+                CadastroUi.Click(tela, "btnUpdate");
+                CadastroUi.Type(tela, "txtNome", dados.Prefixo + "Desistido");
+                ui.Answer = text => DialogResult.No;
+                CadastroUi.Click(tela, "btnSave");
+                Assert.Equal("Administrador", CadastroUi.Get<TextBox>(tela, "txtNome").Text);
+                ui.Answer = text => DialogResult.Yes;
+
                 CadastroUi.Click(tela, "btnInsert");
                 CadastroUi.Type(tela, "txtNome", dados.Prefixo + "Novo");
                 CadastroUi.Click(tela, "btnSave");
@@ -43,7 +51,7 @@ namespace Tests
 
                 CadastroUi.Click(tela, "btnDelete");
                 Assert.Null(Dentista("id_dentista", id));
-                Assert.Equal(new[] { "Dados incluídos com sucesso", "Confirma a alteração dos dados", "Dados alterados com sucesso", "Deseja apagar o registro?" }, ui.Messages);
+                Assert.Equal(new[] { "Confirma a alteração dos dados", "Dados incluídos com sucesso", "Confirma a alteração dos dados", "Dados alterados com sucesso", "Deseja apagar o registro?" }, ui.Messages);
             }
         }
 
@@ -144,6 +152,13 @@ namespace Tests
                         CadastroUi.Click(tela, "btnUpdate");
                         CadastroUi.Click(tela, "btnSave");
                         Assert.Equal("S", Tabela("id_tabela", particular.ID_Tabela)["particular"]);
+
+                        // an edit answered No is dropped from the screen, as it is from the table
+                        CadastroUi.Click(tela, "btnUpdate");
+                        CadastroUi.Type(tela, "txtNome", "1" + dados.Prefixo);
+                        ui.Answer = text => DialogResult.No;
+                        CadastroUi.Click(tela, "btnSave");
+                        Assert.Equal(particular.Nome, CadastroUi.Get<TextBox>(tela, "txtNome").Text);
                     }
                 }
                 finally
