@@ -457,6 +457,12 @@ namespace Template
         /// </summary>
         private void _Viewer_DragDrop(object sender, DragEventArgs e)
         {
+            // A file drop is taken only when it is one image file, or the DMDrag.txt of a database
+            // image; anything else leaves the cell as it was.
+            String droppedFile;
+            if (e.Data.GetDataPresent(DataFormats.FileDrop) && !GetFilename(out droppedFile, e) && droppedFile != Path.Combine(Path.GetTempPath(), "DMDrag.txt"))
+                return;
+
             // e.X and e.Y are screen coordinates. FindAnnotation converts them.
             int idx = FindAnnotation(_Viewer.AnnotationDataCollection, new PointF(e.X, e.Y));
             if (idx >= 0 && _Viewer.AnnotationDataCollection[idx] is EmbeddedImageAnnotationData)

@@ -63,6 +63,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ArquivoSoltoQueNaoEImagemDeixaACelulaComoEstava()
+        {
+            _layout.SetImage(new Bitmap(1, 1), 101, _idImagem, _dados.ID_Paciente);
+            string texto = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            System.IO.File.WriteAllText(texto, "notas");
+            try
+            {
+                // dropped on the cell: the viewer hands the handler screen coordinates
+                Point sobre = _layout.Viewer.PointToScreen(new Point(100, 100));
+                ImagemDados.Chamar(_layout, "_Viewer_DragDrop", _layout.Viewer, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { texto }), 0, sobre.X, sobre.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            }
+            finally { System.IO.File.Delete(texto); }
+
+            Assert.Equal(_idImagem, Celula(101).ID_Imagem);
+            Assert.Equal(64, Celula(101).Image.Width);
+        }
+
+        [Fact]
         public void MenuGiraACelulaEGuardaOComando()
         {
             _layout.SetImage(new Bitmap(1, 1), 101, _idImagem, _dados.ID_Paciente);
