@@ -44,6 +44,8 @@ namespace EvviZa
         {
 
             this.cmbJoystick.Items.Clear();
+            foreach (AForge.Controls.Joystick.DeviceInfo device in new AForge.Controls.Joystick().GetAvailableDevices())
+                this.cmbJoystick.Items.Add(device.Name);
 
             if (this.cmbJoystick.Items.Count > 0)
             {

@@ -275,12 +275,12 @@ namespace EvviZa
 
 		private void btnTwainSelect_Click(object sender, EventArgs e)
 		{
-			// A live SDK sensor control is disposed before switching to TWAIN.
+			// The SDK sensor controls are disposed before switching to TWAIN.
 			if ((XrayEvo != null && XrayEvo.IsHandleCreated) || (XrayFit != null && XrayFit.IsHandleCreated) || (XrayHama != null && XrayHama.IsHandleCreated))
 			{
 				if (XrayEvo != null) XrayEvo.Dispose();
-				else if (XrayFit != null) XrayFit.Dispose();
-				else if (XrayHama != null) XrayHama.Dispose();
+				if (XrayFit != null) XrayFit.Dispose();
+				if (XrayHama != null) XrayHama.Dispose();
 				btnSDK.Enabled = true;
 			}
 
@@ -391,6 +391,7 @@ namespace EvviZa
 				case DMConfigBase.eXRaySensor.Evolution:
 					if (XrayHama != null) XrayHama.Dispose();
 					if (XrayFit != null) XrayFit.Dispose();
+					if (XrayEvo != null) XrayEvo.Dispose();
 					XrayEvo = new EvoComm.ucXRayEvo();
 					XrayEvo.ImageAcquired += new EventHandler(this.Xray_ImageAcquired);
 					XrayEvo.Tag = true;
@@ -406,6 +407,7 @@ namespace EvviZa
 				case DMConfigBase.eXRaySensor.XDR_Classic:
 					if (XrayHama != null) XrayHama.Dispose();
 					if (XrayEvo != null) XrayEvo.Dispose();
+					if (XrayFit != null) XrayFit.Dispose();
 					XrayFit = new FitComm.ucXRayFit(clsGeneral.dmConfig.dmCaptura.XRaySensor);
 					XrayFit.ImageAcquired += new EventHandler(this.Xray_ImageAcquired);
 					XrayFit.Tag = true;
@@ -420,6 +422,7 @@ namespace EvviZa
 				case DMConfigBase.eXRaySensor.Hamamatsu:
 					if (XrayEvo != null) XrayEvo.Dispose();
 					if (XrayFit != null) XrayFit.Dispose();
+					if (XrayHama != null) XrayHama.Dispose();
 					XrayHama = new HamaComm.ucXRayHama();
 					XrayHama.ImageAcquired += new EventHandler(this.Xray_ImageAcquired);
 					XrayHama.Tag = true;

@@ -351,8 +351,7 @@ namespace EvviZa
 
                         int iFotoIndex = -1;
                         // Every strip control is cast to ucPhoto here and in the foreach below. A
-                        // ucVideo in flwPictures makes the cast throw, and the catch shows the
-                        // update error.
+                        // ucVideo in flwPictures is a ucPhoto too, so it casts as well.
                         for (int i = 0; i < flwPictures.Controls.Count; i++)
                         {
                             if (((ucPhoto)flwPictures.Controls[i]).isSelected)
@@ -571,6 +570,7 @@ namespace EvviZa
             if (iID_Paciente > 0)
             {
                 FlowLayoutPanel flw = new FlowLayoutPanel();
+                int iTabs = tbcImages.TabCount;
 
                 try
                 {
@@ -619,7 +619,9 @@ namespace EvviZa
                 catch (Exception er)
                 {
                     MessageBox.Show(MultiLang.ml.ml_string(172, "Erro: ") + er.Message);
-                    tbcImages.TabPages.RemoveAt(tbcImages.TabCount - 1);
+                    // Only the tab added above is removed, never another patient's.
+                    if (tbcImages.TabCount > iTabs)
+                        tbcImages.TabPages.RemoveAt(tbcImages.TabCount - 1);
                 }
             }
             else

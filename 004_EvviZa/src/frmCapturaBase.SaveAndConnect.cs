@@ -467,9 +467,9 @@ namespace EvviZa
                     // sequence row.
                     if (
                             (e.X >= RetDente.X) &&
-                            (e.X <= (RetDente.X + iconSize.Width)) &&
+                            (e.X <= (RetDente.X + RetDente.Width)) &&
                             (e.Y >= RetDente.Y) &&
-                            (e.Y <= (RetDente.Y + iconSize.Height))
+                            (e.Y <= (RetDente.Y + RetDente.Height))
                         )
                     {
                         // Naquela posição existe um item

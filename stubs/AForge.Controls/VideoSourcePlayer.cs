@@ -1,7 +1,8 @@
 // Stand-in for AForge.Controls (AForge.NET), which no package registry serves here: the control that
 // shows a video source's frames, and the joystick. The joystick (foot pedal) is a device: this machine
-// has none, so the stand-in reports the buttons set in Joystick.PressedButtons.
+// has none, so the stand-in lists one, joystick 0 ("Pedal"), and reports the buttons set in Joystick.PressedButtons.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using AForge.Video;
@@ -135,5 +136,15 @@ namespace AForge.Controls
         }
 
         public Status GetCurrentStatus() { return new Status(PressedButtons); }
+
+        public class DeviceInfo
+        {
+            public readonly int ID;
+            public readonly string Name;
+            internal DeviceInfo(int id, string name) { ID = id; Name = name; }
+        }
+
+        /// <summary>The attached joysticks: the stand-in device, joystick 0.</summary>
+        public List<DeviceInfo> GetAvailableDevices() { return new List<DeviceInfo> { new DeviceInfo(0, "Pedal") }; }
     }
 }

@@ -117,10 +117,14 @@ namespace Tests
         /// the button raises its Click (with EventArgs.Empty under Mono).</summary>
         void Clica(string botao)
         {
-            Button b = Campo<ucTitleButton>(botao).btnButton;
+            ClicaEm(Campo<ucTitleButton>(botao).btnButton, 5, 5);
+        }
+
+        static void ClicaEm(Control c, int x, int y)
+        {
             MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x201, (IntPtr)1, (IntPtr)(5 << 16 | 5)) });   // WM_LBUTTONDOWN
-            wndProc.Invoke(b, new object[] { Message.Create(b.Handle, 0x202, IntPtr.Zero, (IntPtr)(5 << 16 | 5)) });   // WM_LBUTTONUP
+            wndProc.Invoke(c, new object[] { Message.Create(c.Handle, 0x201, (IntPtr)1, (IntPtr)(y << 16 | x)) });   // WM_LBUTTONDOWN
+            wndProc.Invoke(c, new object[] { Message.Create(c.Handle, 0x202, IntPtr.Zero, (IntPtr)(y << 16 | x)) });   // WM_LBUTTONUP
         }
 
         /// <summary>Gives a press again, as a user would, while it did nothing: the pedal's poll (the stand-in joystick is
@@ -233,6 +237,13 @@ namespace Tests
             // one slot a location of the sequence, the first one's name on the tooth chart
             Assert.Equal(4, Campo<FlowLayoutPanel>("flwPictures").Controls.Count);
             Assert.Equal("Superior direito", Campo<ucPictureView>("pcvView").strLocalizacaoAtual);
+            // a click inside the right edge of tooth 41's marker, drawn larger than 30 px at this view's scale, selects its slot
+            ucPictureView vista = Campo<ucPictureView>("pcvView");
+            double fatorX = Campo<double>("fatorX"), fatorY = Campo<double>("fatorY");
+            Assert.True(fatorX > 1.1, "scale " + fatorX);
+            Point dente = vista.Teeth[24].toothPosition;
+            ClicaEm(vista.pcbView, (int)(dente.X * fatorX + Campo<double>("imgOffsetX") + 30 * fatorX) - 1, (int)(dente.Y * fatorY + Campo<double>("imgOffsetY")) + 2);
+            Assert.True(((ucPhoto)Campo<FlowLayoutPanel>("flwPictures").Controls["foto3"]).isSelected);
             CapturaAte(4);
             // the closing message of either path that stores the last picture (with or without the period)
             Until(() => messages.Any(m => m.TrimEnd('.') == "Clique no botão Finalizar para encerrar"), 3000);
@@ -406,7 +417,18 @@ namespace Tests
             {
                 captura.XRaySensor = DMConfigBase.eXRaySensor.Evolution;
                 Clica("btnCapturaRaioX");
+                // the sensor's control is made again on each SDK click, the previous one released; then the XDR sensor's
+                Clica("btnSDK");
+                EvoComm.ucXRayEvo evo = Campo<EvoComm.ucXRayEvo>("XrayEvo");
+                Clica("btnSDK");
+                Assert.True(evo.IsDisposed);
+                captura.XRaySensor = DMConfigBase.eXRaySensor.XDR;
+                Clica("btnSDK");
+                FitComm.ucXRayFit fit = Campo<FitComm.ucXRayFit>("XrayFit");
+                Assert.False(fit.IsDisposed);
+                // choosing TWAIN releases the live sensor control, whichever it is
                 Clica("btnTwainSelect");
+                Assert.True(fit.IsDisposed);
                 Assert.Equal("Twain Capture", Campo<Label>("lblTipoConexao").Text);
                 Clica("btnTwainCapture");
                 Until(() => Miniaturas.Count == 1, 10000);
@@ -514,6 +536,7 @@ namespace Tests
                 Clica("btnConfig");
                 onDialog = f =>
                 {
+                    ((ComboBox)f.Controls.Find("cmbJoystick", true)[0]).SelectedItem = "Pedal";
                     ((TrackBar)f.Controls.Find("tkbQuality", true)[0]).Value = 2;
                     ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
                 };
@@ -523,9 +546,12 @@ namespace Tests
 
                 DMConfig gravado = new DMConfig(Environment.GetEnvironmentVariable("public"));
                 Assert.Equal(new[] { 640, 480, 500, 15, 20 }, new[] { gravado.dmCaptura.VideoWidth, gravado.dmCaptura.VideoHeight, gravado.dmCaptura.VideoQuality, gravado.dmCaptura.VideoFrameRate, gravado.dmCaptura.VideoDuration });
+                // the joystick list offers the attached pedal as the preferred device
+                Assert.Equal("Pedal", gravado.dmCaptura.PrefDevice);
             }
             finally
             {
+                captura.PrefDevice = "";
                 captura.VideoWidth = antes.Item1; captura.VideoHeight = antes.Item2; captura.VideoQuality = antes.Item3; captura.VideoFrameRate = antes.Item4; captura.VideoDuration = antes.Item5;
             }
         }

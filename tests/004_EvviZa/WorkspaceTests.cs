@@ -608,6 +608,20 @@ namespace Tests
                     Assert.Equal(new[] { paciente.Nome, outro.Nome }, abas.TabPages.Cast<TabPage>().Select(t => t.Text));
                     Assert.Equal(outro.Nome, abas.SelectedTab.Text);
                     Assert.Equal(outro.ID_Paciente, clsGeneral.id_paciente);
+
+                    // a patient removed (at another station) while the search showed it gets no tab, and the open tabs stay
+                    Paciente removido = new Paciente { Nome = "Removido " + paciente.Nome, Handle = "" };
+                    removido.Inserir();
+                    programa.OnDialog = selecao =>
+                    {
+                        selecao.Controls.Find("txtNome", true)[0].Text = removido.Nome;
+                        ProgramaEvviZa.Chamar(selecao, "btnFind_Click");
+                        removido.Deletar();
+                        ((Button)selecao.Controls.Find("btnOk", true)[0]).PerformClick();
+                    };
+                    ProgramaEvviZa.Chamar(captura, "btnPacientes_ButtonClicked");
+                    Esperar(captura);
+                    Assert.Equal(new[] { paciente.Nome, outro.Nome }, abas.TabPages.Cast<TabPage>().Select(t => t.Text));
                     captura.Close();
                 }
             }
