@@ -139,12 +139,11 @@ namespace AForge.Controls
 
         public class DeviceInfo
         {
-            public readonly int ID;
             public readonly string Name;
-            internal DeviceInfo(int id, string name) { ID = id; Name = name; }
+            internal DeviceInfo(string name) { Name = name; }
         }
 
         /// <summary>The attached joysticks: the stand-in device, joystick 0.</summary>
-        public List<DeviceInfo> GetAvailableDevices() { return new List<DeviceInfo> { new DeviceInfo(0, "Pedal") }; }
+        public List<DeviceInfo> GetAvailableDevices() { return new List<DeviceInfo> { new DeviceInfo("Pedal") }; }
     }
 }

@@ -242,7 +242,7 @@ namespace Tests
             double fatorX = Campo<double>("fatorX"), fatorY = Campo<double>("fatorY");
             Assert.True(fatorX > 1.1, "scale " + fatorX);
             Point dente = vista.Teeth[24].toothPosition;
-            ClicaEm(vista.pcbView, (int)(dente.X * fatorX + Campo<double>("imgOffsetX") + 30 * fatorX) - 1, (int)(dente.Y * fatorY + Campo<double>("imgOffsetY")) + 2);
+            ClicaEm(vista.pcbView, (int)(dente.X * fatorX + Campo<double>("imgOffsetX") + Campo<Size>("iconSize").Width * fatorX) - 1, (int)(dente.Y * fatorY + Campo<double>("imgOffsetY")) + 2);
             Assert.True(((ucPhoto)Campo<FlowLayoutPanel>("flwPictures").Controls["foto3"]).isSelected);
             CapturaAte(4);
             // the closing message of either path that stores the last picture (with or without the period)
