@@ -189,7 +189,7 @@ namespace InternalDefault
             // largest sample seen.
             for (int i = 0; i < src.Length; i++)
             {
-                dst[i] = (UInt16)((src[i] - min_) * brightest / (max_ - min_));
+                dst[i] = (UInt16)((long)(src[i] - min_) * brightest / (max_ - min_));
 
             }
             Array.Clear(buffer, 0, buffer.Length);    
@@ -541,7 +541,7 @@ namespace InternalDefault
                 return result;
             }
 
-            if (fib.ColorDepth == 32)
+            if (fib.ImageType == FREE_IMAGE_TYPE.FIT_FLOAT)
             {
                 Scanline<float> scanLine;
                 float[] buffer = new float[fib.Height * fib.Width];

@@ -1186,7 +1186,7 @@ namespace Template
                         try
                         {
                             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                            g.DrawImage(bmp1, 0, 0);
+                            g.DrawImage(bmp1, 0, 0, bmp1.Width, bmp1.Height);
                             g.DrawImage(Border, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
                             g.DrawRectangle(new Pen(Brushes.Black, 3), 0, 0, bitmap.Width, bitmap.Height);
                             // Built from a copy of the drawing surface, because the surface is

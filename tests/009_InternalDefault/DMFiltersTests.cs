@@ -122,6 +122,21 @@ namespace Tests
             ushort[] result = Samples(DMFilters.Invert(Grey16(2, new ushort[] { 1000, 2000, 3000, 1000 })));
 
             Assert.Equal(new ushort[] { 65535, 32768, 0, 65535 }, result);
+
+            // a 32-bit colour image with alpha inverts its colour bytes and keeps its alpha
+            Bitmap cor = new Bitmap(2, 1, PixelFormat.Format32bppArgb);
+            cor.SetPixel(0, 0, Color.FromArgb(255, 10, 20, 30));
+            cor.SetPixel(1, 0, Color.FromArgb(255, 200, 100, 0));
+            Bitmap invertida = DMFilters.Invert(new FreeImageBitmap(cor)).ToBitmap();
+            Assert.Equal(Color.FromArgb(255, 245, 235, 225).ToArgb(), invertida.GetPixel(0, 0).ToArgb());
+            Assert.Equal(Color.FromArgb(255, 55, 155, 255).ToArgb(), invertida.GetPixel(1, 0).ToArgb());
+
+            // samples above 46341 are stretched without overflowing
+            byte[] bruto = new byte[6];
+            Buffer.BlockCopy(new ushort[] { 0, 50000, 60000 }, 0, bruto, 0, 6);
+            ushort[] esticado = new ushort[3];
+            Buffer.BlockCopy(DMFilters.Normalize(bruto, 0, 65535, 3, 1), 0, esticado, 0, 6);
+            Assert.Equal(new ushort[] { 0, 54612, 65535 }, esticado);
         }
 
         [Theory]

@@ -11,7 +11,8 @@ namespace FreeImageAPI
     public enum FREE_IMAGE_TYPE
     {
         FIT_BITMAP = 1,
-        FIT_UINT16 = 2
+        FIT_UINT16 = 2,
+        FIT_FLOAT = 6
     }
 
     public enum FREE_IMAGE_FORMAT
